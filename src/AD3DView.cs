@@ -1,0 +1,99 @@
+using UnityEngine;
+
+public class AD3DView : MonoBehaviour 
+{
+	public Texture2D[] curTexs;
+	
+	private LayerMask mask;
+	
+	void Awake () 
+	{
+		if(curTexs.Length == 0)
+		{
+			gameObject.GetComponent<Renderer>().enabled = false;
+		}
+		mask = 1 << LayerMask.NameToLayer("3DADs");
+	}
+	
+	public void updateTexture() 
+	{
+		resetTexture();
+		if (gameObject.GetComponent<Renderer>().enabled && !(curTexs.Length == 0))
+		{
+			int nCurIndex = -1;
+			for(int i=0;i<curTexs.Length;i++)
+			{
+				if(gameObject.GetComponent<Renderer>().material.mainTexture == curTexs[i])
+				{
+					nCurIndex = i;
+					break;
+				}
+			}
+			if(nCurIndex == -1)
+			{
+				return;
+			}
+			nCurIndex++;
+			if(nCurIndex >= curTexs.Length)
+			{
+				nCurIndex = 0;
+			}
+			gameObject.GetComponent<Renderer>().material.mainTexture = curTexs[nCurIndex];
+		}
+	}
+	public void resetTexture()
+	{
+	}
+	
+	Vector2 tmpVec2;
+	float deltime;
+	void Update()
+	{
+		if(NGUI_GameState.m_gameState != NGUI_EGameState.InGame)
+		{
+			return;
+		}
+		if(Input.touchCount==1)
+		{
+			if (Input.GetTouch (0).phase == TouchPhase.Began) 
+			{
+				deltime = Time.time;
+				tmpVec2 = Input.GetTouch(0).position;
+			}
+			if (Input.GetTouch(0).phase == TouchPhase.Ended)
+			{
+				//按压时间小于0.7秒
+				if((Time.time - deltime)<0.7f)
+				{
+					if(Mathf.Abs(Input.mousePosition.x - tmpVec2.x) < 5)
+					{
+						if(Mathf.Abs(Input.mousePosition.y - tmpVec2.y) < 5)
+						{
+							GameObject tmpobj = GetPickeGameObject(Input.mousePosition);
+							if(tmpobj == gameObject)
+							{
+								OnClick();
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+	
+	
+	private GameObject GetPickeGameObject(Vector2 screenPos)
+	{
+		Ray ray = Camera.main.ScreenPointToRay(screenPos);
+		RaycastHit hit;
+		if(Physics.Raycast(ray,out hit,float.MaxValue,mask))
+		{
+			return hit.collider.gameObject;
+		}
+		return null;
+	}
+	
+	void OnClick()
+	{
+	}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Pulses the material's alpha between 0 and 1 at 2 per second; any collision reports a dig at the
+/// point.
+/// </summary>
+public class DibiaoAnimation : MonoBehaviour {
+
+	public Material material;
+	bool j = true;
+
+	// Use this for initialization
+	void Start () {
+		// Reading .material gives this renderer its own instance, so the fade does not change
+		// other objects that share the material.
+		material = GetComponent<Renderer>().material;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		float m = GetComponent<Renderer>().material.color.a;
+		if (j == true) {
+			m -= 2 * Time.deltaTime;
+			if (m < 0) {
+				m = 0;
+				j = !j;
+			}
+			
+		} else {
+			m += 2 * Time.deltaTime;
+			if (m > 1) {
+				m = 1;
+				j = !j;
+			}
+		}
+		GetComponent<Renderer>().material.color = new Color (GetComponent<Renderer>().material.color.r, GetComponent<Renderer>().material.color.g, GetComponent<Renderer>().material.color.b, m);
+	}
+
+	void OnCollisionEnter( Collision collision )
+	{
+		// Completes the dig-at-point task on every collision once soil has been dug.
+		GameManager.Instance().UpdateSpecifyPointWaTu();
+	}
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class DibiaoAnimationScale : MonoBehaviour {
+	
+	float transformScaleStart;
+	float transformScaleMin;
+	float transformScaleMax;
+	bool j = true;
+	
+	// Use this for initialization
+	void Start () {
+		transformScaleStart = transform.localScale.x;
+		// The range is ±20% of the start X scale. For example, 1.0 oscillates between 0.8 and 1.2.
+		transformScaleMin = transformScaleStart - transformScaleStart*0.2f;
+		transformScaleMax = transformScaleStart + transformScaleStart*0.2f;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		float n = transform.localScale.x;
+		if (j) {
+			n -= 0.1f * Time.deltaTime;
+			if (n < transformScaleMin) {
+				n = transformScaleMin;
+				j = !j;
+			}
+			
+		} else {
+			n += 0.1f * Time.deltaTime;
+			if (n > transformScaleMax) {
+				n = transformScaleMax;
+				j = !j;
+			}
+		}
+		// Y stays at the start X value, so a non-uniform starting Y is overwritten.
+		transform.localScale = new Vector3( n, transformScaleStart, n );
+	}
+}

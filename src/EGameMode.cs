@@ -1,0 +1,8 @@
+/// <summary>
+/// Values follow declaration order from 0; reordering changes them.
+/// </summary>
+public enum EGameMode
+{
+	Normal,
+	Trial,
+}

@@ -1,0 +1,10 @@
+public enum EPlayerType
+{
+	Normal,
+	Mini,
+	Huge,
+	/// <summary>
+	/// Stays last so its value equals the number of types before it (3).
+	/// </summary>
+	NUM,
+}

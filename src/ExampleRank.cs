@@ -1,0 +1,29 @@
+using UnityEngine;
+using LitJSON;
+using BestHTTP;
+
+/// <summary>
+/// This component holds no behaviour; all of its lifecycle methods are empty.
+/// </summary>
+public class ExampleRank : MonoBehaviour
+{
+
+    
+    void Awake()
+    {
+
+    }
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+  
+}

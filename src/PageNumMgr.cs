@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class PageNumMgr : MonoBehaviour 
+{
+
+	public UISprite[] m_PageItems;
+
+	private int m_current;
+	
+	void Awake () {
+	    // -1 forces the first SetPageOn to apply the sprites even for page 0.
+	    m_current =	-1;
+		SetPageOn(0);
+	}
+	
+	/// <summary>
+	/// Clamps num into the range of page items. Repeat calls for the current page return early, so
+	/// calling this every frame is cheap.
+	/// </summary>
+	public void SetPageOn(int num){
+		if(num < 0)
+			num = 0;
+		
+		if(num > m_PageItems.Length -1)
+			num = m_PageItems.Length -1;
+		
+		if(m_current == num)
+			return;
+		
+		m_current = num;
+		
+		for(int i = 0;i < m_PageItems.Length;i ++){
+			if(m_current == i){
+				m_PageItems[i].spriteName = "page-on";
+			}else{
+				m_PageItems[i].spriteName = "page-off";
+			}
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// Per-achievement "shown" flags, kept in memory and mirrored to encrypted prefs under the keys
+/// "PrestigeIsShow0" to "PrestigeIsShow29".
+/// </summary>
+public class PrestigeIsShow : MonoSingleton<PrestigeIsShow>
+{
+	private const int m_length = 30;
+    public int[] m_cache;
+	private string m_prestigeShowKey = "PrestigeIsShow";
+
+	private void Awake()
+	{
+        base.Awake();
+		DontDestroyOnLoad(this);
+        // Loads all 30 flags at startup, so reads never touch prefs. Unsaved entries default to 0.
+        m_cache = new int[m_length];
+        for (var i = 0; i < m_length; i++)
+        {
+            var value = EncryptPref.GetInt(m_prestigeShowKey + i, 0);
+            m_cache[i] = value;
+        }
+    }
+	
+	// Use this for initialization
+	private void Start()
+	{
+		base.Start();
+	}
+
+	public int  GetPrestigeIsShow(int num)
+	{
+        return m_cache[num];
+    }
+
+	/// <summary>
+	/// The index must be below 30. Every set also resubmits the achievement cast from the same
+	/// index, so EPrestige values must line up with these slots.
+	/// </summary>
+	public void SetPrestigeIsShow(int num,int show)
+	{
+        m_cache[num] = show;
+		EncryptPref.SaveInt(m_prestigeShowKey+num,show); 
+		LorveRo.IOS_GameCenter.instance.submitAchievement((EPrestige) num);
+
+    }
+	
+}

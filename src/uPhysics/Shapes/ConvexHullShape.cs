@@ -1,0 +1,137 @@
+using System;
+
+using UnityEngine;
+
+using uPhysics.Convex;
+using uPhysics.Math;
+
+namespace uPhysics.Shapes
+{
+	/// <summary>
+	/// Convex hull shape: support points come from a brute-force scan over the hull vertices.
+	/// </summary>
+	public class ConvexHullShape : CollisionShape
+	{
+		private uPCollisionMesh _convexHull;
+
+		private Vector3 _barycenter;
+		private float _radius;
+
+		public ConvexHullShape( uPCollisionMesh convexHull, Vector3 center, float margin )
+			: base( center, margin )
+		{
+			_convexHull = convexHull;
+			// Computes the barycenter and bounding radius in mesh-local space, unscaled.
+			Compute();
+			_convexHull.ComputeNormals();
+		}
+
+		public ConvexHullShape( uPCollisionMesh convexHull, Vector3 center )
+			: this( convexHull, center, 0f )
+		{
+		}
+
+		public uPCollisionMesh convexHull
+		{
+			get { return _convexHull; }
+		}
+
+		private void Compute()
+		{
+			_barycenter = Vector3.zero;
+
+			uPVertex[] verts = _convexHull.vertices;
+			int len = verts.Length;
+
+			for( int i = 0; i < len; ++i )
+				_barycenter += verts[i].position;
+
+			// An empty vertex array divides by zero here.
+			_barycenter /= len;
+			_radius = 0f;
+
+			for( int i = 0; i < len; ++i )
+			{
+				float p = ( verts[i].position - _barycenter ).sqrMagnitude;
+				if( p > _radius )
+					_radius = p;
+			}
+
+			_radius = Mathf.Sqrt( _radius );
+		}
+
+		public override Vector3 SupportMappingWithMargin( Vector3 dir )
+		{
+			if( !dir.IsNormalized() )
+				dir.Normalize();
+
+			// The direction is brought into local space so it can be dotted with local vertices.
+			dir = _transformation.orientation.Inverse() * dir;
+
+			var verts = _convexHull.vertices;
+
+			uPVertex maxVert = null;
+			float maxDist = float.MinValue;
+			foreach( uPVertex v in verts )
+			{
+				float d = v.position.Dot( dir );
+				if( d > maxDist )
+				{
+					maxDist = d;
+					maxVert = v;
+				}
+			}
+
+			// The margin moves the point along the vertex normal, so ComputeNormals in the
+			// constructor must come first.
+			return _transformation.position + _transformation.orientation * ( maxVert.position ).Scaled( _transformation.scale ) + transformedLocalCenter + _transformation.orientation * maxVert.normal * _margin;
+		}
+
+		public override Vector3 SupportMapping( Vector3 dir )
+		{
+			if( !dir.IsNormalized() )
+				dir.Normalize();
+
+			dir = _transformation.orientation.Inverse() * dir;
+
+			var verts = _convexHull.vertices;
+
+			uPVertex maxVert = null;
+			float maxDist = float.MinValue;
+			foreach( uPVertex v in verts )
+			{
+				float d = v.position.Dot( dir );
+				if( d > maxDist )
+				{
+					maxDist = d;
+					maxVert = v;
+				}
+			}
+
+			return _transformation.position + _transformation.orientation * ( maxVert.position ).Scaled( _transformation.scale ) + transformedLocalCenter;
+		}
+
+		public override void UpdateBounds( uPBounds bounds )
+		{
+			// Bounds are a cube of half-size radius around the rotated, scaled barycenter; the
+			// radius itself is not scaled.
+			bounds.UpdateBounds( _transformation.position, _transformation.orientation * ( _localCenter + _barycenter ).Scaled( _transformation.scale ), _radius, Vector3.one * _radius );
+		}
+
+		public override Vector3 CalculateLocalInertiaTensor()
+		{
+			// Box formula, I = (b² + c²)/12 per axis, applied to the bounds extents and without
+			// mass.
+			float factor = 1f / 12f;
+			uPBounds bounds = CalculateBounds();
+
+			Vector3 extension = bounds.extends;
+
+			Vector3 localInertia = new Vector3( factor * ( extension.y * extension.y + extension.z * extension.z ),
+												factor * ( extension.x * extension.x + extension.z * extension.z ),
+												factor * ( extension.x * extension.x + extension.y * extension.y ) );
+
+			return localInertia;
+		}
+	}
+}
