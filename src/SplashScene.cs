@@ -6,5 +6,6 @@ public class SplashScene : MonoBehaviour
 	void Awake () {
         // The texture starts hidden, and nothing here turns it back on.
         _Texture.enabled = false;
+        Application.LoadLevel("MainScene");
 	}
 }

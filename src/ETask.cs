@@ -1,9 +1,0 @@
-/// <summary>
-/// Values follow declaration order from 0; reordering changes them.
-/// </summary>
-public enum ETask
-{
-	Mode,
-	Way,
-	Task,
-}
