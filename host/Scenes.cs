@@ -15,6 +15,13 @@ public static partial class Scenes
         Scene("InitScene", () => Add("InitScene", typeof(InitScene)));
         Scene("SplashScene", () => Add("SplashScene", typeof(SplashScene)));
         Scene("MainScene", () => { });
+        AddMenuScenes();
+        AddLevelScenes();
         Application.LoadLevel("InitScene");
     }
+
+    /// <summary>MainScene and LoadingScene (Scenes.Menus.cs).</summary>
+    static partial void AddMenuScenes();
+    /// <summary>The level scenes (Scenes.Levels.cs).</summary>
+    static partial void AddLevelScenes();
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
 
         /// <summary>Raised when a scene starts loading, before its objects are built.</summary>
         public static event Action<string> sceneLoading;
-        /// <summary>Raised once per fixed step, after FixedUpdate (the physics stand-in's hook).</summary>
-        public static event Action fixedStepped;
 
         static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
         static readonly Dictionary<Type, int> s_order = new Dictionary<Type, int>();
@@ -66,7 +64,7 @@ namespace UnityEngine
                 float dt = Time.deltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
-                fixedStepped?.Invoke();
+                Physics.Simulate();
                 Time.deltaTime = dt;
             }
             Broadcast("Update");
@@ -305,18 +303,21 @@ namespace UnityEngine
             return m == null ? null : Call(mb, m, null);
         }
 
-        /// <summary>Sends a message with one argument (collisions, triggers) to every live script of
-        /// the object; methods declared without the parameter are called without it.</summary>
-        public static void SendEvent(GameObject go, string name, object arg)
+        /// <summary>Sends a message with one argument (collisions, triggers) to the scripts of an
+        /// active object, disabled ones too, as Unity does; methods declared without the parameter
+        /// are called without it.</summary>
+        internal static void SendEvent(GameObject go, string name, object arg)
         {
+            if (!go.activeInHierarchy) return;
             foreach (MonoBehaviour mb in go.m_components.OfType<MonoBehaviour>().ToList())
-                if (mb && mb.m_awoken && mb.isActiveAndEnabled) Call(mb, name, arg, true);
+                if (mb && mb.m_awoken) Call(mb, name, arg, true);
         }
 
         static object Call(MonoBehaviour mb, MethodInfo m, object[] args)
         {
             try { return m.Invoke(mb, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+            catch (ArgumentException e) { Debug.LogError("Failed to call function " + m.Name + " of class " + mb.GetType().Name + ": " + e.Message); return null; }
         }
 
         internal static object Call(MonoBehaviour mb, string name, object arg, bool hasArg)
