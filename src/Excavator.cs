@@ -59,7 +59,7 @@ public class Excavator : MonoBehaviour {
         else
         {
             m_waiting.SetActive(true);
-            if(GameConfig.m_gameLanguage == Language.English)
+            if(GameConfig.m_gameLanguage == GameLanguage.EN)
 	        {
 		        NGUITools.SetSprite(m_waiting, "waitingen");
 		        m_waiting.transform.localScale = new Vector3(0.4f, 0.4f, 1f);

@@ -23,6 +23,9 @@ public class ExcavatorMove : MonoBehaviour {
     private Vector2 oldPosition;
     public bool isMoved;
 
+    public virtual float LeftTrackInput { get; set; }
+    public virtual float RightTrackInput { get; set; }
+
     protected bool isLeftContactGround;
     protected bool isRightContactGround;
 

@@ -11,7 +11,7 @@ public class ExcavatorTrackMove : ExcavatorMove {
     
     private float leftTrackInput;
     
-    public float LeftTrackInput
+    public override float LeftTrackInput
     {
         get { return leftTrackInput; }
         set { leftTrackInput = value; }
@@ -19,7 +19,7 @@ public class ExcavatorTrackMove : ExcavatorMove {
 
     private float rightTrackInput;
 
-    public float RightTrackInput
+    public override float RightTrackInput
     {
         get { return rightTrackInput; }
         set { rightTrackInput = value; }

@@ -55,7 +55,7 @@ public class GameUI_BuyPrompt : MonoSingleton<GameUI_BuyPrompt>
 	public void CancelClick(GameObject obj) {
 		MonoSingleton<NGUI_Sound>.instance.PlaySound(SoundEnum.Button);
 		m_mgr.SetActive(false);
-		if(GameConfig.nGameMode == EGameMode.Game)
+		if(GameConfig.nGameMode == EGameMode.Normal)
 		{
 			MonoSingleton<GameUI_Collider>.instance.ShowTween();
 		}

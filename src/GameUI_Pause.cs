@@ -44,11 +44,11 @@ public class GameUI_Pause : MonoSingleton<GameUI_Pause> {
         MonoSingleton<NGUI_Sound>.instance.PlaySound(SoundEnum.Button);
         if (GameConfig.nGameMode == EGameMode.Trial)
         {
-            // Trial runs reload the trial scene of the current machine; step runs reload the
-            // current level; any other mode only closes the menu.
+            // Trial runs reload the trial scene of the current machine; normal runs reload the
+            // current level.
             GameScene.LoadLevel(Mode.m_trialSceneName[(int)GameConfig.nPlayerType]);
         }
-        else if (GameConfig.nGameMode == EGameMode.Step)
+        else if (GameConfig.nGameMode == EGameMode.Normal)
         {
             GameScene.LoadLevel(GameConfig.nPlayerType, GameConfig.nLevel);
         }

@@ -119,7 +119,7 @@ public class GoldShop : UI_PanelSingleton<GoldShop>
         // In any other mode, only the hide happens.
         Hide();
 
-        if (GameConfig.nGameMode == EGameMode.ModuleBattle)         //模式战
+        if (GameConfig.nGameMode == EGameMode.Normal)         //模式战
         {
             if (NGUI_GameState.m_gameState == NGUI_EGameState.Garage)
             {

@@ -29,7 +29,7 @@ public class Loading : UI_PanelSingleton<Loading>
     {
         base.Awake();
     }
-    void Start()
+    public void Start()
     {
         base.Start();
         // The base Start ends by hiding the panel, so Show has to come after it.

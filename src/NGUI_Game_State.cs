@@ -19,7 +19,11 @@ public enum NGUI_EGameState
     Fail,          //失败面板
     Award,         //奖励面板
     InBackGround,  //程序在后台运行
-    InVedio        //正在播放视频
+    InVedio,       //正在播放视频
+    Cover,         //封面面板
+    Task,          //选关卡面板
+    Garage,        //车库面板
+    Hint           //提示图片
 }
 
 /// <summary>

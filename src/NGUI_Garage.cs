@@ -198,17 +198,17 @@ public class NGUI_Garage : UI_PanelSingleton<NGUI_Garage> {
 		m_currentExcavator = num;
 		// Languages other than CN and EN keep the previous sprite.
 		if(GameConfig.m_gameLanguage == GameLanguage.CN) {
-			if(m_currentExcavator == (int)(EPlayerType.Small)) {
+			if(m_currentExcavator == (int)(EPlayerType.Mini)) {
 				m_desc.GetComponent<UISprite>().spriteName = "SmallDescCN";
-			} else if(m_currentExcavator == (int)(EPlayerType.Middle)) {
+			} else if(m_currentExcavator == (int)(EPlayerType.Normal)) {
 				m_desc.GetComponent<UISprite>().spriteName = "MiddleDescCN";
 			} else if(m_currentExcavator == (int)(EPlayerType.Huge)) {
 				m_desc.GetComponent<UISprite>().spriteName = "HugeDescCN";
 			}
 		} else if(GameConfig.m_gameLanguage == GameLanguage.EN) {
-			if(m_currentExcavator == (int)(EPlayerType.Small)) {
+			if(m_currentExcavator == (int)(EPlayerType.Mini)) {
 				m_desc.GetComponent<UISprite>().spriteName = "SmallDescEN";
-			} else if(m_currentExcavator == (int)(EPlayerType.Middle)) {
+			} else if(m_currentExcavator == (int)(EPlayerType.Normal)) {
 				m_desc.GetComponent<UISprite>().spriteName = "MiddleDescEN";
 			} else if(m_currentExcavator == (int)(EPlayerType.Huge)) {
 				m_desc.GetComponent<UISprite>().spriteName = "HugeDescEN";

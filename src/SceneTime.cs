@@ -64,7 +64,7 @@ public class SceneTime : MonoSingleton<SceneTime>
 			}
 		}
 
-		if (GameConfig.nGameMode == EGameMode.Game && NGUI_GameState.m_gameState == NGUI_EGameState.InGame) {
+		if (GameConfig.nGameMode == EGameMode.Normal && NGUI_GameState.m_gameState == NGUI_EGameState.InGame) {
 			GameSave.instance.sceneTime += Time.deltaTime;
             m_currentSceneTime += Time.deltaTime;
 

@@ -16,7 +16,7 @@ public class WayPointSystemSetting : MonoBehaviour {
 	void Start () {
         if (!_wayPointSystem.Player)
         {
-            if (GameConfig.nPlayerType == EPlayerType.Standard)
+            if (GameConfig.nPlayerType == EPlayerType.Normal)
             {
                 _wayPointSystem.Player = GameObject.Find("Excavator");
             }

@@ -1,6 +1,9 @@
 // Test helpers: start the program through the host's scene table, on fresh saves, and step frames.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +17,27 @@ static class Play
         string dir = Path.Combine(Path.GetTempPath(), "excavator-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+        Restart();
+    }
+
+    static List<KeyValuePair<FieldInfo, object>> s_statics;
+
+    /// <summary>The host's start in a new process, on the same saves: the game's static state is
+    /// back to its first values.</summary>
+    public static void Restart()
+    {
+        if (s_statics == null)
+        {
+            s_statics = new List<KeyValuePair<FieldInfo, object>>();
+            foreach (Type t in typeof(GameSave).Assembly.GetTypes())
+            {
+                if (t.ContainsGenericParameters) continue;
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) s_statics.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
+            }
+        }
+        foreach (var s in s_statics) s.Key.SetValue(null, s.Value);
         Scenes.Boot();
     }
 
@@ -25,4 +49,23 @@ static class Play
     }
 
     public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Step(); }
+
+    /// <summary>Boots and runs until MainScene has started.</summary>
+    public static void ToMain()
+    {
+        Boot();
+        Until(() => Application.loadedLevelName == "MainScene");
+        Frames(2);
+    }
+
+    /// <summary>A click as NGUI's camera gives it: "OnClick" to the object, unless its button is
+    /// disabled. Then a frame runs. False if the button was disabled.</summary>
+    public static bool Click(GameObject go)
+    {
+        UIButton button = go.GetComponent<UIButton>();
+        if (button != null && !button.isEnabled) return false;
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        Frames(1);
+        return true;
+    }
 }

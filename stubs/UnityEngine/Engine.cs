@@ -323,7 +323,8 @@ namespace UnityEngine
         internal static object Call(MonoBehaviour mb, string name, object arg, bool hasArg)
         {
             MethodInfo[] ms = Methods(mb.GetType(), name);
-            MethodInfo m = ms.FirstOrDefault(x => x.GetParameters().Length == (hasArg ? 1 : 0)) ?? ms.FirstOrDefault();
+            MethodInfo m = ms.FirstOrDefault(x => hasArg && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsInstanceOfType(arg))
+                ?? ms.FirstOrDefault(x => x.GetParameters().Length == (hasArg ? 1 : 0)) ?? ms.FirstOrDefault();
             if (m == null) return null;
             int n = m.GetParameters().Length;
             if (n == 1 && !hasArg)

@@ -128,10 +128,20 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly || f.IsNotSerialized) continue;
                     if (!stub && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!Serialized(f.FieldType)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             }
             if (from is Behaviour b) ((Behaviour)to).m_enabled = b.m_enabled;
+        }
+
+        /// <summary>Unity copies no delegate and no collection but arrays and List&lt;T&gt;
+        /// (an ArrayList or Hashtable keeps the copy's own first value).</summary>
+        static bool Serialized(Type type)
+        {
+            if (typeof(Delegate).IsAssignableFrom(type)) return false;
+            if (type == typeof(string) || type.IsArray || !typeof(IEnumerable).IsAssignableFrom(type) || typeof(Object).IsAssignableFrom(type)) return true;
+            return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
         }
 
         static object Remap(object value, Dictionary<Object, Object> map)

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Maths shared by the controls and the cameras.
+/// </summary>
+public static class MathTools
+{
+	/// <summary>
+	/// Screen dots per inch; 96 where the device does not tell.
+	/// </summary>
+	public static float dpi
+	{
+		get { return Screen.dpi == 0 ? 96f : Screen.dpi; }
+	}
+
+	/// <summary>
+	/// A tablet: the screen's diagonal is 7 inches or more.
+	/// </summary>
+	public static bool IsBigScreen()
+	{
+		return Mathf.Sqrt(Screen.width * Screen.width + Screen.height * Screen.height) / dpi >= 7f;
+	}
+
+	/// <summary>
+	/// Wraps the angle by whole turns into [min, max] where it can, then clamps it; e.g. 350 in
+	/// (-180, 180) gives -10, and -35 in (0, 360) gives 325.
+	/// </summary>
+	public static float ClampAngle(float angle, float min, float max)
+	{
+		while (angle < min) angle += 360f;
+		while (angle > max) angle -= 360f;
+		return Mathf.Clamp(angle, min, max);
+	}
+
+	public static bool EqualValues(Vector3 a, Vector3 b, float tolerance)
+	{
+		return Mathf.Abs(a.x - b.x) <= tolerance && Mathf.Abs(a.y - b.y) <= tolerance && Mathf.Abs(a.z - b.z) <= tolerance;
+	}
+
+	public static bool EqualValues(Quaternion a, Quaternion b, float tolerance)
+	{
+		return Mathf.Abs(a.x - b.x) <= tolerance && Mathf.Abs(a.y - b.y) <= tolerance && Mathf.Abs(a.z - b.z) <= tolerance && Mathf.Abs(a.w - b.w) <= tolerance;
+	}
+}

@@ -1,0 +1,1 @@
+namespace BestHTTP { public enum HTTPMethods { Get } }

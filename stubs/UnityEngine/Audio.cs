@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine's audio: clips and sources hold their values; nothing is heard.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public bool playOnAwake = true;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = clip != null; }
+        public void Pause() { isPlaying = false; }
+        public void Stop() { isPlaying = false; }
+        public void PlayOneShot(AudioClip clip) { }
+    }
+}

@@ -1,0 +1,29 @@
+// Stand-in for the Unity engine's Camera: a perspective camera that holds its settings and maps
+// viewport points into the world; nothing is rendered.
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60f;
+        public float nearClipPlane = 0.3f;
+        public int cullingMask = -1;
+
+        /// <summary>Viewport (0..1, 0..1) at distance z in front of the camera, in world space.</summary>
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            float h = 2f * position.z * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float w = h * Screen.width / Screen.height;
+            return transform.position + transform.rotation * new Vector3((position.x - 0.5f) * w, (position.y - 0.5f) * h, position.z);
+        }
+    }
+
+    public class Animation : Behaviour
+    {
+    }
+
+    public static class StaticBatchingUtility
+    {
+        /// <summary>Batching only speeds up drawing; nothing is drawn.</summary>
+        public static void Combine(GameObject staticBatchRoot) { }
+    }
+}
