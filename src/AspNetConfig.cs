@@ -8,6 +8,9 @@ public class AspNetConfig
     //database url
     private const string urlHeader = "http://game.example";
     private const string urlPort = "8001";
+    // The setting LEADERBOARD_URL (e.g. http://127.0.0.1:8001, the server stand-in on this machine)
+    // takes the place of urlHeader and urlPort; unset, the address above stays.
+    private static string urlSetting { get { return System.Environment.GetEnvironmentVariable("LEADERBOARD_URL"); } }
 
     //asp config
     private const string aspName = "default.aspx";
@@ -18,7 +21,7 @@ public class AspNetConfig
     {
         get
         {
-            string url = urlHeader + ":" + urlPort + "/" + aspName;
+            string url = (urlSetting ?? urlHeader + ":" + urlPort) + "/" + aspName;
             return url;
             
         }
@@ -30,8 +33,8 @@ public class AspNetConfig
     {
         get
         {
-            // Unlike aspURL, this path has no port in it.
-            string url = urlHeader + "/" + projectname + "/" + adFolder + "/" + insertType;
+            // Unlike aspURL, this path has no port in it (but the setting's, when set).
+            string url = (urlSetting ?? urlHeader) + "/" + projectname + "/" + adFolder + "/" + insertType;
             return url;
         }
     }

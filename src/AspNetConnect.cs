@@ -1,5 +1,5 @@
 using System;
-using LitJSON;
+using LitJson;
 using BestHTTP;
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using BestHTTP;
-using LitJSON;
+using LitJson;
 
 /// <summary>
 /// Keeps the user id, name and best score per mode and level in PlayerPrefs. Ranks are held in
