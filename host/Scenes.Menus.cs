@@ -2,12 +2,11 @@
 // prestige and gold-shop panels, the unlock layer, and the garage's 3D view) and LoadingScene.
 // Prefabs are inactive templates under "Templates"; a button is a UIButton whose tweenTarget is its
 // "Background" sprite.
-using System;
 using UnityEngine;
 
 public static partial class Scenes
 {
-    const string UI = "UI Root/Camera/";
+    const string Panels = "UI Root/Camera/";
 
     static partial void AddMenuScenes()
     {
@@ -25,15 +24,15 @@ public static partial class Scenes
             Garage();
             Prestige();
             GoldShopPanel();
-            Add(UI + "UnlockLevelLayer", typeof(UnlockLevelLayer));
+            Add(Panels + "UnlockLevelLayer", typeof(UnlockLevelLayer));
         });
         Scene("LoadingScene", () =>
         {
             Add("UI Root", typeof(UIRoot));
             Add("UI Root/Camera", typeof(UICamera));
             Panel<Loading>("Loading");
-            Get<LoadingLight>(Add(UI + "Loading/Mgr/Light", typeof(LoadingLight), typeof(UIPanel))).m_light = Add(UI + "Loading/Mgr/Light/Sweep", typeof(TweenPosition));
-            Add(UI + "Loading/Mgr/Spinner", typeof(LoadingSp)).GetComponent<LoadingSp>().rotateSpeed = 5;
+            Get<LoadingLight>(Add(Panels + "Loading/Mgr/Light", typeof(LoadingLight), typeof(UIPanel))).m_light = Add(Panels + "Loading/Mgr/Light/Sweep", typeof(TweenPosition));
+            Add(Panels + "Loading/Mgr/Spinner", typeof(LoadingSp)).GetComponent<LoadingSp>().rotateSpeed = 5;
             Add("LoadingScene", typeof(LoadingScene));
         });
     }
@@ -41,10 +40,10 @@ public static partial class Scenes
     /// <summary>A full-screen panel: the component on "UI Root/Camera/name", its m_mgr, background and border.</summary>
     static T Panel<T>(string name) where T : UI_PanelSingleton<T>
     {
-        T panel = Add(UI + name, typeof(T)).GetComponent<T>();
-        panel.m_mgr = Add(UI + name + "/Mgr");
-        panel.m_background = Add(UI + name + "/Mgr/Background", typeof(UISprite));
-        panel.m_border = Add(UI + name + "/Mgr/Border", typeof(UISprite));
+        T panel = Add(Panels + name, typeof(T)).GetComponent<T>();
+        panel.m_mgr = Add(Panels + name + "/Mgr");
+        panel.m_background = Add(Panels + name + "/Mgr/Background", typeof(UISprite));
+        panel.m_border = Add(Panels + name + "/Mgr/Border", typeof(UISprite));
         return panel;
     }
 
@@ -83,7 +82,7 @@ public static partial class Scenes
 
     static void Cover()
     {
-        const string M = UI + "Cover/Mgr/";
+        const string M = Panels + "Cover/Mgr/";
         var cover = Panel<NGUI_CoverPanel>("Cover");
         cover.m_logo = Add(M + "Logo", typeof(UISprite), typeof(TweenPosition), typeof(UIPlayTween));
         cover.m_sound = Btn(M + "Sound");
@@ -106,7 +105,7 @@ public static partial class Scenes
 
     static void Task()
     {
-        const string M = UI + "Task/Mgr/", T = UI + "Task/Templates/";
+        const string M = Panels + "Task/Mgr/", T = Panels + "Task/Templates/";
         var task = Panel<NGUI_Task>("Task");
         task.m_background.AddComponent<UIPlayTween>();
         task.m_title = Sprite(M + "Title");
@@ -171,7 +170,7 @@ public static partial class Scenes
 
     static void Garage()
     {
-        const string M = UI + "Garage/Mgr/", B = M + "Background/";
+        const string M = Panels + "Garage/Mgr/", B = M + "Background/";
         var garage = Panel<NGUI_Garage>("Garage");
         garage.m_background.AddComponent<UIPlayTween>();
         garage.m_backBtn = Btn(B + "Back");
@@ -183,14 +182,14 @@ public static partial class Scenes
         garage.m_dibuGoldNum = Add(M + "Gold/Num", typeof(UILabel), typeof(NumberChange));
         garage.m_dibuGoldBuy = Btn(M + "GoldBuy");
         garage.m_3dCamera = Add("Garage3D/Camera");
-        var card = Template<Excavator>(UI + "Garage/Templates/Excavator");
-        card.m_background = Sprite(UI + "Garage/Templates/Excavator/Background");
+        var card = Template<Excavator>(Panels + "Garage/Templates/Excavator");
+        card.m_background = Sprite(Panels + "Garage/Templates/Excavator/Background");
         garage.m_prefabExcavator = card.gameObject;
     }
 
     static void Prestige()
     {
-        const string M = UI + "Prestige/Mgr/", T = UI + "Prestige/Templates/Item";
+        const string M = Panels + "Prestige/Mgr/", T = Panels + "Prestige/Templates/Item";
         var prestige = Panel<NGUI_Prestige>("Prestige");
         prestige.m_prestigeBoardMgr = Add(M + "Board", typeof(TweenScale), typeof(TweenRotation), typeof(UIPlayTween));
         prestige.m_title = Sprite(M + "Board/Title");
@@ -209,7 +208,7 @@ public static partial class Scenes
 
     static void GoldShopPanel()
     {
-        const string M = UI + "GoldShop/Mgr/";
+        const string M = Panels + "GoldShop/Mgr/";
         var shop = Panel<GoldShop>("GoldShop");
         shop.m_backBtn = Btn(M + "Back");
         shop.m_title = Sprite(M + "Title");

@@ -14,7 +14,6 @@ public static partial class Scenes
         Application.platform = RuntimePlatform.Android;
         Scene("InitScene", () => Add("InitScene", typeof(InitScene)));
         Scene("SplashScene", () => Add("SplashScene", typeof(SplashScene)));
-        Scene("MainScene", () => { });
         AddMenuScenes();
         AddLevelScenes();
         Application.LoadLevel("InitScene");
