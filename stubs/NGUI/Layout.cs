@@ -56,7 +56,3 @@ public class UICenterOnChild : MonoBehaviour
 public class SpringPanel : MonoBehaviour
 {
 }
-
-public class UIScrollBar : MonoBehaviour
-{
-}

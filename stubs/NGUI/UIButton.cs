@@ -15,10 +15,6 @@ public class UIButton : MonoBehaviour
     }
 }
 
-public class UIImageButton : MonoBehaviour
-{
-}
-
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
