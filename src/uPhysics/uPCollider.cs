@@ -128,7 +128,7 @@ namespace uPhysics {
             // The shape's layer is copied from the GameObject layer once, at Awake.
             _collisionLayer = shape.collisionLayer = (LayerMask)_gameObject.layer;
 
-            _enabled = enabled;
+            _enabled = base.enabled;
         }
 
         void OnDestroy() {

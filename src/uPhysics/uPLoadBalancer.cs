@@ -60,6 +60,14 @@ namespace uPhysics {
         }
 
         /// <summary>
+        /// Leaves the registry, so that after a scene change GetLoadBalancer makes a new balancer
+        /// instead of returning this destroyed one.
+        /// </summary>
+        void OnDestroy() {
+            _loadBalancers.Remove(_name);
+        }
+
+        /// <summary>
         /// Each pass runs the main-thread handlers, waits for the threaded handlers, then spreads
         /// the transform writes across the frames left in the timestep.
         /// </summary>

@@ -41,7 +41,7 @@ namespace uPhysics.Collision {
             // Normalising fails when the sphere centre lies on the capsule axis; the normal then
             // has zero length.
             l2s.Normalize();
-            return new ContactData(l2s * -radA, l2s * radB, l2s);
+            return new ContactData(l2s * -radA, cl - cB.center + l2s * radB, l2s);
         }
 
         public ContactData Sweep(CollisionShape a, CollisionShape b, Vector3 delta) {
@@ -57,7 +57,7 @@ namespace uPhysics.Collision {
             if (uPRaycastingMath.IntersectSegmentCapsule(deltaRay, segment, r, out peL, out timeOfIntersection) && timeOfIntersection <= 1f) {
                 Vector3 cl = uPMath.ClosestPoint_PointSegment(peL, segment);
                 Vector3 l2s = (peL - cl).normalized;
-                return new ContactData(l2s * -sA.radius, l2s * cB.radius, l2s);
+                return new ContactData(l2s * -sA.radius, cl - cB.center + l2s * cB.radius, l2s);
             }
 
             return null;

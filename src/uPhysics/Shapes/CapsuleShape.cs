@@ -110,7 +110,7 @@ namespace uPhysics.Shapes
 			else if (dotProd < -1e-8)
 				return endcaps.a + dir * (radius - (this._margin < radius ? this._margin : 0f));
 			else
-				return this._center + dir * (radius - (this._margin < radius ? this._margin : 0f));
+				return this.center + dir * (radius - (this._margin < radius ? this._margin : 0f));
 		}
 
 		public override Vector3	SupportMapping(Vector3 dir)
@@ -126,7 +126,7 @@ namespace uPhysics.Shapes
 			else if (dotProd < -1e-8)
 				return endcaps.a + dir * radius;
 			else
-				return this._center + dir * radius;
+				return this.center + dir * radius;
 		}
 		
 		public override void UpdateBounds(uPBounds bounds)

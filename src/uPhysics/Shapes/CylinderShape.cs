@@ -74,7 +74,8 @@ namespace uPhysics.Shapes
 			if (!dir.IsNormalized())
 				dir.Normalize();
 
-			// dir is turned into the shape's local frame; the resulting point is rotated back.
+			// dir is turned into the shape's local frame; the point's offset from the center is
+			// rotated back.
 			dir = this._transformation.orientation.Inverse() * dir;
 
 			var axis = this.axis;
@@ -91,7 +92,7 @@ namespace uPhysics.Shapes
 			// perpendicular dir picks the positive cap.
 			baseCenter[axis] += Mathf.Sign(dir[axis]) * height * 0.5f;
 			baseCenter += j.normalized * radius;
-			return this._transformation.orientation * baseCenter;
+			return center + this._transformation.orientation * (baseCenter - center);
 		}
 		
 		public override Vector3 SupportMapping(Vector3 dir)
@@ -110,7 +111,7 @@ namespace uPhysics.Shapes
 			var baseCenter = center;
 			baseCenter[axis] += Mathf.Sign(dir[axis]) * height * 0.5f;
 			baseCenter += j.normalized * radius;
-			return this._transformation.orientation * baseCenter;
+			return center + this._transformation.orientation * (baseCenter - center);
 		}
 		
 		public override void UpdateBounds(uPBounds bounds)

@@ -36,8 +36,8 @@ namespace uPhysics.Collision.Convex {
                 pointB = v0 - dir;
                 normal = pointB.normalized;
                 penetration = normal.Dot(v1 - v2);
-                pointA = v2;
-                pointB = v1;
+                pointA = v2 - center1;
+                pointB = v1 - center2;
                 return true; 
             }
           

@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using UnityEngine;
+using uPhysics.Dynamics;
+using uPhysics.Dynamics.Constraints;
+using uPhysics.Math;
+
+namespace uPhysics.Collision
+{
+    /// <summary>
+    /// Takes the broadphase's candidate pairs of one step. Trigger pairs go to the TriggerHandler;
+    /// touching solid pairs with at least one rigidbody become contact constraints and collision
+    /// results, which Flush reports once the step is solved.
+    /// </summary>
+    public class ContactHandler
+    {
+        internal readonly List<Constraint> _constraints = new List<Constraint>();
+        readonly List<CollisionResult> _results = new List<CollisionResult>();
+        readonly Stack<ContactConstraint> _pairPool = new Stack<ContactConstraint>();
+        readonly Stack<SingleContactConstraint> _singlePool = new Stack<SingleContactConstraint>();
+
+        public void ValidatePair(IBroadphaseEntity a, IBroadphaseEntity b)
+        {
+            uPCollider colA = (uPCollider)a, colB = (uPCollider)b;
+            uPRigidbody bodyA = colA.uPRigidbody, bodyB = colB.uPRigidbody;
+
+            // Colliders of one rigidbody never meet each other.
+            if (colA == colB || (bodyA != null && bodyA == bodyB))
+                return;
+
+            if (!colA.enabled || !colB.enabled || !CollisionMatrix.CanCollide(colA.collisionLayer, colB.collisionLayer))
+                return;
+
+            if (colA.isTrigger || colB.isTrigger)
+            {
+                TriggerHandler.TestPair(colA.shape, colB.shape);
+                return;
+            }
+
+            // Two colliders without a rigidbody never move each other. Otherwise A is the one with a
+            // rigidbody.
+            if (bodyA == null)
+            {
+                if (bodyB == null)
+                    return;
+
+                uPCollider col = colA; colA = colB; colB = col;
+                bodyA = bodyB; bodyB = null;
+            }
+
+            ContactData data = NarrowphaseDispatcher.Overlap(colA.shape, colB.shape);
+            if (data == null)
+                return;
+
+            // A special case registered for the reverse order answers in that order, so its normal
+            // points from A to B; the data is turned round to this pair.
+            if (data.normal.Dot(colA.shape.center - colB.shape.center) < 0f)
+                data = new ContactData(data.contactB, data.contactA, -data.normal);
+
+            ContactConstraint contact;
+            if (bodyB == null)
+            {
+                SingleContactConstraint single = _singlePool.Count > 0 ? _singlePool.Pop() : new SingleContactConstraint();
+                single.BuildContact(data, colA.shape, colB.shape, bodyA);
+                contact = single;
+            }
+            else
+            {
+                contact = _pairPool.Count > 0 ? _pairPool.Pop() : new ContactConstraint();
+                contact.BuildContact(data, colA.shape, colB.shape, bodyA, bodyB);
+            }
+            _constraints.Add(contact);
+
+            Vector3 pointA = colA.shape.center + data.contactA, pointB = colB.shape.center + data.contactB;
+            float depth = data.normal.Dot(pointB - pointA);
+            Report(colA, bodyA, colB, bodyB, data.normal, (pointA + pointB) * 0.5f, depth);
+            Report(colB, bodyB, colA, bodyA, -data.normal, (pointA + pointB) * 0.5f, depth);
+        }
+
+        void Report(uPCollider source, uPRigidbody sourceBody, uPCollider target, uPRigidbody targetBody, Vector3 normal, Vector3 point, float depth)
+        {
+            if (!source.hasOnCollisionEvent)
+                return;
+
+            CollisionResult result = new CollisionResult();
+            result.source = new CollisionObject { rigidbody = sourceBody, collider = source, shape = source.shape };
+            result.target = new CollisionObject { rigidbody = targetBody, collider = target, shape = target.shape };
+            result.collisionData = new CollisionData { contactNormal = normal, contactPoint = point, penetration = depth };
+            _results.Add(result);
+        }
+
+        /// <summary>
+        /// Recycles this step's contacts and fires the collision events.
+        /// </summary>
+        internal void Flush()
+        {
+            foreach (Constraint c in _constraints)
+            {
+                c.Recycle();
+                if (c is SingleContactConstraint)
+                    _singlePool.Push((SingleContactConstraint)c);
+                else
+                    _pairPool.Push((ContactConstraint)c);
+            }
+            _constraints.Clear();
+
+            CollisionResult[] results = _results.ToArray();
+            _results.Clear();
+            foreach (CollisionResult r in results)
+                r.source.collider.FireOnCollision(r);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the Unity engine: the physics names the project's uPhysics and IxdaRen libraries use
+// beside those in Physics.cs: PhysicMaterialCombine, TerrainCollider (raycast by its bounds) and
+// the UnityEngine.Profiling namespace (imported, nothing in it used).
+namespace UnityEngine
+{
+    public enum PhysicMaterialCombine { Average = 0, Multiply = 1, Minimum = 2, Maximum = 3 }
+
+    public class TerrainCollider : Collider { }
+}
+
+namespace UnityEngine.Profiling
+{
+    /// <summary>Unity's profiler; nothing here samples.</summary>
+    public static class Profiler { }
+}

@@ -1,0 +1,236 @@
+// uPhysics: the simulation steps itself in the frame loop; triggers, contacts, hulls, the load
+// balancer and the constraints, on objects built here.
+using System.Collections.Generic;
+using UnityEngine;
+using uPhysics;
+using uPhysics.Collision;
+using uPhysics.Dynamics;
+using uPhysics.Dynamics.Constraints;
+using Xunit;
+
+public class PhysicsTests
+{
+    static T Make<T>(string name, Vector3 at, bool body = false) where T : Component
+    {
+        return Make<T>(name, at, Quaternion.identity, body);
+    }
+
+    static T Make<T>(string name, Vector3 at, Quaternion rotation, bool body = false) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.position = at;
+        go.transform.rotation = rotation;
+        if (body) go.AddComponent<uPRigidbody>();
+        return go.AddComponent<T>();
+    }
+
+    static uPBoxCollider Ground()
+    {
+        var ground = Make<uPBoxCollider>("ground", Vector3.zero);
+        ground.size = new Vector3(20, 1, 20);
+        return ground;
+    }
+
+    [Fact]
+    public void TriggerReportsEnterStayAndLeaveAsAColliderPassesThrough()
+    {
+        Engine.Reset();
+        var zone = Make<uPBoxCollider>("zone", Vector3.zero);
+        zone.isTrigger = true;
+        zone.sendTriggerStayEvents = true;
+        var events = new List<TriggerEvent>();
+        var ball = Make<uPSphereCollider>("ball", new Vector3(-3, 0, 0));
+        zone.OnTrigger += (other, e) => { if (other == ball && (events.Count == 0 || events[events.Count - 1] != e)) events.Add(e); };
+        for (int i = 0; i < 30; i++) { ball.uPTransform.position += new Vector3(0.25f, 0, 0); Engine.Step(); }
+        Assert.Equal(new[] { TriggerEvent.Enter, TriggerEvent.Stay, TriggerEvent.Leave }, events);
+    }
+
+    [Fact]
+    public void TriggersHonourTheLayerMatrixAndRecognitionMode()
+    {
+        Engine.Reset();
+        Physics.IgnoreLayerCollision(0, 20);
+        try
+        {
+            var seen = new List<string>();
+            foreach (RecognitionMode mode in new[] { RecognitionMode.Normal, RecognitionMode.Trigger })
+            {
+                var at = new Vector3((int)mode * 10, 0, 0);
+                var zone = Make<uPBoxCollider>("zone", at);
+                zone.isTrigger = true;
+                zone.recognitionMode = mode;
+                zone.OnTrigger += (other, e) => seen.Add(mode + " " + other.name);
+                Make<uPSphereCollider>("solid", at);
+                Make<uPSphereCollider>("trigger", at).isTrigger = true;
+                var ignored = new GameObject("ignored");
+                ignored.layer = 20;
+                ignored.transform.position = at;
+                ignored.AddComponent<uPSphereCollider>();
+            }
+            Play.Frames(3);
+            Assert.Equal(new[] { "Normal solid", "Trigger trigger" }, seen);
+        }
+        finally { Physics.IgnoreLayerCollision(0, 20, false); }
+    }
+
+    [Fact]
+    public void ElasticityBouncesAndFrictionRolls()
+    {
+        Engine.Reset();
+        Ground().physicsMaterial = new PhysicsMaterial { elasticity = 1, friction = 1 };
+        var bouncy = Make<uPSphereCollider>("bouncy", new Vector3(-5, 3, 0), true);
+        var dead = Make<uPSphereCollider>("dead", new Vector3(-3, 3, 0), true);
+        var rough = Make<uPSphereCollider>("rough", new Vector3(0, 1, 5), true);
+        var smooth = Make<uPSphereCollider>("smooth", new Vector3(0, 1, -5), true);
+        bouncy.radius = dead.radius = rough.radius = smooth.radius = 0.5f;
+        bouncy.physicsMaterial = new PhysicsMaterial { elasticity = 1 };
+        dead.physicsMaterial = new PhysicsMaterial();
+        rough.physicsMaterial = new PhysicsMaterial { friction = 1 };
+        smooth.physicsMaterial = new PhysicsMaterial();
+        rough.uPRigidbody.velocity = smooth.uPRigidbody.velocity = new Vector3(5, 0, 0);
+        Play.Frames(50);
+        Assert.True(bouncy.uPTransform.position.y > 2f);
+        Assert.InRange(dead.uPTransform.position.y, 0.95f, 1.02f);
+        // Friction turns the rough ball's slide into rolling at 5/7 of the speed.
+        Assert.InRange(rough.uPRigidbody.velocity.x, 3.4f, 3.8f);
+        Assert.True(smooth.uPRigidbody.velocity.x > 4.9f);
+    }
+
+    [Fact]
+    public void ContactsSeparateBodiesReportTheCollisionAndHoldThemOnTheGround()
+    {
+        Engine.Reset();
+        Ground();
+        var ball = Make<uPSphereCollider>("ball", new Vector3(-2, 1, 0), true);
+        ball.radius = 0.5f;
+        var box = Make<uPBoxCollider>("box", new Vector3(2, 1, 0), true);
+        ball.uPRigidbody.velocity = new Vector3(4, 0, 0);
+        box.uPRigidbody.velocity = new Vector3(-4, 0, 0);
+        CollisionResult hit = null;
+        ball.OnCollision += r => { if (r.target.collider == box) hit = r; };
+        Play.Frames(100);
+        Assert.NotNull(hit);
+        Assert.Same(ball, hit.source.collider);
+        Assert.True(hit.collisionData.contactNormal.x < -0.9f);
+        Assert.True(ball.uPRigidbody.velocity.x < 0 && box.uPRigidbody.velocity.x > 0);
+        Assert.InRange(ball.uPTransform.position.y, 0.95f, 1.02f);
+        Assert.InRange(box.uPTransform.position.y, 0.95f, 1.02f);
+    }
+
+    [Fact]
+    public void CapsulesAndCylindersTouchWhereTheyStand()
+    {
+        Engine.Reset();
+        Make<uPCapsuleCollider>("post", new Vector3(5, 1, 0));
+        var stacked = Make<uPCapsuleCollider>("stacked", new Vector3(5, 4, 0), true);
+        Make<uPSphereCollider>("knob", new Vector3(-5, 1, 8));
+        var onKnob = Make<uPCapsuleCollider>("onKnob", new Vector3(-5, 4, 8), true);
+        var lying = Quaternion.Euler(0, 0, 90);
+        Make<uPCylinderCollider>("log", new Vector3(-5, 1, 0), lying);
+        var onLog = Make<uPSphereCollider>("onLog", new Vector3(-5, 3, 0), true);
+        onLog.radius = 0.5f;
+        Make<uPCapsuleCollider>("beam", new Vector3(0, 1, 8), lying).height = 4;
+        var offBeam = Make<uPSphereCollider>("offBeam", new Vector3(1.8f, 3, 8), true);
+        offBeam.radius = 0.5f;
+        float nearest = 9;
+        for (int i = 0; i < 60; i++)
+        {
+            Engine.Step();
+            Vector3 p = offBeam.uPTransform.position;
+            nearest = Mathf.Min(nearest, (p - new Vector3(Mathf.Min(p.x, 1.5f), 1, 8)).magnitude);
+        }
+        Assert.InRange(stacked.uPTransform.position.y, 2.95f, 3.02f);
+        Assert.InRange(onKnob.uPTransform.position.y, 2.95f, 3.02f);
+        Assert.InRange(onLog.uPTransform.position.y, 1.95f, 2.02f);
+        Assert.True(nearest > 0.95f && offBeam.uPTransform.position.x > 2.5f);
+    }
+
+    static Mesh Cube()
+    {
+        var mesh = new Mesh();
+        var v = new List<Vector3>();
+        for (int i = 0; i < 24; i++) v.Add(new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f));
+        mesh.vertices = v.ToArray();
+        return mesh;
+    }
+
+    static Mesh Octahedron()
+    {
+        var mesh = new Mesh();
+        mesh.vertices = new[] { Vector3.up, Vector3.left, Vector3.back, Vector3.right, Vector3.forward, Vector3.down, Vector3.zero };
+        return mesh;
+    }
+
+    [Fact]
+    public void ConvexHullAndKDopCollidersCollideLikePrimitives()
+    {
+        Engine.Reset();
+        var dop = new GameObject("dop");
+        dop.transform.localScale = new Vector3(10, 0.5f, 10);
+        dop.AddComponent<MeshFilter>().sharedMesh = Octahedron();
+        dop.AddComponent<uPkDOPCollider>();
+        var hullObject = new GameObject("hull");
+        hullObject.transform.position = new Vector3(0.5f, 3, 0);
+        hullObject.AddComponent<MeshFilter>().sharedMesh = Cube();
+        hullObject.AddComponent<uPRigidbody>();
+        var hull = hullObject.AddComponent<uPConvexHullCollider>();
+        Assert.Equal(8, hull.convexHull.vertices.Length);
+        foreach (var corner in hull.convexHull.vertices) Assert.True((corner.normal - corner.position.normalized).magnitude < 1e-3f);
+        Play.Frames(150);
+        Assert.InRange(hull.uPTransform.position.y, 0.95f, 1.02f);
+    }
+
+    [Fact]
+    public void MovementDriftsObjectsOnTheWorkerThreadAndTheBalancerWritesThemBack()
+    {
+        Engine.Reset();
+        var go = new GameObject("mover");
+        go.AddComponent<uPSphereCollider>();
+        go.AddComponent<Movement>();
+        int mainThread = System.Threading.Thread.CurrentThread.ManagedThreadId, workerThread = mainThread;
+        uPLoadBalancer.GetLoadBalancer("Default").OnLoadBalance += () => workerThread = System.Threading.Thread.CurrentThread.ManagedThreadId;
+        var pose = go.GetComponent<uPTransform>();
+        Play.Until(() => pose.position.magnitude > 2.5f, 200);
+        Play.Until(() => go.transform.position == pose.position, 20);
+        Assert.NotEqual(mainThread, workerThread);
+    }
+
+    [Fact]
+    public void GrabPullsTheAnchorToThePointAndWorldPointPinsIt()
+    {
+        Engine.Reset();
+        var grabbed = Make<uPSphereCollider>("grabbed", Vector3.zero, true);
+        grabbed.uPRigidbody.useGravity = false;
+        var grab = new GameObject("grab").AddComponent<GrabConstraintHandler>();
+        grab.rigidbody = grabbed.uPRigidbody;
+        grab.worldPoint = new Vector3(3, 4, 0);
+        var pinned = Make<uPSphereCollider>("pinned", new Vector3(10, 0, 0), true);
+        var pin = new GameObject("pin").AddComponent<WorldPointConstraintHandler>();
+        pin.rigidbody = pinned.uPRigidbody;
+        pin.anchor = new Vector3(1, 1, 0);
+        pin.worldPoint = new Vector3(11, 1, 0);
+        float lowest = 0;
+        for (int i = 0; i < 100; i++)
+        {
+            Engine.Step();
+            lowest = Mathf.Min(lowest, pinned.uPTransform.position.y);
+            Assert.InRange((pinned.uPTransform.position - pin.worldPoint).magnitude, 1.404f, 1.424f);
+        }
+        Assert.True((grabbed.uPTransform.position - grab.worldPoint).magnitude < 0.05f);
+        Assert.True(lowest < -0.2f);
+    }
+
+    [Fact]
+    public void SimulationHostsItselfAgainAfterAReset()
+    {
+        for (int run = 0; run < 2; run++)
+        {
+            Engine.Reset();
+            var ball = Make<uPSphereCollider>("ball", new Vector3(0, 5, 0), true);
+            Play.Frames(10);
+            Assert.True(ball.uPTransform.position.y < 4.9f);
+            Assert.NotNull(GameObject.Find("uPSimulation"));
+            Assert.True(uPLoadBalancer.GetLoadBalancer("Default"));
+        }
+    }
+}
