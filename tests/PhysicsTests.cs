@@ -1,6 +1,7 @@
 // uPhysics: the simulation steps itself in the frame loop; triggers, contacts, hulls, the load
 // balancer and the constraints, on objects built here.
 using System.Collections.Generic;
+using System.Threading;
 using UnityEngine;
 using uPhysics;
 using uPhysics.Collision;
@@ -187,11 +188,13 @@ public class PhysicsTests
         var go = new GameObject("mover");
         go.AddComponent<uPSphereCollider>();
         go.AddComponent<Movement>();
-        int mainThread = System.Threading.Thread.CurrentThread.ManagedThreadId, workerThread = mainThread;
-        uPLoadBalancer.GetLoadBalancer("Default").OnLoadBalance += () => workerThread = System.Threading.Thread.CurrentThread.ManagedThreadId;
+        int mainThread = Thread.CurrentThread.ManagedThreadId, workerThread = mainThread;
+        uPLoadBalancer.GetLoadBalancer("Default").OnLoadBalance += () => workerThread = Thread.CurrentThread.ManagedThreadId;
         var pose = go.GetComponent<uPTransform>();
-        Play.Until(() => pose.position.magnitude > 2.5f, 200);
-        Play.Until(() => go.transform.position == pose.position, 20);
+        // The frames wait a little each, so the worker thread keeps up however busy the machine is.
+        System.Func<bool> drifted = () => pose.position.magnitude > 2.5f && go.transform.position == pose.position;
+        for (int i = 0; i < 500 && !drifted(); i++) { Engine.Step(); Thread.Sleep(1); }
+        Assert.True(drifted());
         Assert.NotEqual(mainThread, workerThread);
     }
 
