@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using uPhysics.Dynamics;
 using uPhysics.Dynamics.Constraints;
 using uPhysics.Math;
 
