@@ -299,6 +299,7 @@ namespace UnityEngine
         /// <summary>Sends a lifecycle message; returns what the method returned.</summary>
         internal static object Message(MonoBehaviour mb, string name)
         {
+            if (name == "OnGUI") GUILayout.Begin();
             MethodInfo m = Methods(mb.GetType(), name).FirstOrDefault(x => x.GetParameters().Length == 0);
             return m == null ? null : Call(mb, m, null);
         }
