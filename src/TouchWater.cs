@@ -1,4 +1,5 @@
 using UnityEngine;
+using IxdaRen.DynamicWaterSystem;
 
 /// <summary>
 /// 手指触摸水
