@@ -147,7 +147,7 @@ public class GameManager : MonoBehaviour {
 			break;
 		case TaskCategory.SpecifyPointWaTu:
 
-
+			InitSpecifyPointWaTu( taskData.m_num );
 			break;
 		case TaskCategory.WaTuHowMuch:
 

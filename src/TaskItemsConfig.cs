@@ -82,7 +82,7 @@ public class TaskItemsConfig {
 		m_taskConfigEN[1,2].Add("Move to the designated location.");					
 		m_taskConfigEN[1,3].Add("Move to the designated location.");			
 		m_taskConfigEN[1,4].Add("Move to the designated location.");					
-		m_taskConfigEN[1,5].Add("Excavate 0.5 cubic meters of clay,and put to the designated location.");					
+		m_taskConfigEN[1,5].Add("Excavate 0.25 cubic meters of clay,and put to the designated location.");					
 		m_taskConfigEN[1,6].Add("Move to the designated location.");					
 		m_taskConfigEN[1,7].Add("Move to the designated location.");					
 		m_taskConfigEN[1,8].Add("Move to the designated location.");				

@@ -8,6 +8,20 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public int cullingMask = -1;
 
+        /// <summary>The first enabled camera tagged "MainCamera".</summary>
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera"))
+                {
+                    Camera c = go.GetComponent<Camera>();
+                    if (c != null && c.enabled) return c;
+                }
+                return null;
+            }
+        }
+
         /// <summary>Viewport (0..1, 0..1) at distance z in front of the camera, in world space.</summary>
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {

@@ -18,6 +18,7 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Texture mainTexture;
+        public Vector2 mainTextureOffset;
     }
 
     public class Mesh : Object
