@@ -9,14 +9,6 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public int cullingMask = -1;
 
-        /// <summary>Viewport (0..1, 0..1) at distance z in front of the camera, in world space.</summary>
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            float h = 2f * position.z * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            float w = h * Screen.width / Screen.height;
-            return transform.position + transform.rotation * new Vector3((position.x - 0.5f) * w, (position.y - 0.5f) * h, position.z);
-        }
-
         /// <summary>The first enabled camera tagged "MainCamera".</summary>
         public static Camera main
         {
@@ -29,6 +21,14 @@ namespace UnityEngine
                 }
                 return null;
             }
+        }
+
+        /// <summary>Viewport (0..1, 0..1) at distance z in front of the camera, in world space.</summary>
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            float h = 2f * position.z * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float w = h * Screen.width / Screen.height;
+            return transform.position + transform.rotation * new Vector3((position.x - 0.5f) * w, (position.y - 0.5f) * h, position.z);
         }
 
         /// <summary>The ray from the near plane through a screen point (pixels, y from the bottom).</summary>
