@@ -13,12 +13,13 @@ public class AspNetSave : MonoBehaviour {
     {
         get
         {
-            // Unlike Location, this is not marked DontDestroyOnLoad. A scene load destroys it, and
-            // the next access builds a fresh one.
+            // Like Location, this is kept across scene loads, so a rank that arrives in a level
+            // still shows on the level board.
             if (AspNetSave._instance == null)
             {
                 GameObject _go = new GameObject("AspNetSave");
                 AspNetSave._instance = _go.AddComponent<AspNetSave>();
+                DontDestroyOnLoad(_go);
             }
             return AspNetSave._instance;
         }
@@ -185,5 +186,36 @@ public class AspNetSave : MonoBehaviour {
     public int getRankOfGame()
     {
         return m_RankOfGame;
+    }
+
+    /// <summary>
+    /// Sends a level's best score to our server under the player's id (asked for once, then
+    /// saved) and keeps the rank the server answers. A failed request changes nothing.
+    /// </summary>
+    public void postScoreOfLevel(int score, EPlayerType mode, int level)
+    {
+        if (userID == 0)
+        {
+            string language = GameConfig.m_gameLanguage == GameLanguage.EN ? "en" : "cn";
+            AspNetConnect.instance.GenerateUser(language, (request, response) =>
+            {
+                if (response == null || !response.IsSuccess) return;
+                JsonData user = JsonMapper.ToObject(response.DataAsText);
+                userID = (int)user["id"];
+                userName = (string)user["name"];
+                postScoreOfLevel(score, mode, level);
+            });
+            return;
+        }
+        string key = ((int)mode * 16 + level).ToString();
+        AspNetConnect.instance.UpdateScoreOfLevel(userID.ToString(), key, score.ToString(), (request, response) =>
+        {
+            if (response == null || !response.IsSuccess) return;
+            AspNetConnect.instance.RankOfLevel(userID.ToString(), key, (rankRequest, rankResponse) =>
+            {
+                if (rankResponse == null || !rankResponse.IsSuccess) return;
+                setRankOfLevel((int)JsonMapper.ToObject(rankResponse.DataAsText)["rank"], mode, level);
+            });
+        });
     }
 }

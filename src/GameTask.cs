@@ -425,6 +425,7 @@ public class GameTask : MonoSingleton<GameTask>
         //用网路请求自己的服务器
         AspNetSave.instance.setScore(m_rankScore, GameConfig.nPlayerType, GameConfig.nLevel);
         int tmpScore = AspNetSave.instance.getScoreOfLevel(GameConfig.nPlayerType, GameConfig.nLevel);
+        AspNetSave.instance.postScoreOfLevel(tmpScore, GameConfig.nPlayerType, GameConfig.nLevel);
     }
     /// <summary>
     /// Shows the finish panel with the first m_starNum stars lit. A star count outside 1-5 shows no

@@ -14,13 +14,19 @@ public class LeaderboardTests
 {
     static LeaderboardTests()
     {
-        if (Environment.GetEnvironmentVariable("LEADERBOARD_URL") != null) return;
+        if (Environment.GetEnvironmentVariable("LEADERBOARD_URL") == null)
+            Environment.SetEnvironmentVariable("LEADERBOARD_URL", StartServer());
+    }
+
+    /// <summary>A new, empty server on a free port; its address.</summary>
+    static string StartServer()
+    {
         var free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();
         int port = ((IPEndPoint)free.LocalEndpoint).Port;
         free.Stop();
         new Thread(new LeaderboardServer(port, null).Run) { IsBackground = true }.Start();
-        Environment.SetEnvironmentVariable("LEADERBOARD_URL", "http://127.0.0.1:" + port);
+        return "http://127.0.0.1:" + port;
     }
 
     /// <summary>Sends, then steps frames until the callback ran; it must run on this (the main) thread.</summary>
@@ -77,5 +83,37 @@ public class LeaderboardTests
         XQADFile.instance.createFile(AspNetConfig.adFolder, AspNetConfig.insertType, "<insert/>");
         Assert.True(XQADFile.instance.haveFile(AspNetConfig.adFolder, AspNetConfig.insertType));
         Assert.Equal("<insert/>", XQADFile.instance.loadFile(AspNetConfig.adFolder, AspNetConfig.insertType).text);
+    }
+
+    [Fact]
+    public void FinishingALevelPostsItsBestScoreAndTheBoardShowsTheRankUnlessTheServerIsDown()
+    {
+        string url = Environment.GetEnvironmentVariable("LEADERBOARD_URL");
+        try
+        {
+            foreach (bool up in new[] { true, false })
+            {
+                Environment.SetEnvironmentVariable("LEADERBOARD_URL", up ? StartServer() : "http://127.0.0.1:1");
+                LevelTests.ChooseFirstLevel();
+                if (up)
+                {
+                    // Another player already holds a better score on Normal level 1 (server level 0).
+                    string other = Json(Answer(cb => AspNetConnect.instance.GenerateUser("en", cb)))["id"].ToString();
+                    Json(Answer(cb => AspNetConnect.instance.UpdateScoreOfLevel(other, "0", "1000000", cb)));
+                }
+                LevelTests.Begin();
+                LevelTests.Drive(1);
+                Play.Until(() => GameUI_Finish.instance != null && GameUI_Finish.instance.m_finishMgr.activeSelf, 600);
+                for (int i = 0; i < 300 && up && AspNetSave.instance.getRankOfLevel(EPlayerType.Normal, 0) == int.MaxValue; i++) { Engine.Step(); Thread.Sleep(10); }
+                Play.Click(GameUI_Finish.instance.m_finishOK);
+                LevelTests.Reach("MainScene");
+                Play.Frames(2);
+                var level1 = (TaskButton)NGUI_Task.instance.m_middleTaskButtons[0];
+                Assert.Equal(up ? "Rank: 2" : "", level1.m_rank.GetComponent<UILabel>().text);
+                Assert.Equal(up, AspNetSave.instance.userID != 0);
+                Assert.True(AspNetSave.instance.getScoreOfLevel(EPlayerType.Normal, 0) > 0);
+            }
+        }
+        finally { Environment.SetEnvironmentVariable("LEADERBOARD_URL", url); }
     }
 }

@@ -7,7 +7,7 @@ using Xunit;
 public class LevelTests
 {
     /// <summary>Runs until the scene has loaded anew, through LoadingScene as every load goes.</summary>
-    static void Reach(string scene)
+    internal static void Reach(string scene)
     {
         Play.Until(() => Application.loadedLevelName == "LoadingScene", 5);
         Play.Until(() => Application.loadedLevelName == scene, 10);
@@ -22,7 +22,7 @@ public class LevelTests
     }
 
     /// <summary>From the title: Start, the first machine, its first level, as a player clicks them.</summary>
-    static void ChooseFirstLevel()
+    internal static void ChooseFirstLevel()
     {
         Play.ToMain();
         Play.Click(NGUI_CoverPanel.instance.m_startBtn);
@@ -32,7 +32,7 @@ public class LevelTests
     }
 
     /// <summary>After the camera's walk: closes the help (if it opens) and the task board (if it opens).</summary>
-    static void Begin()
+    internal static void Begin()
     {
         Play.Until(() => NGUI_GameState.m_gameState == NGUI_EGameState.Help || NGUI_GameState.m_gameState == NGUI_EGameState.TaskBoard, 200);
         if (NGUI_GameState.m_gameState == NGUI_EGameState.Help) Play.Click(GameUI_Help.instance.m_return);
@@ -40,7 +40,7 @@ public class LevelTests
     }
 
     /// <summary>Both tracks at the same input, as the drive levers give it.</summary>
-    static void Drive(float input)
+    internal static void Drive(float input)
     {
         var controller = Object.FindObjectOfType<ExcavatorController>();
         controller.SetLeftTrack(input);
