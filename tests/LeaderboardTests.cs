@@ -1,8 +1,6 @@
 // The leaderboard client (AspNetConnect, XQADNet through the BestHTTP stand-in) against the server
-// stand-in: the one LEADERBOARD_URL names (.ci/run starts it), else one started here. And XQADFile.
+// stand-in that LEADERBOARD_URL names (see Play). And XQADFile.
 using System;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using BestHTTP;
 using LitJson;
@@ -12,23 +10,6 @@ using Xunit;
 
 public class LeaderboardTests
 {
-    static LeaderboardTests()
-    {
-        if (Environment.GetEnvironmentVariable("LEADERBOARD_URL") == null)
-            Environment.SetEnvironmentVariable("LEADERBOARD_URL", StartServer());
-    }
-
-    /// <summary>A new, empty server on a free port; its address.</summary>
-    static string StartServer()
-    {
-        var free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        int port = ((IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
-        new Thread(new LeaderboardServer(port, null).Run) { IsBackground = true }.Start();
-        return "http://127.0.0.1:" + port;
-    }
-
     /// <summary>Sends, then steps frames until the callback ran; it must run on this (the main) thread.</summary>
     static HTTPResponse Answer(Action<OnRequestFinishedDelegate> send)
     {
@@ -93,7 +74,7 @@ public class LeaderboardTests
         {
             foreach (bool up in new[] { true, false })
             {
-                Environment.SetEnvironmentVariable("LEADERBOARD_URL", up ? StartServer() : "http://127.0.0.1:1");
+                Environment.SetEnvironmentVariable("LEADERBOARD_URL", up ? Play.StartServer() : "http://127.0.0.1:1");
                 LevelTests.ChooseFirstLevel();
                 if (up)
                 {

@@ -2,8 +2,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +14,25 @@ using Xunit;
 
 static class Play
 {
+    /// <summary>The game talks to a leaderboard server on this machine: the one LEADERBOARD_URL
+    /// names (.ci/run starts it), else one started here.</summary>
+    static Play()
+    {
+        if (Environment.GetEnvironmentVariable("LEADERBOARD_URL") == null)
+            Environment.SetEnvironmentVariable("LEADERBOARD_URL", StartServer());
+    }
+
+    /// <summary>A new, empty server stand-in on a free port; its address.</summary>
+    public static string StartServer()
+    {
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        new Thread(new LeaderboardServer(port, null).Run) { IsBackground = true }.Start();
+        return "http://127.0.0.1:" + port;
+    }
+
     /// <summary>Fresh saves in a new folder, then the host's start.</summary>
     public static void Boot()
     {
