@@ -8,9 +8,10 @@ using UnityEngine;
 public static partial class Scenes
 {
     /// <summary>Per task key (type * 16 + level): T a target to drive to, C a truck to fill with a
-    /// box, P a pool of floaters to clear, W a hidden water source under a pool that rises, - none
-    /// (the task is judged by other means).</summary>
-    const string TaskObjects = "T-TTCCTT-TTTPWTT" + "TTTTT-TTTPTTWTTT";
+    /// box (standing until it is full), D the same truck, which drives in when the player comes near,
+    /// P a pool of floaters to clear, W a hidden water source under a pool that rises, G the girl
+    /// whose hat is to be knocked off, - none (the task is judged by other means).</summary>
+    const string TaskObjects = "T-TTCDTT-TTTPWTG" + "TTTTT-TTTPTTWTTT";
 
     static readonly Vector3 Goal = new Vector3(30, 0, 0);
 
@@ -63,11 +64,19 @@ public static partial class Scenes
                 Box("Target", new Vector3(0, 1, 0), new Vector3(4, 2, 4), null, true);
                 break;
             case 'C':
-                Add("Truck").transform.position = Goal;
+            case 'D':
+                Truck(task == 'C' ? Goal : Goal - new Vector3(0, 0, 40));
                 Add("Truck/Bed", typeof(AICarFillInBox)).transform.localPosition = new Vector3(0, 1.5f, 0);
                 Box("Truck/Bed", Vector3.zero, new Vector3(3, 1, 2), null, true);
                 Add("Box", typeof(Rigidbody)).transform.position = new Vector3(20, 0.5f, 6);
                 Box("Box", Vector3.zero, Vector3.one, "TaskProps", false);
+                if (task == 'C') break;
+                Add("BeginAiCar", typeof(BeginAiCarTrigger)).transform.position = new Vector3(10, 0, 0);
+                Box("BeginAiCar", new Vector3(0, 1, 0), new Vector3(2, 2, 20), null, true);
+                Get<BeginAiCarTrigger>("BeginAiCar").aiCarController = Get<AICarController>("Truck");
+                break;
+            case 'G':
+                Walker();
                 break;
             case 'P':
             case 'W':
@@ -94,6 +103,81 @@ public static partial class Scenes
                 Get<ParticleEmitter>("Fountain").emit = false;
                 Box("Fountain", new Vector3(0, 1, 0), new Vector3(3, 2, 3), null, true);
                 break;
+        }
+    }
+
+    /// <summary>The truck, an AI car facing +Z from its start (four wheels, three sensors ahead, the
+    /// sensor cube in front), and its route "AICar_WayPoints": a stop of 2 s to its front left, then
+    /// 40 ahead.</summary>
+    static void Truck(Vector3 start)
+    {
+        Add("Truck", typeof(Rigidbody), typeof(AICarEngine), typeof(AICarSensors), typeof(AICarController)).transform.position = start;
+        Box("Truck", new Vector3(0, 1.5f, 0), new Vector3(2.5f, 2, 6), "AICar", false);
+        var engine = Get<AICarEngine>("Truck");
+        var wheels = new WheelCollider[4];
+        var meshes = new Transform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            // Each wheel's mesh turns on a pivot of its own (AICarEngine steers the front ones' pivots).
+            string name = "Truck/Wheel" + i;
+            Add(name).transform.localPosition = new Vector3(i % 2 == 0 ? -1.2f : 1.2f, 0.5f, i < 2 ? 2 : -2);
+            wheels[i] = Add(name + "/Collider", typeof(WheelCollider)).GetComponent<WheelCollider>();
+            meshes[i] = Add(name + "/Mesh").transform;
+        }
+        engine.wFL = wheels[0]; engine.wFR = wheels[1]; engine.wRL = wheels[2]; engine.wRR = wheels[3];
+        engine.wheelFL = meshes[0]; engine.wheelFR = meshes[1]; engine.wheelRL = meshes[2]; engine.wheelRR = meshes[3];
+        var sensors = Get<AICarSensors>("Truck");
+        sensors.sensor_Left = Add("Truck/SensorLeft").transform;
+        sensors.sensor_Left.localPosition = new Vector3(-1, 1, 3.2f);
+        sensors.sensor_Center = Add("Truck/SensorCenter").transform;
+        sensors.sensor_Center.localPosition = new Vector3(0, 1, 3.2f);
+        sensors.sensor_Right = Add("Truck/SensorRight").transform;
+        sensors.sensor_Right.localPosition = new Vector3(1, 1, 3.2f);
+        Add("Truck/CubeSensor", typeof(AICubeSensor)).transform.localPosition = new Vector3(0, 1.2f, 4.5f);
+        Box("Truck/CubeSensor", Vector3.zero, new Vector3(2.5f, 2, 3), null, true);
+
+        Get<AICarController>("Truck").wayPointsRoot = Add("AICar_WayPoints").transform;
+        Vector3[] route = { new Vector3(-6, 0, 20), new Vector3(0, 0, 40) };
+        for (int i = 0; i < route.Length; i++)
+        {
+            string point = "AICar_WayPoints/" + i;
+            Add(point, typeof(AIWayPoint)).transform.position = start + route[i];
+            Box(point, new Vector3(0, 1, 0), new Vector3(6, 2, 6), null, true);
+        }
+        Get<AIWayPoint>("AICar_WayPoints/0").aiCarWaitTime = 2;
+        Get<AIWayPoint>("AICar_WayPoints/1").aiCarMaxSpeed = 10;
+    }
+
+    /// <summary>The girl (on the AICar layer, so that the points of "AI_WayPoints" steer her) who walks
+    /// toward three points ahead, the hat on her head (a body of its own, held until knocked off), and
+    /// the blank clip of her win state with the event GameWin at its end.</summary>
+    static void Walker()
+    {
+        GameObject girl = Add("Girl", typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator), typeof(AIPersonController));
+        girl.layer = LayerMask.NameToLayer("AICar");
+        girl.transform.position = Goal + new Vector3(0, 0, -10);
+        girl.GetComponent<Rigidbody>().isKinematic = true;
+        var body = girl.GetComponent<CapsuleCollider>();
+        body.center = new Vector3(0, 0.8f, 0);
+        body.radius = 0.3f;
+        body.height = 1.6f;
+        girl.GetComponent<Animator>().AddClip("isWin", 2, "GameWin");
+        Add("Girl/Show").transform.localPosition = new Vector3(0, 1, 3);
+        GameObject hat = Add("Girl/maozi", typeof(Rigidbody), typeof(MaoziCollider));
+        hat.transform.localPosition = new Vector3(0, 1.75f, 0);
+        hat.GetComponent<Rigidbody>().isKinematic = true;
+        hat.GetComponent<Rigidbody>().useGravity = false;
+        Box("Girl/maozi", Vector3.zero, new Vector3(0.5f, 0.2f, 0.5f), null, false);
+        var person = Get<AIPersonController>("Girl");
+        person.maozi = hat.transform;
+        person.wayPointsRoot = Add("AI_WayPoints").transform;
+        Vector3[] route = { new Vector3(0, 0, -4), new Vector3(4, 0, 2), new Vector3(0, 0, 8) };
+        for (int i = 0; i < route.Length; i++)
+        {
+            string point = "AI_WayPoints/" + i;
+            Add(point, typeof(AIPersonWayPoint)).transform.position = Goal + route[i];
+            Get<AIPersonWayPoint>(point).speed = 1;
+            Box(point, new Vector3(0, 1, 0), new Vector3(1, 2, 1), null, true);
         }
     }
 

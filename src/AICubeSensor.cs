@@ -15,7 +15,7 @@ public class AICubeSensor : MonoBehaviour {
 	void OnTriggerStay(Collider collider){
 		if (collider.gameObject.layer != LayerMask.NameToLayer ("Ground")
 			&& collider.gameObject.layer != LayerMask.NameToLayer ("Terrain")
-			&& collider.gameObject.layer != LayerMask.NameToLayer ("Defualt")
+			&& collider.gameObject.layer != LayerMask.NameToLayer ("Default")
 			&& collider.gameObject.layer != LayerMask.NameToLayer ("IsTrigger")) {
 			
 			IsTriggeredSomeThing = true;

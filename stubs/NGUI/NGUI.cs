@@ -56,7 +56,7 @@ public static class NGUITools
     }
 
     /// <summary>A one-shot sound; nothing is heard.</summary>
-    public static void PlaySound(AudioClip clip, float volume, float pitch) { }
+    public static void PlaySound(AudioClip clip, float volume, float pitch = 1f) { }
 
     public static AudioClip GetAudioClip(string path) { return Resources.Load<AudioClip>(path); }
 
