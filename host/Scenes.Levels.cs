@@ -8,9 +8,9 @@ using UnityEngine;
 public static partial class Scenes
 {
     /// <summary>Per task key (type * 16 + level): T a target to drive to, C a truck to fill with a
-    /// box, P a pool of floaters to clear, W a hidden water source under a pool that rises, - none
-    /// (the task is judged by other means).</summary>
-    const string TaskObjects = "T-TTCCTT-TTTPWTT" + "TTTTT-TTTPTTWTTT";
+    /// box or soil, P a pool of floaters to clear, W a hidden water source under a pool that rises,
+    /// H a heap to put soil on, - none (the task is judged by other means).</summary>
+    const string TaskObjects = "T-TTCCTT-TTTPWTT" + "TTTTTHTTTPTTWTTT";
 
     static readonly Vector3 Goal = new Vector3(30, 0, 0);
 
@@ -43,6 +43,7 @@ public static partial class Scenes
         Get<GroundSound>("Ground").GroundMusic = new[] { new AudioClip() };
         Controllers();
         Excavator(excavator);
+        DigSite();
 
         Add("ResetPoints", typeof(ResetPointManager));
         for (int i = 0; i < 2; i++)
@@ -63,11 +64,18 @@ public static partial class Scenes
                 Box("Target", new Vector3(0, 1, 0), new Vector3(4, 2, 4), null, true);
                 break;
             case 'C':
-                Add("Truck").transform.position = Goal;
+                // Right of the machine, where the cab swings the bucket a quarter turn from the dig.
+                Add("Truck").transform.position = new Vector3(0, 0, -7);
                 Add("Truck/Bed", typeof(AICarFillInBox)).transform.localPosition = new Vector3(0, 1.5f, 0);
                 Box("Truck/Bed", Vector3.zero, new Vector3(3, 1, 2), null, true);
                 Add("Box", typeof(Rigidbody)).transform.position = new Vector3(20, 0.5f, 6);
                 Box("Box", Vector3.zero, Vector3.one, "TaskProps", false);
+                TruckTakesSoil();
+                break;
+            case 'H':
+                // Left of the machine, where the cab swings the bucket a quarter turn from the dig.
+                Add("Heap", typeof(SoilHeapUp)).transform.position = new Vector3(0, 0, 7);
+                Box("Heap", new Vector3(0, 0.5f, 0), new Vector3(2, 1, 2), "Soil", false);
                 break;
             case 'P':
             case 'W':
@@ -97,6 +105,21 @@ public static partial class Scenes
         }
     }
 
+    /// <summary>The soil ahead of the machine, where it digs: a terrain 32 m square from 3 m ahead,
+    /// 8 m deep, its surface level with the ground.</summary>
+    static void DigSite()
+    {
+        var data = new TerrainData { heightmapResolution = 257, size = new Vector3(32, 16, 32) };
+        var heights = new float[257, 257];
+        for (int i = 0; i < heights.Length; i++) heights[i / 257, i % 257] = 0.5f;
+        data.SetHeights(0, 0, heights);
+        GameObject terrain = Add("Terrain", typeof(Terrain), typeof(TerrainCollider), typeof(terrainData), typeof(TerrainTrigger));
+        terrain.tag = "Terrain";
+        terrain.layer = LayerMask.NameToLayer("Terrain");
+        terrain.transform.position = new Vector3(3, -8, -16);
+        Get<Terrain>("Terrain").terrainData = Get<TerrainCollider>("Terrain").terrainData = data;
+    }
+
     /// <summary>A box collider on the object at the path, on the named layer (if any).</summary>
     static void Box(string path, Vector3 center, Vector3 size, string layer, bool trigger)
     {
@@ -108,7 +131,9 @@ public static partial class Scenes
     }
 
     /// <summary>The player's machine: the body turns on axis0/car_body_NULL, the arm's joints are
-    /// axis1..axis3, the two tracks touch the ground and the body sits above it.</summary>
+    /// axis1..axis3 (boom 4 m, stick 3 m, level and ahead at first), the bucket (arm3) has its teeth
+    /// a metre from its joint and its pouring soil "silt"; the two tracks touch the ground and the
+    /// body sits above it.</summary>
     static void Excavator(string name)
     {
         string B = name + "/axis0/car_body_NULL/", A = B + "axis1/arm1/axis2/arm2/axis3/";
@@ -125,10 +150,18 @@ public static partial class Scenes
         move.leftTrack = Track(name + "/LeftTrack", 1.2f);
         move.rightTrack = Track(name + "/RightTrack", -1.2f);
         var controller = Get<ExcavatorController>(name);
-        controller.Body_Null = Add(B).transform;
+        controller.Body_Null = Add(B.TrimEnd('/')).transform;
         controller.Axis1 = Add(B + "axis1").transform;
+        controller.Axis1.localPosition = new Vector3(1.5f, 2, 0);
         controller.Axis2 = Add(B + "axis1/arm1/axis2").transform;
-        controller.Axis3 = Add(A).transform;
+        controller.Axis2.localPosition = new Vector3(4, 0, 0);
+        controller.Axis3 = Add(A.TrimEnd('/')).transform;
+        controller.Axis3.localPosition = new Vector3(3, 0, 0);
+        Add(A + "arm3/Tooth", typeof(ToothTrigger)).transform.localPosition = new Vector3(1, 0, 0);
+        Box(A + "arm3/Tooth", Vector3.zero, new Vector3(0.2f, 0.2f, 1.2f), "arm3", true);
+        Add(A + "arm3/silt", typeof(ParticleSystem), typeof(SiltParticle));
+        Get<SiltParticle>(A + "arm3/silt").dustStormParticle = Add(A + "arm3/silt/DustStorm", typeof(ParticleEmitter));
+        BucketPours(A + "arm3");
         var camera = Get<FollowCamera>("FollowCamera");
         camera.excavatorController = controller;
         camera.target_body = Add(B + "BodyTarget").transform;
@@ -137,6 +170,11 @@ public static partial class Scenes
         camera.CarInCameraPos = Add(B + "driverroom/CarInCameraPos").transform;
     }
 
+    /// <summary>The bucket's DirectionDetection, and the truck's AITrunkCarriage (Scenes.Dump.cs):
+    /// they build once AICarController, which AITrunkCarriage starts, is in.</summary>
+    static partial void BucketPours(string bucket);
+    static partial void TruckTakesSoil();
+
     static TrackRotate Track(string path, float side)
     {
         Add(path, typeof(TrackRotate), typeof(MeshRenderer)).transform.localPosition = new Vector3(0, 0.5f, side);
@@ -144,18 +182,21 @@ public static partial class Scenes
         return Get<TrackRotate>(path);
     }
 
-    /// <summary>The on-screen controls under "Controllers" (FollowCamera finds them there).</summary>
+    /// <summary>The on-screen controls under "Controllers" (FollowCamera finds them there), each
+    /// sending UIInputController the message its callMethods or messageString names: the track
+    /// levers at the bottom corners, the boom, stick and bucket levers on the right, the swing
+    /// buttons on the left.</summary>
     static void Controllers()
     {
         Add("Controllers", typeof(UIInputController));
-        Add("Controllers/Arms1Controller", typeof(HandDrag));
-        Add("Controllers/Arms2Controller", typeof(HandDrag));
-        Add("Controllers/Arms3Controller", typeof(HandDrag));
-        Add("Controllers/MoveController_Double", typeof(HandDrag), typeof(HandDrag));
-        Add("Controllers/LeftRotateButton", typeof(RotateButton));
-        Add("Controllers/RightRotateButton", typeof(RotateButton));
-        Get<RotateButton>("Controllers/LeftRotateButton").SendToObject = Add("Controllers").transform;
-        Get<RotateButton>("Controllers/RightRotateButton").SendToObject = Add("Controllers").transform;
+        Lever(Add("Controllers/Arms1Controller", typeof(HandDrag)).GetComponent<HandDrag>(), 1.4f, true, "Arms1");
+        Lever(Add("Controllers/Arms2Controller", typeof(HandDrag)).GetComponent<HandDrag>(), 0.9f, true, "Arms2");
+        Lever(Add("Controllers/Arms3Controller", typeof(HandDrag)).GetComponent<HandDrag>(), 0.4f, true, "Arms3");
+        HandDrag[] tracks = Add("Controllers/MoveController_Double", typeof(HandDrag), typeof(HandDrag)).GetComponents<HandDrag>();
+        Lever(tracks[0], 0.4f, false, "LeftTrack");
+        Lever(tracks[1], 0.4f, true, "RightTrack");
+        SwingButton(Add("Controllers/LeftRotateButton", typeof(RotateButton)).GetComponent<RotateButton>(), 0.3f, "RotateLeft");
+        SwingButton(Add("Controllers/RightRotateButton", typeof(RotateButton)).GetComponent<RotateButton>(), 0.8f, "RotateRight");
         var camera = Get<FollowCamera>("FollowCamera");
         camera.handDrag1 = Get<HandDrag>("Controllers/Arms1Controller");
         camera.handDrag2 = Get<HandDrag>("Controllers/Arms2Controller");
@@ -164,6 +205,29 @@ public static partial class Scenes
         camera.moveTrack2 = Add("Controllers/MoveController_Double").GetComponents<HandDrag>()[1];
         camera.leftButton = Get<RotateButton>("Controllers/LeftRotateButton");
         camera.rightButton = Get<RotateButton>("Controllers/RightRotateButton");
+    }
+
+    /// <summary>A lever (HandDrag) with blank textures: its centre x inches from the left edge (or
+    /// the right one), an inch above the bottom, a quarter inch wide.</summary>
+    static void Lever(HandDrag lever, float x, bool fromRight, string message)
+    {
+        lever.pointx = x;
+        lever.pointy = 1;
+        lever.width = 0.25f;
+        lever.isLeftBegin = fromRight;
+        lever.normalTexture = lever.dragTexture = new Texture2D(64, 32);
+        lever.bgTexture_normal = lever.bgTexture_Drag = new Texture2D(32, 128);
+        lever.callMethods = message;
+    }
+
+    static void SwingButton(RotateButton button, float x, string message)
+    {
+        button.pointx = x;
+        button.pointy = 0.5f;
+        button.width = 0.4f;
+        button.normalTexture = button.touchTexture = new Texture2D(64, 64);
+        button.SendToObject = Add("Controllers").transform;
+        button.messageString = message;
     }
 
     /// <summary>The level's NGUI pages, each a component on "UI Root/Camera/Page" that shows and hides

@@ -35,6 +35,7 @@ public class ExcavatorTrackMove : ExcavatorMove {
     }
 
     void Start () {
+        base.Start();
     }
 
     void Update () {
@@ -50,6 +51,8 @@ public class ExcavatorTrackMove : ExcavatorMove {
         }
 
         excavatorMove ( rightTrackInput , leftTrackInput );
+
+        base.Update();
     }
 
     void excavatorMove( float rightInput , float leftInput )

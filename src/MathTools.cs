@@ -22,14 +22,14 @@ public static class MathTools
 	}
 
 	/// <summary>
-	/// Wraps the angle by whole turns into [min, max] where it can, then clamps it; e.g. 350 in
-	/// (-180, 180) gives -10, and -35 in (0, 360) gives 325.
+	/// Wraps the angle by whole turns into [min, max] where it can, else gives the nearer limit;
+	/// e.g. 350 in (-180, 180) gives -10, -35 in (0, 360) gives 325, and 41 in (-35, 40) gives 40.
 	/// </summary>
 	public static float ClampAngle(float angle, float min, float max)
 	{
-		while (angle < min) angle += 360f;
-		while (angle > max) angle -= 360f;
-		return Mathf.Clamp(angle, min, max);
+		angle = min + Mathf.Repeat(angle - min, 360f);
+		if (angle <= max) return angle;
+		return angle - max < min + 360f - angle ? max : min;
 	}
 
 	public static bool EqualValues(Vector3 a, Vector3 b, float tolerance)

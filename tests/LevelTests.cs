@@ -14,7 +14,7 @@ public class LevelTests
     }
 
     /// <summary>Loads the level as the level board does, then plays its opening through to play.</summary>
-    static void Enter(EPlayerType type, int level)
+    internal static void Enter(EPlayerType type, int level)
     {
         GameScene.LoadLevel(type, level);
         Reach("level" + ((int)type * 16 + level + 1).ToString("D2"));

@@ -5,5 +5,6 @@ namespace UnityEngine
     public class ParticleEmitter : Component
     {
         public bool emit = true;
+        public void ClearParticles() { }
     }
 }

@@ -1,0 +1,170 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Driving and digging, played in the host's level scenes by touches fed to Input as a
+/// player's fingers give them.</summary>
+public partial class DrivingTests
+{
+    static T Find<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
+    static Transform Machine() { return GameObject.FindGameObjectWithTag("Player").transform; }
+    static ExcavatorController Controller() { return Machine().GetComponent<ExcavatorController>(); }
+    /// <summary>The progress the task board shows for the level's first task.</summary>
+    static string Progress() { return ((GameObject)GameUI_TaskBoard.instance.m_arrTaskItem[0]).GetComponent<GameUI_TaskItem>().m_percent.GetComponent<UILabel>().text; }
+
+    /// <summary>From the title into the level of the machine (as its mode button sets it), to play.</summary>
+    static void Enter(EPlayerType type, int level)
+    {
+        Play.ToMain();
+        GameConfig.nPlayerType = type;
+        LevelTests.Enter(type, level);
+    }
+
+    /// <summary>A finger put on each lever's handle (finger 0 on the first), then moved up by dy
+    /// pixels (down if negative); they hold there until lifted.</summary>
+    static void Push(float dy, params HandDrag[] levers)
+    {
+        for (int step = 0; step < 2; step++)
+        {
+            for (int i = 0; i < levers.Length; i++)
+                Input.SetTouch(i, new Vector2(levers[i].dragRect.center.x, Screen.height - levers[i].dragRect.center.y + step * dy));
+            Engine.Step();
+        }
+    }
+
+    static void Lift(int finger)
+    {
+        Input.EndTouch(finger);
+        Play.Frames(20);
+    }
+
+    /// <summary>A finger moved right: 10 pixels to start the swipe, then 100.</summary>
+    static void Swipe()
+    {
+        foreach (float x in new float[] { 600, 610, 710 })
+        {
+            Input.SetTouch(0, new Vector2(x, 400));
+            Engine.Step();
+        }
+        Lift(0);
+    }
+
+    /// <summary>The HUD's mode button, to dig or to move.</summary>
+    static void Mode() { Play.Click(GameUI_MainUI.instance.m_modeBtn); }
+
+    [Fact]
+    public void TrackLeversDriveAndTurnTheMachineWithTrackAnimationSoundAndDistance()
+    {
+        Enter(EPlayerType.Normal, 0);
+        HandDrag[] tracks = GameObject.Find("Controllers/MoveController_Double").GetComponents<HandDrag>();
+        var move = Machine().GetComponent<ExcavatorTrackMove>();
+        float distance = GameSave.instance.mGameData.nMoveDistance;
+        Push(160, tracks);
+        Play.Frames(50);
+        Assert.InRange(Machine().position.x, 5, 6);
+        Assert.Equal(0, Machine().eulerAngles.y, 3);
+        Assert.Equal(TrackGear.Forward, move.leftTrack.trackGear);
+        Assert.Equal(TrackGear.Forward, move.rightTrack.trackGear);
+        Assert.True(SoundController.Instance.CanPlayerExcavatorOnMove);
+        Assert.Equal(distance + Machine().position.x, GameSave.instance.mGameData.nMoveDistance, 3);
+
+        // The left track alone turns the machine to the right, at 15 degrees a second.
+        Lift(1);
+        float yaw = Machine().eulerAngles.y;
+        Play.Frames(50);
+        Assert.Equal(yaw + 15, Machine().eulerAngles.y, 3);
+        Lift(0);
+        Assert.False(SoundController.Instance.CanPlayerExcavatorOnMove);
+        Assert.Equal(TrackGear.Null, move.leftTrack.trackGear);
+    }
+
+    [Fact]
+    public void ToDigTheSwingButtonsTurnTheCabAndTheArmLeversTurnTheirJointsWithinTheirLimits()
+    {
+        Enter(EPlayerType.Normal, 0);
+        Mode();
+        Assert.Null(GameObject.Find("Controllers/MoveController_Double"));
+        var controller = Controller();
+        RotateButton left = Find<RotateButton>("Controllers/LeftRotateButton");
+        Input.SetTouch(0, new Vector2(left.DrawRect.center.x, Screen.height - left.DrawRect.center.y));
+        Play.Frames(51);
+        Lift(0);
+        Assert.Equal(340, controller.Body_Null.localEulerAngles.y, 1);
+
+        // Held up, the boom rises at 30 degrees a second to its 40, with its sound; held down, the
+        // stick stops at its -40, kept as 320.
+        Push(160, Find<HandDrag>("Controllers/Arms1Controller"));
+        Play.Frames(24);
+        Assert.Equal(15, controller.Axis1.localEulerAngles.z, 1);
+        Assert.Equal(1, SoundController.Instance.HandUpDownVolume);
+        Play.Frames(100);
+        Assert.Equal(40, controller.Axis1.localEulerAngles.z, 1);
+        Lift(0);
+        Assert.Equal(0, SoundController.Instance.HandUpDownVolume);
+        Push(-160, Find<HandDrag>("Controllers/Arms2Controller"));
+        Play.Frames(150);
+        Assert.Equal(320, controller.Axis2.localEulerAngles.z, 1);
+        Lift(0);
+    }
+
+    [Fact]
+    public void SwipeOrbitsAndPinchZoomsInPlayOnlyAndTheCameraButtonGoesIntoTheCab()
+    {
+        Enter(EPlayerType.Normal, 0);
+        var camera = Object.FindObjectOfType<FollowCamera>();
+        // A swipe 100 pixels right turns the orbit 30 degrees.
+        Swipe();
+        Assert.Equal(30, camera.x);
+
+        // Two fingers moved 100 pixels apart in a frame zoom in by 2 (deltaTime times the change).
+        Input.SetTouch(0, new Vector2(500, 400));
+        Input.SetTouch(1, new Vector2(700, 400));
+        Engine.Step();
+        Input.SetTouch(0, new Vector2(450, 400));
+        Input.SetTouch(1, new Vector2(750, 400));
+        Engine.Step();
+        Lift(0);
+        Lift(1);
+        Assert.Equal(13, camera.distance, 3);
+
+        // Paused, a swipe does nothing.
+        Play.Click(GameUI_MainUI.instance.m_pause);
+        Swipe();
+        Assert.Equal(30, camera.x);
+        Play.Click(GameUI_Pause.instance.m_pauseContinueBtn);
+
+        Play.Click(GameUI_MainUI.instance.m_cameraSwitch);
+        Play.Until(() => camera.cameraMode == FollowCamera.CAMERAMODE.Excavator_INNER, 300);
+        Assert.Same(Machine().Find("axis0/car_body_NULL/driverroom/CarInCameraPos"), camera.transform.parent);
+    }
+
+    [Fact]
+    public void TeethInTheTerrainDigItIntoTheBucketUpToItsLoadAndReportTheSoilDug()
+    {
+        Enter(EPlayerType.Normal, 1);
+        Mode();
+        Transform teeth = Object.FindObjectOfType<ToothTrigger>().transform;
+        TerrainData ground = Object.FindObjectOfType<Terrain>().terrainData;
+        var load = Object.FindObjectOfType<terrainData>();
+        // The boom lowered: the teeth reach the ground at about -14.5 degrees.
+        Push(-160, Find<HandDrag>("Controllers/Arms1Controller"));
+        Play.Until(() => ToothTrigger.isTrigger, 100);
+        Play.Frames(10);
+        Assert.Equal(125, load.soilAmount);
+        // A sample stands for 1/8 m by 1/8 m of ground, 16 m high: 250 litres.
+        float dug = 0;
+        foreach (float h in ground.GetHeights(0, 0, 257, 257)) dug += (0.5f - h) * 250;
+        Assert.Equal(125, dug, 1);
+        Assert.True(teeth.position.y < 0);
+        Assert.Equal(0.125f, GameSave.instance.waTuAmount, 4);
+        Assert.Equal("(25%)", Progress());
+
+        // The machine stays while its teeth are in the ground.
+        Lift(0);
+        Mode();
+        Push(160, GameObject.Find("Controllers/MoveController_Double").GetComponents<HandDrag>());
+        Play.Frames(20);
+        Assert.Equal(Vector3.zero, Machine().position);
+        Lift(0);
+        Lift(1);
+    }
+}
