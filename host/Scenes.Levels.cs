@@ -3,6 +3,7 @@
 // ground, the player's excavator with the child paths the scripts find, "FollowCamera", the
 // on-screen "Controllers", the "Waypoint System", the checkpoints, and the objects the level's task
 // needs. The excavator starts at the origin facing +X, the task's place is 30 ahead.
+using IxdaRen.DynamicWaterSystem;
 using UnityEngine;
 
 public static partial class Scenes
@@ -91,6 +92,10 @@ public static partial class Scenes
             case 'W':
                 Add("Pool").transform.position = Goal + new Vector3(0, task == 'W' ? -3 : 0, 10);
                 Box("Pool/Water", new Vector3(0, 0.5f, 0), new Vector3(8, 1, 8), "DynamicWaterPlaneCollider", true);
+                GameObject surface = Add("Pool/Surface", typeof(MeshFilter), typeof(DynamicWater));
+                surface.tag = "DynamicWater";
+                surface.transform.localPosition = new Vector3(0, 1, 0);
+                surface.GetComponent<DynamicWater>().Size = new Vector2(8, 8);
                 if (task == 'P')
                 {
                     Add("Pool", typeof(FloatingObjects));
@@ -247,6 +252,9 @@ public static partial class Scenes
         Add(A + "arm3/silt", typeof(ParticleSystem), typeof(SiltParticle));
         Get<SiltParticle>(A + "arm3/silt").dustStormParticle = Add(A + "arm3/silt/DustStorm", typeof(ParticleEmitter));
         Add(A + "arm3", typeof(DirectionDetection)).GetComponent<DirectionDetection>().siltParticle = Get<SiltParticle>(A + "arm3/silt");
+        Add(A + "arm3/TouchWater", typeof(TouchWater)).transform.localPosition = new Vector3(0.5f, 0, 0);
+        Box(A + "arm3/TouchWater", Vector3.zero, new Vector3(0.6f, 0.6f, 1.2f), "arm3", true);
+        Get<TouchWater>(A + "arm3/TouchWater").droppingWater = Add(A + "arm3/DroppingWater", typeof(ParticleSystem), typeof(DroppingWater)).GetComponent<DroppingWater>();
         var camera = Get<FollowCamera>("FollowCamera");
         camera.excavatorController = controller;
         camera.target_body = Add(B + "BodyTarget").transform;

@@ -165,7 +165,6 @@ public class LevelTests
     {
         Play.ToMain();
         Enter(EPlayerType.Normal, 0);
-        XQSystem.instance.Policy = XQSystem.ADPolicy.GG2;
         UnityPlayerActivity.calls.Clear();
         Crash();
         var crash = GameUI_Collider.instance;

@@ -116,4 +116,30 @@ public class TrafficTests
         Assert.Equal(NGUI_EGameState.Fail, NGUI_GameState.m_gameState);
         Assert.False(animator.GetBool("isWin"));
     }
+
+    [Fact]
+    public void BucketInThePoolSplashesItsWaterAndStopsTheDripsOutOfItStartsThemAndTheBodyInItCrashes()
+    {
+        Play.ToMain();
+        LevelTests.Enter(EPlayerType.Normal, 12);
+        Transform pool = GameObject.Find("Pool").transform, touch = GameObject.Find("TouchWater").transform;
+        ParticleSystem drips = Object.FindObjectOfType<DroppingWater>().GetComponent<ParticleSystem>();
+        Vector3[] water = GameObject.FindGameObjectWithTag("DynamicWater").GetComponent<MeshFilter>().sharedMesh.vertices;
+        var controller = Object.FindObjectOfType<ExcavatorController>();
+        // The pool under the bucket, its water a metre below; the boom goes down into it.
+        pool.position = touch.position - new Vector3(0, 2, 0);
+        drips.Play();
+        Play.Frames(2);
+        Assert.DoesNotContain(water, v => v.y != 0);
+        float boom = 0;
+        Play.Until(() => { controller.SetArms1(boom -= 0.5f); return !drips.isPlaying; }, 40);
+        Play.Frames(2);
+        Assert.Contains(water, v => v.y < 0);
+        Play.Until(() => { controller.SetArms1(boom += 0.5f); return drips.isPlaying; }, 40);
+        // The machine's body in the water is a crash.
+        pool.position = Machine().position;
+        Play.Frames(2);
+        Assert.Equal(NGUI_EGameState.Collider, NGUI_GameState.m_gameState);
+        Assert.True(GameUI_Collider.instance.m_colliderMgr.activeSelf);
+    }
 }

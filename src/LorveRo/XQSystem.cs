@@ -22,7 +22,9 @@ namespace LorveRo
 			GG4,
 		}
 
-		public ADPolicy Policy = ADPolicy.GG1;
+		// Nothing sets the policy; GG2 shows interstitials every 30 s and lets the crash screen
+		// offer its revive (Normal and GG1 keep it hidden).
+		public ADPolicy Policy = ADPolicy.GG2;
 		public bool isAllVedio = true;
 
 		static XQSystem _instance = null;

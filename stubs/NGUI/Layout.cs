@@ -56,3 +56,7 @@ public class UICenterOnChild : MonoBehaviour
 public class SpringPanel : MonoBehaviour
 {
 }
+
+public class UIScrollBar : MonoBehaviour
+{
+}

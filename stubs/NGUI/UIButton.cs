@@ -15,6 +15,10 @@ public class UIButton : MonoBehaviour
     }
 }
 
+public class UIImageButton : MonoBehaviour
+{
+}
+
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
