@@ -49,7 +49,7 @@ public static partial class Scenes
             for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
                     if (f.GetValue(mb) is object v && !(v is UnityEngine.Object o && !o)) continue;
                     object blank = Blank(f.FieldType, f.Name, go, depth);
                     if (blank != null) f.SetValue(mb, blank);

@@ -126,7 +126,7 @@ namespace UnityEngine
                 if (t == typeof(Behaviour) || t == typeof(MonoBehaviour)) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (!stub && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (!Serialized(f.FieldType)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
