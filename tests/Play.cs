@@ -59,6 +59,8 @@ static class Play
                     if (!f.IsLiteral && !f.IsInitOnly) s_statics.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
             }
         }
+        // The old process's objects go first, while the statics they use still stand.
+        Engine.Reset();
         foreach (var s in s_statics) s.Key.SetValue(null, s.Value);
         Scenes.Boot();
     }
