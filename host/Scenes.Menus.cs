@@ -159,10 +159,12 @@ public static partial class Scenes
         task.m_middleTaskPrefab = level.gameObject;
 
         task.m_miniBuyPromptMgr = Add(M + "MiniBuy");
+        task.m_miniBuyPromptMgr.SetActive(false);
         task.m_miniBuyPromptOK = Btn(M + "MiniBuy/OK");
         task.m_miniBuyPromptCancel = Btn(M + "MiniBuy/Cancel");
         task.m_miniBuyPromptClose = Btn(M + "MiniBuy/Close");
         task.m_buyPromptMgr = Add(M + "BuyPrompt");
+        task.m_buyPromptMgr.SetActive(false);
         task.m_buyPromptBg = Sprite(M + "BuyPrompt/Bg");
         task.m_buyPromptBuy = Btn(M + "BuyPrompt/Buy");
         task.m_buypromptCancel = Btn(M + "BuyPrompt/Cancel");

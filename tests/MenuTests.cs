@@ -59,6 +59,7 @@ public class MenuTests
         Play.Click(NGUI_CoverPanel.instance.m_startBtn);
         Assert.True(task.m_mgr.activeSelf && task.m_modeBoardMgr.activeSelf);
         Assert.Equal(2, task.m_modeButtons.Count);
+        Assert.False(task.m_miniBuyPromptMgr.activeInHierarchy || task.m_buyPromptMgr.activeInHierarchy);
 
         UnityPlayerActivity.calls.Clear();
         Play.Click(((Mode)task.m_modeButtons[0]).m_excavatorBtn);
@@ -126,6 +127,23 @@ public class MenuTests
         Transform camera = garage.m_3dCamera.transform;
         Assert.Same(models[1].transform, EasyTouchMyInput.instance.m_target);
         Assert.True(Vector3.Angle(camera.forward, models[1].transform.position - camera.position) < 0.1f);
+
+        // A swipe across turns the camera around the machine, still looking at it; picking a
+        // machine puts it back in front.
+        Vector3 front = camera.position;
+        Input.SetTouch(0, new Vector2(300, 300));
+        Play.Frames(1);
+        Input.SetTouch(0, new Vector2(310, 300));
+        Play.Frames(1);
+        Input.SetTouch(0, new Vector2(410, 300));
+        Play.Frames(1);
+        Input.EndTouch(0);
+        Play.Frames(2);
+        Vector3 machine = models[1].transform.position;
+        Assert.True(Vector3.Distance(machine + Quaternion.AngleAxis(30, Vector3.up) * (front - machine), camera.position) < 0.001f);
+        Assert.True(Vector3.Angle(camera.forward, machine - camera.position) < 0.1f);
+        Play.Click(((Excavator)garage.m_arrExcavator[0]).gameObject);
+        Assert.Equal(models[0].transform.position + EasyTouchMyInput.instance.m_cameraOffset, camera.position);
 
         Play.Click(garage.m_dibuGoldBuy);
         Assert.True(GoldShop.instance.m_mgr.activeSelf);
