@@ -59,7 +59,8 @@ public class MenuTests
         Play.Click(NGUI_CoverPanel.instance.m_startBtn);
         Assert.True(task.m_mgr.activeSelf && task.m_modeBoardMgr.activeSelf);
         Assert.Equal(2, task.m_modeButtons.Count);
-        Assert.False(task.m_miniBuyPromptMgr.activeInHierarchy || task.m_buyPromptMgr.activeInHierarchy);
+        Assert.False(task.m_miniBuyPromptMgr.activeInHierarchy);
+        Assert.False(task.m_buyPromptMgr.activeInHierarchy);
 
         UnityPlayerActivity.calls.Clear();
         Play.Click(((Mode)task.m_modeButtons[0]).m_excavatorBtn);
