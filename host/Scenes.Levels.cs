@@ -11,9 +11,10 @@ public static partial class Scenes
     /// <summary>Per task key (type * 16 + level): T a target to drive to, C a truck to fill with a
     /// box or soil (standing beside the machine until it is full), D the same truck, which drives in
     /// when the player comes near, P a pool of floaters to clear, W a hidden water source under a
-    /// pool that rises, G the girl whose hat is to be knocked off, H a heap to put soil on, - none
+    /// pool that rises, F two pools either side of the dig with a hidden water source low in the
+    /// ground between them, G the girl whose hat is to be knocked off, H a heap to put soil on, - none
     /// (the task is judged by other means).</summary>
-    const string TaskObjects = "T-TTCDTT-TTTPWTG" + "TTTTTHTTTPTTWTTT";
+    const string TaskObjects = "T-TTCDTTFTTTPWTG" + "TTTTTHTTTPTTWTTT";
 
     static readonly Vector3 Goal = new Vector3(30, 0, 0);
 
@@ -90,12 +91,7 @@ public static partial class Scenes
                 break;
             case 'P':
             case 'W':
-                Add("Pool").transform.position = Goal + new Vector3(0, task == 'W' ? -3 : 0, 10);
-                Box("Pool/Water", new Vector3(0, 0.5f, 0), new Vector3(8, 1, 8), "DynamicWaterPlaneCollider", true);
-                GameObject surface = Add("Pool/Surface", typeof(MeshFilter), typeof(DynamicWater));
-                surface.tag = "DynamicWater";
-                surface.transform.localPosition = new Vector3(0, 1, 0);
-                surface.GetComponent<DynamicWater>().Size = new Vector2(8, 8);
+                Pool("Pool", Goal + new Vector3(0, task == 'W' ? -3 : 0, 10));
                 if (task == 'P')
                 {
                     Add("Pool", typeof(FloatingObjects));
@@ -113,11 +109,37 @@ public static partial class Scenes
                 rise.pathName = "PoolRise";
                 rise.nodes.Add(Get<Transform>("Pool").position);
                 rise.nodes.Add(Get<Transform>("Pool").position + new Vector3(0, 3, 0));
-                Add("Fountain", typeof(WaterFountain), typeof(ParticleEmitter)).transform.position = Goal;
-                Get<ParticleEmitter>("Fountain").emit = false;
-                Box("Fountain", new Vector3(0, 1, 0), new Vector3(3, 2, 3), null, true);
+                Fountain(Goal);
+                break;
+            case 'F':
+                // Sunk level with the ground either side of where the bucket digs; the water 0.5 m
+                // down between them.
+                Pool("Pool1", new Vector3(9, -1, -7));
+                Pool("Pool2", new Vector3(9, -1, 7));
+                Fountain(new Vector3(9.25f, -2.5f, 0));
+                waypoint.transform.position = Get<Transform>("Fountain").position;
                 break;
         }
+    }
+
+    /// <summary>A pool at the position: its water (a trigger 1 m deep, 8 m square) and the DynamicWater
+    /// surface over it.</summary>
+    static void Pool(string name, Vector3 position)
+    {
+        Add(name).transform.position = position;
+        Box(name + "/Water", new Vector3(0, 0.5f, 0), new Vector3(8, 1, 8), "DynamicWaterPlaneCollider", true);
+        GameObject surface = Add(name + "/Surface", typeof(MeshFilter), typeof(DynamicWater));
+        surface.tag = "DynamicWater";
+        surface.transform.localPosition = new Vector3(0, 1, 0);
+        surface.GetComponent<DynamicWater>().Size = new Vector2(8, 8);
+    }
+
+    /// <summary>The hidden water source: its emitter off, its trigger 2 m high above the position.</summary>
+    static void Fountain(Vector3 position)
+    {
+        Add("Fountain", typeof(WaterFountain), typeof(ParticleEmitter)).transform.position = position;
+        Get<ParticleEmitter>("Fountain").emit = false;
+        Box("Fountain", new Vector3(0, 1, 0), new Vector3(3, 2, 3), null, true);
     }
 
     /// <summary>The truck, an AI car facing +Z from its start (four wheels, three sensors ahead, the

@@ -171,6 +171,19 @@ public class DrivingTests
 
     static terrainData Load() { return UnityEngine.Object.FindObjectOfType<terrainData>(); }
 
+    [Fact]
+    public void DiggingBetweenTheTwoPoolsDownToTheHiddenWaterShowsItPassesLevel9AndOpensLevel10()
+    {
+        Enter(EPlayerType.Normal, 8);
+        Mode();
+        ParticleEmitter water = UnityEngine.Object.FindObjectOfType<WaterFountain>().GetComponent<ParticleEmitter>();
+        Hold("Arms1Controller", -160, () => water.emit);
+        Assert.Equal(125, Load().soilAmount);
+        Assert.Equal(GameSave.ELevelState.Pass, GameSave.instance.GetLevelState(EPlayerType.Normal, 8));
+        Assert.Equal(GameSave.ELevelState.Unlock, GameSave.instance.GetLevelState(EPlayerType.Normal, 9));
+        Play.Until(() => GameUI_Finish.instance.m_finishMgr.activeSelf, 400);
+    }
+
     /// <summary>A finger on the lever, moved by dy, until the condition holds; then lifted.</summary>
     static void Hold(string lever, float dy, Func<bool> until)
     {
