@@ -124,11 +124,18 @@ public class UIInputController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A lever shows at rest, as it starts, not springing back from where a finger held it when hidden.
+    /// </summary>
     void ShowControls()
     {
         foreach (Transform control in transform)
         {
             control.gameObject.SetActive((control.name == "MoveController_Double") == (controlState == ControlState.MOVE));
+            foreach (HandDrag lever in control.GetComponents<HandDrag>())
+            {
+                lever.SetRect(lever.pointx, lever.pointy, lever.width);
+            }
         }
     }
 

@@ -22,7 +22,7 @@ public class DrivingTests
 
     /// <summary>A finger put on each lever's handle (finger 0 on the first), then moved up by dy
     /// pixels (down if negative); they hold there until lifted.</summary>
-    static void Push(float dy, params HandDrag[] levers)
+    internal static void Push(float dy, params HandDrag[] levers)
     {
         for (int step = 0; step < 2; step++)
         {
@@ -32,7 +32,7 @@ public class DrivingTests
         }
     }
 
-    static void Lift(int finger)
+    internal static void Lift(int finger)
     {
         Input.EndTouch(finger);
         Play.Frames(20);

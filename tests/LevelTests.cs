@@ -149,15 +149,16 @@ public class LevelTests
         Assert.Equal(NGUI_EGameState.Cruise, State());
     }
 
-    /// <summary>Drives into a rock ahead of the second checkpoint until the crash, then lets go.</summary>
+    /// <summary>Drives on the track levers into a rock ahead of the second checkpoint until the crash,
+    /// then lets go.</summary>
     static void Crash()
     {
         if (!GameObject.Find("Rock")) new GameObject("Rock").AddComponent<BoxCollider>().size = new Vector3(2, 3, 6);
         GameObject.Find("Rock").transform.position = new Vector3(22, 1.5f, 0);
-        Drive(1);
+        DrivingTests.Push(160, GameObject.Find("Controllers/MoveController_Double").GetComponents<HandDrag>());
         Play.Until(() => State() == NGUI_EGameState.Collider, 300);
-        var move = Machine().GetComponent<ExcavatorMove>();
-        move.LeftTrackInput = move.RightTrackInput = 0;
+        DrivingTests.Lift(0);
+        DrivingTests.Lift(1);
     }
 
     [Fact]
@@ -175,6 +176,8 @@ public class LevelTests
         Assert.Equal(NGUI_EGameState.InGame, State());
         Assert.Equal(1, Time.timeScale);
         Assert.True(GameUI_MainUI.instance.m_mainUIMgr.activeSelf);
+        // The levers show at rest: with no finger down the machine stays.
+        Play.Frames(30);
         Assert.Equal(new Vector3(15, 0, 0), Machine().position);
 
         // Unanswered, the countdown ends in the fail screen; Yes replays the level.
