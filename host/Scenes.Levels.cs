@@ -243,9 +243,9 @@ public static partial class Scenes
     }
 
     /// <summary>The player's machine: the body turns on axis0/car_body_NULL, the arm's joints are
-    /// axis1..axis3 (boom 4 m, stick 3 m, level and ahead at first), the bucket (arm3) has its teeth
-    /// a metre from its joint and its pouring soil "silt"; the two tracks touch the ground and the
-    /// body sits above it.</summary>
+    /// axis1..axis3 (boom 4 m, stick 3 m, level and ahead at first), the bucket (arm3, solid from its
+    /// joint to its edge) has its teeth a metre from its joint and its pouring soil "silt"; the two
+    /// tracks touch the ground and the body sits above it.</summary>
     static void Excavator(string name)
     {
         string B = name + "/axis0/car_body_NULL/", A = B + "axis1/arm1/axis2/arm2/axis3/";
@@ -269,6 +269,7 @@ public static partial class Scenes
         controller.Axis2.localPosition = new Vector3(4, 0, 0);
         controller.Axis3 = Add(A.TrimEnd('/')).transform;
         controller.Axis3.localPosition = new Vector3(3, 0, 0);
+        Box(A + "arm3", new Vector3(0.5f, 0, 0), new Vector3(1, 0.6f, 1.2f), "arm3", false);
         Add(A + "arm3/Tooth", typeof(ToothTrigger)).transform.localPosition = new Vector3(1, 0, 0);
         Box(A + "arm3/Tooth", Vector3.zero, new Vector3(0.2f, 0.2f, 1.2f), "arm3", true);
         Add(A + "arm3/silt", typeof(ParticleSystem), typeof(SiltParticle));

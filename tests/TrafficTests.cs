@@ -80,14 +80,12 @@ public class TrafficTests
         Play.Frames(2);
         Assert.Equal(0, animator.GetFloat("Speed"));
 
-        // The bucket knocks the hat off, it falls beside her: 3 s on her win plays, and at its end
-        // (2 s) the task completes and the level passes.
-        var bucket = new GameObject("Bucket");
-        bucket.transform.parent = Machine();
-        bucket.transform.position = hat.position;
-        bucket.AddComponent<BoxCollider>().size = Vector3.one * 0.2f;
-        Play.Frames(2);
-        Assert.Null(hat.parent);
+        // The bucket, swung left at the hat from 9 m beside her, knocks it off; it falls beside her:
+        // 3 s on her win plays, and at its end (2 s) the task completes and the level passes.
+        var controller = Object.FindObjectOfType<ExcavatorController>();
+        Machine().position = girl.position - new Vector3(0, 0, 9);
+        Play.Until(() => { controller.BodyRotate(-1); return hat.parent == null; }, 300);
+        Assert.False(animator.GetBool("isDead"));
         hat.position = girl.position + new Vector3(1, 0.05f, 0);
         Play.Frames(155);
         Assert.True(animator.GetBool("isWin"));
