@@ -22,7 +22,7 @@ public class DrivingTests
 
     /// <summary>A finger put on each lever's handle (finger 0 on the first), then moved up by dy
     /// pixels (down if negative); they hold there until lifted.</summary>
-    static void Push(float dy, params HandDrag[] levers)
+    internal static void Push(float dy, params HandDrag[] levers)
     {
         for (int step = 0; step < 2; step++)
         {
@@ -32,7 +32,7 @@ public class DrivingTests
         }
     }
 
-    static void Lift(int finger)
+    internal static void Lift(int finger)
     {
         Input.EndTouch(finger);
         Play.Frames(20);
@@ -170,6 +170,19 @@ public class DrivingTests
     }
 
     static terrainData Load() { return UnityEngine.Object.FindObjectOfType<terrainData>(); }
+
+    [Fact]
+    public void DiggingBetweenTheTwoPoolsDownToTheHiddenWaterShowsItPassesLevel9AndOpensLevel10()
+    {
+        Enter(EPlayerType.Normal, 8);
+        Mode();
+        ParticleEmitter water = UnityEngine.Object.FindObjectOfType<WaterFountain>().GetComponent<ParticleEmitter>();
+        Hold("Arms1Controller", -160, () => water.emit);
+        Assert.Equal(125, Load().soilAmount);
+        Assert.Equal(GameSave.ELevelState.Pass, GameSave.instance.GetLevelState(EPlayerType.Normal, 8));
+        Assert.Equal(GameSave.ELevelState.Unlock, GameSave.instance.GetLevelState(EPlayerType.Normal, 9));
+        Play.Until(() => GameUI_Finish.instance.m_finishMgr.activeSelf, 400);
+    }
 
     /// <summary>A finger on the lever, moved by dy, until the condition holds; then lifted.</summary>
     static void Hold(string lever, float dy, Func<bool> until)
