@@ -5,6 +5,7 @@ using System.Threading;
 using UnityEngine;
 using uPhysics;
 using uPhysics.Collision;
+using uPhysics.Convex;
 using uPhysics.Dynamics;
 using uPhysics.Dynamics.Constraints;
 using Xunit;
@@ -160,6 +161,40 @@ public class PhysicsTests
         var mesh = new Mesh();
         mesh.vertices = new[] { Vector3.up, Vector3.left, Vector3.back, Vector3.right, Vector3.forward, Vector3.down, Vector3.zero };
         return mesh;
+    }
+
+    /// <summary>A decomposition of boxes of the given size, one at each offset.</summary>
+    static uPConvexDecompositionCollider Decomposition(Vector3 at, Vector3 size, params Vector3[] offsets)
+    {
+        var go = new GameObject("decomposition");
+        go.SetActive(false);
+        go.transform.position = at;
+        var col = go.AddComponent<uPConvexDecompositionCollider>();
+        var hulls = new List<uPCollisionMesh>();
+        foreach (var offset in offsets)
+        {
+            var hull = uPCollisionMesh.Create();
+            foreach (var corner in Cube().vertices) hull.AddVertex(offset + Vector3.Scale(corner, size));
+            hulls.Add(hull.ComputeConvexHull());
+        }
+        col.convexHulls = hulls.ToArray();
+        go.SetActive(true);
+        return col;
+    }
+
+    [Fact]
+    public void ADecompositionAwayFromTheOriginMeetsAProbeAroundIt()
+    {
+        Engine.Reset();
+        var at = new Vector3(10, 0, 11.2f);
+        Decomposition(at, Vector3.one, Vector3.left, Vector3.right);
+        var probe = Make<uPBoxCollider>("probe", at);
+        probe.isTrigger = true;
+        probe.size = new Vector3(4, 2, 2);
+        bool entered = false;
+        probe.OnTrigger += (other, e) => entered |= e == TriggerEvent.Enter;
+        Play.Frames(3);
+        Assert.True(entered);
     }
 
     [Fact]

@@ -191,17 +191,18 @@ namespace uPhysics.Shapes
 		}
 
 		/// <summary>
-		/// Only children are moved; this shape's own transformation stays as it was, yet
-		/// UpdateBounds reads it.
+		/// Moves this shape, whose transformation UpdateBounds reads, and its children.
 		/// </summary>
 		public override void SetTransformation( ref Transformation t )
 		{
+			base.SetTransformation( ref t );
 			foreach( ConvexHullShape child in _shapes )
 				child.SetTransformation( ref t );
 		}
 
 		public override void SetPosition( Vector3 position )
 		{
+			base.SetPosition( position );
 			foreach( ConvexHullShape child in _shapes )
 				child.SetPosition( position );
 		}
