@@ -147,6 +147,20 @@ public class PhysicsTests
         Assert.True(nearest > 0.95f && offBeam.uPTransform.position.x > 2.5f);
     }
 
+    [Fact]
+    public void ABallDroppedOffTheAxisRestsOnAFlatCylinder()
+    {
+        Engine.Reset();
+        var disc = Make<uPCylinderCollider>("disc", Vector3.zero);
+        disc.radius = 1.5f;
+        disc.height = 0.4f;
+        var ball = Make<uPSphereCollider>("ball", new Vector3(1, 2, 0), true);
+        ball.radius = 0.5f;
+        Play.Frames(60);
+        // The disc's top (0.2) plus the ball's radius.
+        Assert.InRange(ball.uPTransform.position.y, 0.65f, 0.72f);
+    }
+
     static Mesh Cube()
     {
         var mesh = new Mesh();

@@ -116,7 +116,7 @@ namespace uPhysics.Shapes
 		
 		public override void UpdateBounds(uPBounds bounds)
 		{
-			var extentOffset = this.height * 0.5f; 
+			var extentOffset = Mathf.Sqrt(this.height * this.height * 0.25f + this.sqrRadius);
 			bounds.UpdateBounds(this._transformation.position, this.transformedLocalCenter, extentOffset, Vector3.one * extentOffset);
 		}
 		
