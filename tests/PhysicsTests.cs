@@ -212,6 +212,17 @@ public class PhysicsTests
     }
 
     [Fact]
+    public void ABallRestsOnADecompositionFloor()
+    {
+        Engine.Reset();
+        Decomposition(Vector3.zero, new Vector3(4, 1, 4), new Vector3(-2, 0, 0), new Vector3(2, 0, 0));
+        var ball = Make<uPSphereCollider>("ball", new Vector3(1, 3, 0), true);
+        ball.radius = 0.5f;
+        Play.Frames(60);
+        Assert.InRange(ball.uPTransform.position.y, 0.95f, 1.02f);
+    }
+
+    [Fact]
     public void ConvexHullAndKDopCollidersCollideLikePrimitives()
     {
         Engine.Reset();

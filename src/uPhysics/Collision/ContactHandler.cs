@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using uPhysics.Dynamics.Constraints;
 using uPhysics.Math;
+using uPhysics.Shapes;
 
 namespace uPhysics.Collision
 {
@@ -46,7 +47,19 @@ namespace uPhysics.Collision
                 bodyA = bodyB; bodyB = null;
             }
 
-            ContactData data = NarrowphaseDispatcher.Overlap(colA.shape, colB.shape);
+            // A decomposition meets the other shape with each of its hulls.
+            foreach (CollisionShape partA in Parts(colA.shape))
+                foreach (CollisionShape partB in Parts(colB.shape))
+                    Touch(colA, bodyA, colB, bodyB, NarrowphaseDispatcher.Overlap(partA, partB));
+        }
+
+        static IEnumerable<CollisionShape> Parts(CollisionShape shape)
+        {
+            return shape as Composition ?? (IEnumerable<CollisionShape>)new[] { shape };
+        }
+
+        void Touch(uPCollider colA, uPRigidbody bodyA, uPCollider colB, uPRigidbody bodyB, ContactData data)
+        {
             if (data == null)
                 return;
 
