@@ -120,6 +120,18 @@ public class PhysicsTests
     }
 
     [Fact]
+    public void ABoxDroppedOnABoxFloorComesToRest()
+    {
+        Engine.Reset();
+        Ground();
+        var box = Make<uPBoxCollider>("box", new Vector3(0, 2, 0), true);
+        Play.Frames(100);
+        // The ground's top (0.5) plus half the box (0.5).
+        Assert.InRange(box.uPTransform.position.y, 0.998f, 1.002f);
+        Assert.True(box.uPRigidbody.velocity.magnitude < 1e-3f);
+    }
+
+    [Fact]
     public void CapsulesAndCylindersTouchWhereTheyStand()
     {
         Engine.Reset();

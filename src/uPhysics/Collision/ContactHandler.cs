@@ -17,6 +17,10 @@ namespace uPhysics.Collision
         readonly List<CollisionResult> _results = new List<CollisionResult>();
         readonly Stack<ContactConstraint> _pairPool = new Stack<ContactConstraint>();
         readonly Stack<SingleContactConstraint> _singlePool = new Stack<SingleContactConstraint>();
+        /// <summary>
+        /// Each touching pair keeps its constraint, and the points it gathers, while it touches.
+        /// </summary>
+        readonly Dictionary<KeyValuePair<uPCollider, uPCollider>, ContactConstraint> _pairs = new Dictionary<KeyValuePair<uPCollider, uPCollider>, ContactConstraint>();
 
         public void ValidatePair(IBroadphaseEntity a, IBroadphaseEntity b)
         {
@@ -68,8 +72,11 @@ namespace uPhysics.Collision
             if (data.normal.Dot(colA.shape.center - colB.shape.center) < 0f)
                 data = new ContactData(data.contactB, data.contactA, -data.normal);
 
+            KeyValuePair<uPCollider, uPCollider> key = new KeyValuePair<uPCollider, uPCollider>(colA, colB);
             ContactConstraint contact;
-            if (bodyB == null)
+            if (_pairs.TryGetValue(key, out contact))
+                contact.AddContact(data);
+            else if (bodyB == null)
             {
                 SingleContactConstraint single = _singlePool.Count > 0 ? _singlePool.Pop() : new SingleContactConstraint();
                 single.BuildContact(data, colA.shape, colB.shape, bodyA);
@@ -80,7 +87,9 @@ namespace uPhysics.Collision
                 contact = _pairPool.Count > 0 ? _pairPool.Pop() : new ContactConstraint();
                 contact.BuildContact(data, colA.shape, colB.shape, bodyA, bodyB);
             }
-            _constraints.Add(contact);
+            _pairs[key] = contact;
+            if (!_constraints.Contains(contact))
+                _constraints.Add(contact);
 
             Vector3 pointA = colA.shape.center + data.contactA, pointB = colB.shape.center + data.contactB;
             float depth = data.normal.Dot(pointB - pointA);
@@ -101,12 +110,15 @@ namespace uPhysics.Collision
         }
 
         /// <summary>
-        /// Recycles this step's contacts and fires the collision events.
+        /// Recycles the contacts of pairs that no longer touch and fires the collision events.
         /// </summary>
         internal void Flush()
         {
-            foreach (Constraint c in _constraints)
+            foreach (ContactConstraint c in new List<ContactConstraint>(_pairs.Values))
             {
+                if (_constraints.Contains(c))
+                    continue;
+                _pairs.Remove(new KeyValuePair<uPCollider, uPCollider>(c.colliderA, c.colliderB));
                 c.Recycle();
                 if (c is SingleContactConstraint)
                     _singlePool.Push((SingleContactConstraint)c);

@@ -125,17 +125,19 @@ namespace uPhysics.Dynamics.Constraints
 		}
 		
 		/// <summary>
-		/// Keeps the newest four points. At four, the oldest is dropped before the new one is
-		/// added, so _count stays 4.
+		/// Keeps the newest four points. A held point within 2 cm of the new one gives way to it;
+		/// otherwise, at four, the oldest is dropped before the new one is added, so _count stays 4.
 		/// </summary>
 		public void AddContact(uPhysics.Collision.ContactData contact)
 		{
+			_count -= _points.RemoveAll(p => (p.offsetA - contact.contactA).sqrMagnitude < 4e-4f);
 			if (_count == 4)
 				_points.RemoveAt(0);
 			else
 				_count++;
 			
 			_points.Add(new ContactPoint(contact.contactA, contact.contactB, contact.normal));
+			Hold(_points[_count - 1]);
 			
 			// The shared normal is rebuilt from the sum of all point normals.
 			_normal = Vector3.zero;
@@ -166,6 +168,16 @@ namespace uPhysics.Dynamics.Constraints
 			
 			_points.Add(point);
 			_count++;
+			Hold(point);
+		}
+		
+		/// <summary>
+		/// Keeps the point's offsets in the shapes' own axes as well.
+		/// </summary>
+		protected void Hold(ContactPoint point)
+		{
+			point.localA = _colliderA.shape.rotation.Inverse() * point.offsetA;
+			point.localB = _colliderB.shape.rotation.Inverse() * point.offsetB;
 		}
 		
 		public override void PreProcess(float deltaTime)
@@ -182,6 +194,10 @@ namespace uPhysics.Dynamics.Constraints
 			for (int i = 0; i < _count; i++)
 			{
 				ContactPoint point = _points[i];
+				// A point kept from earlier steps turns with its shapes and takes their present depth.
+				point.offsetA = _colliderA.shape.rotation * point.localA;
+				point.offsetB = _colliderB.shape.rotation * point.localB;
+				point.depth = _normal.Dot((_colliderB.shape.center + point.offsetB) - (_colliderA.shape.center + point.offsetA));
 				point.bodyOffsetA = GetTransformedPoint(point.offsetA, _rigidbodyA, _colliderA);
 				point.bodyOffsetB = GetTransformedPoint(point.offsetB, _rigidbodyB, _colliderB);
 				

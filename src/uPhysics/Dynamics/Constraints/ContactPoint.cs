@@ -13,6 +13,11 @@ namespace uPhysics.Dynamics.Constraints
 		public Vector3 bodyOffsetA;
 		public Vector3 bodyOffsetB;
 		public Vector3 normal;
+		/// <summary>
+		/// offsetA and offsetB in the shapes' own axes, so that a point kept over steps turns with them.
+		/// </summary>
+		public Vector3 localA;
+		public Vector3 localB;
 		public float depth;
 		
 		public float normalMass;
