@@ -279,20 +279,22 @@ public class PhysicsTests
         var grab = new GameObject("grab").AddComponent<GrabConstraintHandler>();
         grab.rigidbody = grabbed.uPRigidbody;
         grab.worldPoint = new Vector3(3, 4, 0);
+        // A bob on an anchor 2 m from its centre, level with it, swings down and holds the distance.
         var pinned = Make<uPSphereCollider>("pinned", new Vector3(10, 0, 0), true);
+        pinned.radius = 0.25f;
         var pin = new GameObject("pin").AddComponent<WorldPointConstraintHandler>();
         pin.rigidbody = pinned.uPRigidbody;
-        pin.anchor = new Vector3(1, 1, 0);
-        pin.worldPoint = new Vector3(11, 1, 0);
+        pin.anchor = new Vector3(2, 0, 0);
+        pin.worldPoint = new Vector3(12, 0, 0);
         float lowest = 0;
         for (int i = 0; i < 100; i++)
         {
             Engine.Step();
             lowest = Mathf.Min(lowest, pinned.uPTransform.position.y);
-            Assert.InRange((pinned.uPTransform.position - pin.worldPoint).magnitude, 1.404f, 1.424f);
+            Assert.InRange((pinned.uPTransform.position - pin.worldPoint).magnitude, 1.995f, 2.005f);
         }
         Assert.True((grabbed.uPTransform.position - grab.worldPoint).magnitude < 0.05f);
-        Assert.True(lowest < -0.2f);
+        Assert.True(lowest < -1.9f);
     }
 
     [Fact]

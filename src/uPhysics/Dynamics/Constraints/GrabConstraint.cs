@@ -33,18 +33,29 @@ namespace uPhysics.Dynamics.Constraints
 		}
 
 		/// <summary>
-		/// Solved along each world axis in turn; the passes settle the coupling through rotation.
+		/// Solved for all three axes at once with the body's 3x3 effective mass at the anchor.
 		/// </summary>
 		public override void ProcessVelocity( float deltaTime )
 		{
-			for( int i = 0; i < 3; ++i )
-			{
-				Vector3 n = Vector3.zero;
-				n[i] = 1f;
-				float target = n.Dot( _error ) * _stiffness / deltaTime;
-				float lambda = ( target - n.Dot( _rigidbodyA.GetVelocityAtRelativePoint( _r ) ) ) * _rigidbodyA._mass.EffectiveWorldMass( _r, n );
-				_rigidbodyA.ApplyImpulse( n * lambda, _r );
-			}
+			Vector3 target = _error * _stiffness / deltaTime;
+			_rigidbodyA.ApplyImpulse( Impulse( _r, target - _rigidbodyA.GetVelocityAtRelativePoint( _r ) ), _r );
+		}
+
+		/// <summary>
+		/// The impulse at r that changes the velocity of the body's point there by dv: the 3x3
+		/// effective mass K (K p = p/m + I^-1 (r x p) x r), inverted through its columns. A body
+		/// that impulses do not move gets none.
+		/// </summary>
+		protected Vector3 Impulse( Vector3 r, Vector3 dv )
+		{
+			Vector3 x = Response( r, Vector3.right ), y = Response( r, Vector3.up ), z = Response( r, Vector3.forward );
+			float det = x.Dot( y.Cross( z ) );
+			return det > 0f ? new Vector3( y.Cross( z ).Dot( dv ), z.Cross( x ).Dot( dv ), x.Cross( y ).Dot( dv ) ) / det : Vector3.zero;
+		}
+
+		private Vector3 Response( Vector3 r, Vector3 p )
+		{
+			return p * _rigidbodyA._mass.massInverse + _rigidbodyA._mass.WorldInertiaInverse( r.Cross( p ) ).Cross( r );
 		}
 
 		/// <summary>
@@ -80,13 +91,7 @@ namespace uPhysics.Dynamics.Constraints
 			if( Gap( out r ).sqrMagnitude <= _tolerance * _tolerance )
 				return true;
 
-			for( int i = 0; i < 3; ++i )
-			{
-				Vector3 n = Vector3.zero;
-				n[i] = 1f;
-				float gap = n.Dot( Gap( out r ) );
-				_rigidbodyA.ApplyFlashImpulse( n * ( gap * _rigidbodyA._mass.EffectiveWorldMass( r, n ) ), r );
-			}
+			_rigidbodyA.ApplyFlashImpulse( Impulse( r, Gap( out r ) ), r );
 			return false;
 		}
 	}
