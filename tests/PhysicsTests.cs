@@ -5,6 +5,7 @@ using System.Threading;
 using UnityEngine;
 using uPhysics;
 using uPhysics.Collision;
+using uPhysics.Convex;
 using uPhysics.Dynamics;
 using uPhysics.Dynamics.Constraints;
 using Xunit;
@@ -119,6 +120,18 @@ public class PhysicsTests
     }
 
     [Fact]
+    public void ABoxDroppedOnABoxFloorComesToRest()
+    {
+        Engine.Reset();
+        Ground();
+        var box = Make<uPBoxCollider>("box", new Vector3(0, 2, 0), true);
+        Play.Frames(100);
+        // The ground's top (0.5) plus half the box (0.5).
+        Assert.InRange(box.uPTransform.position.y, 0.998f, 1.002f);
+        Assert.True(box.uPRigidbody.velocity.magnitude < 1e-3f);
+    }
+
+    [Fact]
     public void CapsulesAndCylindersTouchWhereTheyStand()
     {
         Engine.Reset();
@@ -146,6 +159,20 @@ public class PhysicsTests
         Assert.True(nearest > 0.95f && offBeam.uPTransform.position.x > 2.5f);
     }
 
+    [Fact]
+    public void ABallDroppedOffTheAxisRestsOnAFlatCylinder()
+    {
+        Engine.Reset();
+        var disc = Make<uPCylinderCollider>("disc", Vector3.zero);
+        disc.radius = 1.5f;
+        disc.height = 0.4f;
+        var ball = Make<uPSphereCollider>("ball", new Vector3(1, 2, 0), true);
+        ball.radius = 0.5f;
+        Play.Frames(60);
+        // The disc's top (0.2) plus the ball's radius.
+        Assert.InRange(ball.uPTransform.position.y, 0.65f, 0.72f);
+    }
+
     static Mesh Cube()
     {
         var mesh = new Mesh();
@@ -160,6 +187,51 @@ public class PhysicsTests
         var mesh = new Mesh();
         mesh.vertices = new[] { Vector3.up, Vector3.left, Vector3.back, Vector3.right, Vector3.forward, Vector3.down, Vector3.zero };
         return mesh;
+    }
+
+    /// <summary>A decomposition of boxes of the given size, one at each offset.</summary>
+    static uPConvexDecompositionCollider Decomposition(Vector3 at, Vector3 size, params Vector3[] offsets)
+    {
+        var go = new GameObject("decomposition");
+        go.SetActive(false);
+        go.transform.position = at;
+        var col = go.AddComponent<uPConvexDecompositionCollider>();
+        var hulls = new List<uPCollisionMesh>();
+        foreach (var offset in offsets)
+        {
+            var hull = uPCollisionMesh.Create();
+            foreach (var corner in Cube().vertices) hull.AddVertex(offset + Vector3.Scale(corner, size));
+            hulls.Add(hull.ComputeConvexHull());
+        }
+        col.convexHulls = hulls.ToArray();
+        go.SetActive(true);
+        return col;
+    }
+
+    [Fact]
+    public void ADecompositionAwayFromTheOriginMeetsAProbeAroundIt()
+    {
+        Engine.Reset();
+        var at = new Vector3(10, 0, 11.2f);
+        Decomposition(at, Vector3.one, Vector3.left, Vector3.right);
+        var probe = Make<uPBoxCollider>("probe", at);
+        probe.isTrigger = true;
+        probe.size = new Vector3(4, 2, 2);
+        bool entered = false;
+        probe.OnTrigger += (other, e) => entered |= e == TriggerEvent.Enter;
+        Play.Frames(3);
+        Assert.True(entered);
+    }
+
+    [Fact]
+    public void ABallRestsOnADecompositionFloor()
+    {
+        Engine.Reset();
+        Decomposition(Vector3.zero, new Vector3(4, 1, 4), new Vector3(-2, 0, 0), new Vector3(2, 0, 0));
+        var ball = Make<uPSphereCollider>("ball", new Vector3(1, 3, 0), true);
+        ball.radius = 0.5f;
+        Play.Frames(60);
+        Assert.InRange(ball.uPTransform.position.y, 0.95f, 1.02f);
     }
 
     [Fact]
@@ -207,20 +279,22 @@ public class PhysicsTests
         var grab = new GameObject("grab").AddComponent<GrabConstraintHandler>();
         grab.rigidbody = grabbed.uPRigidbody;
         grab.worldPoint = new Vector3(3, 4, 0);
+        // A bob on an anchor 2 m from its centre, level with it, swings down and holds the distance.
         var pinned = Make<uPSphereCollider>("pinned", new Vector3(10, 0, 0), true);
+        pinned.radius = 0.25f;
         var pin = new GameObject("pin").AddComponent<WorldPointConstraintHandler>();
         pin.rigidbody = pinned.uPRigidbody;
-        pin.anchor = new Vector3(1, 1, 0);
-        pin.worldPoint = new Vector3(11, 1, 0);
+        pin.anchor = new Vector3(2, 0, 0);
+        pin.worldPoint = new Vector3(12, 0, 0);
         float lowest = 0;
         for (int i = 0; i < 100; i++)
         {
             Engine.Step();
             lowest = Mathf.Min(lowest, pinned.uPTransform.position.y);
-            Assert.InRange((pinned.uPTransform.position - pin.worldPoint).magnitude, 1.404f, 1.424f);
+            Assert.InRange((pinned.uPTransform.position - pin.worldPoint).magnitude, 1.995f, 2.005f);
         }
         Assert.True((grabbed.uPTransform.position - grab.worldPoint).magnitude < 0.05f);
-        Assert.True(lowest < -0.2f);
+        Assert.True(lowest < -1.9f);
     }
 
     [Fact]
