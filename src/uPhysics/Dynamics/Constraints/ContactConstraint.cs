@@ -180,6 +180,16 @@ namespace uPhysics.Dynamics.Constraints
 			point.localB = _colliderB.shape.rotation.Inverse() * point.offsetB;
 		}
 		
+		/// <summary>
+		/// A point kept from earlier steps turns with its shapes and takes their present depth.
+		/// </summary>
+		protected void Turn(ContactPoint point)
+		{
+			point.offsetA = _colliderA.shape.rotation * point.localA;
+			point.offsetB = _colliderB.shape.rotation * point.localB;
+			point.depth = _normal.Dot((_colliderB.shape.center + point.offsetB) - (_colliderA.shape.center + point.offsetA));
+		}
+		
 		public override void PreProcess(float deltaTime)
 		{
 			if (isCollisionSuppressed) return;
@@ -194,10 +204,7 @@ namespace uPhysics.Dynamics.Constraints
 			for (int i = 0; i < _count; i++)
 			{
 				ContactPoint point = _points[i];
-				// A point kept from earlier steps turns with its shapes and takes their present depth.
-				point.offsetA = _colliderA.shape.rotation * point.localA;
-				point.offsetB = _colliderB.shape.rotation * point.localB;
-				point.depth = _normal.Dot((_colliderB.shape.center + point.offsetB) - (_colliderA.shape.center + point.offsetA));
+				Turn(point);
 				point.bodyOffsetA = GetTransformedPoint(point.offsetA, _rigidbodyA, _colliderA);
 				point.bodyOffsetB = GetTransformedPoint(point.offsetB, _rigidbodyB, _colliderB);
 				

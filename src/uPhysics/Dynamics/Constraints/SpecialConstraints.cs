@@ -145,10 +145,7 @@ namespace uPhysics.Dynamics.Constraints
 			for (int i = 0; i < _count; i++)
 			{
 				ContactPoint point = _points[i];
-				// A point kept from earlier steps turns with its shapes and takes their present depth.
-				point.offsetA = _colliderA.shape.rotation * point.localA;
-				point.offsetB = _colliderB.shape.rotation * point.localB;
-				point.depth = _normal.Dot((_colliderB.shape.center + point.offsetB) - (_colliderA.shape.center + point.offsetA));
+				Turn(point);
 				point.bodyOffsetA = GetTransformedPoint(point.offsetA, _rigidbodyA, _colliderA);
 				// The variable is reused for A's velocity at the point, and shape B is taken as
 				// stationary.
