@@ -39,7 +39,7 @@ public class DrivingTests
     }
 
     /// <summary>A finger moved right: 10 pixels to start the swipe, then 100.</summary>
-    static void Swipe()
+    internal static void Swipe()
     {
         foreach (float x in new float[] { 600, 610, 710 })
         {

@@ -132,14 +132,7 @@ public class MenuTests
         // A swipe across turns the camera around the machine, still looking at it; picking a
         // machine puts it back in front.
         Vector3 front = camera.position;
-        Input.SetTouch(0, new Vector2(300, 300));
-        Play.Frames(1);
-        Input.SetTouch(0, new Vector2(310, 300));
-        Play.Frames(1);
-        Input.SetTouch(0, new Vector2(410, 300));
-        Play.Frames(1);
-        Input.EndTouch(0);
-        Play.Frames(2);
+        DrivingTests.Swipe();
         Vector3 machine = models[1].transform.position;
         Assert.True(Vector3.Distance(machine + Quaternion.AngleAxis(30, Vector3.up) * (front - machine), camera.position) < 0.001f);
         Assert.True(Vector3.Angle(camera.forward, machine - camera.position) < 0.1f);
