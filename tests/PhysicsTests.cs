@@ -190,17 +190,18 @@ public class PhysicsTests
     }
 
     /// <summary>A decomposition of boxes of the given size, one at each offset.</summary>
-    static uPConvexDecompositionCollider Decomposition(Vector3 at, Vector3 size, params Vector3[] offsets)
+    // Box hulls, each given by its lowest and highest corner in the object's own space.
+    static uPConvexDecompositionCollider Decomposition(Vector3 at, params Vector3[] corners)
     {
         var go = new GameObject("decomposition");
         go.SetActive(false);
         go.transform.position = at;
         var col = go.AddComponent<uPConvexDecompositionCollider>();
         var hulls = new List<uPCollisionMesh>();
-        foreach (var offset in offsets)
+        for (int i = 0; i < corners.Length; i += 2)
         {
             var hull = uPCollisionMesh.Create();
-            foreach (var corner in Cube().vertices) hull.AddVertex(offset + Vector3.Scale(corner, size));
+            foreach (var corner in Cube().vertices) hull.AddVertex(corners[i] + Vector3.Scale(corners[i + 1] - corners[i], corner + Vector3.one * 0.5f));
             hulls.Add(hull.ComputeConvexHull());
         }
         col.convexHulls = hulls.ToArray();
@@ -213,7 +214,7 @@ public class PhysicsTests
     {
         Engine.Reset();
         var at = new Vector3(10, 0, 11.2f);
-        Decomposition(at, Vector3.one, Vector3.left, Vector3.right);
+        Decomposition(at, new Vector3(-1.5f, -0.5f, -0.5f), new Vector3(-0.5f, 0.5f, 0.5f), new Vector3(0.5f, -0.5f, -0.5f), new Vector3(1.5f, 0.5f, 0.5f));
         var probe = Make<uPBoxCollider>("probe", at);
         probe.isTrigger = true;
         probe.size = new Vector3(4, 2, 2);
@@ -224,14 +225,18 @@ public class PhysicsTests
     }
 
     [Fact]
-    public void ABallRestsOnADecompositionFloor()
+    public void ABallDroppedIntoABowlRestsOnItsFloorBelowTheBowlsPosition()
     {
         Engine.Reset();
-        Decomposition(Vector3.zero, new Vector3(4, 1, 4), new Vector3(-2, 0, 0), new Vector3(2, 0, 0));
-        var ball = Make<uPSphereCollider>("ball", new Vector3(1, 3, 0), true);
+        Decomposition(new Vector3(0, 0, 100),
+            new Vector3(-2, -1.5f, -2), new Vector3(2, -1, 2),
+            new Vector3(-2.5f, -1.5f, -2.5f), new Vector3(-2, 1, 2.5f), new Vector3(2, -1.5f, -2.5f), new Vector3(2.5f, 1, 2.5f),
+            new Vector3(-2, -1.5f, -2.5f), new Vector3(2, 1, -2), new Vector3(-2, -1.5f, 2), new Vector3(2, 1, 2.5f));
+        var ball = Make<uPSphereCollider>("ball", new Vector3(0.5f, 0.5f, 100), true);
         ball.radius = 0.5f;
-        Play.Frames(60);
-        Assert.InRange(ball.uPTransform.position.y, 0.95f, 1.02f);
+        Play.Frames(120);
+        Assert.InRange(ball.uPTransform.position.y, -0.52f, -0.48f);
+        Assert.True(ball.uPRigidbody.velocity.magnitude < 0.1f);
     }
 
     [Fact]

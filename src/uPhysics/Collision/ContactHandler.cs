@@ -54,7 +54,7 @@ namespace uPhysics.Collision
             // A decomposition meets the other shape with each of its hulls.
             foreach (CollisionShape partA in Parts(colA.shape))
                 foreach (CollisionShape partB in Parts(colB.shape))
-                    Touch(colA, bodyA, colB, bodyB, NarrowphaseDispatcher.Overlap(partA, partB));
+                    Touch(colA, bodyA, colB, bodyB, partA, partB, NarrowphaseDispatcher.Overlap(partA, partB));
         }
 
         static IEnumerable<CollisionShape> Parts(CollisionShape shape)
@@ -62,15 +62,18 @@ namespace uPhysics.Collision
             return shape as Composition ?? (IEnumerable<CollisionShape>)new[] { shape };
         }
 
-        void Touch(uPCollider colA, uPRigidbody bodyA, uPCollider colB, uPRigidbody bodyB, ContactData data)
+        void Touch(uPCollider colA, uPRigidbody bodyA, uPCollider colB, uPRigidbody bodyB, CollisionShape partA, CollisionShape partB, ContactData data)
         {
             if (data == null)
                 return;
 
             // A special case registered for the reverse order answers in that order, so its normal
-            // points from A to B; the data is turned round to this pair.
-            if (data.normal.Dot(colA.shape.center - colB.shape.center) < 0f)
+            // points from A to B; the data is turned round to this pair. The touched parts decide it,
+            // and their points are then made relative to the colliders' shapes.
+            if (data.normal.Dot(partA.center - partB.center) < 0f)
                 data = new ContactData(data.contactB, data.contactA, -data.normal);
+            data.contactA += partA.center - colA.shape.center;
+            data.contactB += partB.center - colB.shape.center;
 
             KeyValuePair<uPCollider, uPCollider> key = new KeyValuePair<uPCollider, uPCollider>(colA, colB);
             ContactConstraint contact;

@@ -31,6 +31,15 @@ namespace uPhysics.Shapes
 		{
 		}
 
+		/// <summary>
+		/// The hull's own middle, which GJK and MPR start from: the hulls of a decomposition share
+		/// one local center, which can lie outside each of them.
+		/// </summary>
+		public override Vector3 center
+		{
+			get { return base.center + _transformation.orientation * _barycenter.Scaled( _transformation.scale ); }
+		}
+
 		public uPCollisionMesh convexHull
 		{
 			get { return _convexHull; }
