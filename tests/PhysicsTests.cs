@@ -237,6 +237,11 @@ public class PhysicsTests
         Play.Frames(120);
         Assert.InRange(ball.uPTransform.position.y, -0.52f, -0.48f);
         Assert.True(ball.uPRigidbody.velocity.magnitude < 0.1f);
+        // Rolled at a wall, it stops there: the wall's normal is its own, not mixed with the floor's.
+        ball.uPRigidbody.velocity = new Vector3(3, 0, 0);
+        Play.Frames(30);
+        Assert.InRange(ball.uPTransform.position.x, 1.4f, 1.52f);
+        Assert.InRange(ball.uPTransform.position.y, -0.52f, -0.48f);
     }
 
     [Fact]

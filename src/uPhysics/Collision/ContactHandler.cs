@@ -18,9 +18,10 @@ namespace uPhysics.Collision
         readonly Stack<ContactConstraint> _pairPool = new Stack<ContactConstraint>();
         readonly Stack<SingleContactConstraint> _singlePool = new Stack<SingleContactConstraint>();
         /// <summary>
-        /// Each touching pair keeps its constraint, and the points it gathers, while it touches.
+        /// Each touching pair of shapes (of hulls, for a decomposition, as each has its own normal)
+        /// keeps its constraint, and the points it gathers, while it touches.
         /// </summary>
-        readonly Dictionary<KeyValuePair<uPCollider, uPCollider>, ContactConstraint> _pairs = new Dictionary<KeyValuePair<uPCollider, uPCollider>, ContactConstraint>();
+        readonly Dictionary<KeyValuePair<CollisionShape, CollisionShape>, ContactConstraint> _pairs = new Dictionary<KeyValuePair<CollisionShape, CollisionShape>, ContactConstraint>();
 
         public void ValidatePair(IBroadphaseEntity a, IBroadphaseEntity b)
         {
@@ -75,7 +76,7 @@ namespace uPhysics.Collision
             data.contactA += partA.center - colA.shape.center;
             data.contactB += partB.center - colB.shape.center;
 
-            KeyValuePair<uPCollider, uPCollider> key = new KeyValuePair<uPCollider, uPCollider>(colA, colB);
+            KeyValuePair<CollisionShape, CollisionShape> key = new KeyValuePair<CollisionShape, CollisionShape>(partA, partB);
             ContactConstraint contact;
             if (_pairs.TryGetValue(key, out contact))
                 contact.AddContact(data);
@@ -117,11 +118,12 @@ namespace uPhysics.Collision
         /// </summary>
         internal void Flush()
         {
-            foreach (ContactConstraint c in new List<ContactConstraint>(_pairs.Values))
+            foreach (KeyValuePair<KeyValuePair<CollisionShape, CollisionShape>, ContactConstraint> pair in new List<KeyValuePair<KeyValuePair<CollisionShape, CollisionShape>, ContactConstraint>>(_pairs))
             {
+                ContactConstraint c = pair.Value;
                 if (_constraints.Contains(c))
                     continue;
-                _pairs.Remove(new KeyValuePair<uPCollider, uPCollider>(c.colliderA, c.colliderB));
+                _pairs.Remove(pair.Key);
                 c.Recycle();
                 if (c is SingleContactConstraint)
                     _singlePool.Push((SingleContactConstraint)c);
