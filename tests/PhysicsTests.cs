@@ -189,8 +189,7 @@ public class PhysicsTests
         return mesh;
     }
 
-    /// <summary>A decomposition of boxes of the given size, one at each offset.</summary>
-    // Box hulls, each given by its lowest and highest corner in the object's own space.
+    /// <summary>A decomposition of box hulls, each given by its lowest and highest corner in the object's own space.</summary>
     static uPConvexDecompositionCollider Decomposition(Vector3 at, params Vector3[] corners)
     {
         var go = new GameObject("decomposition");
