@@ -85,8 +85,8 @@ public class AspNetConnect
     {
         string url = AspNetConfig.aspURL;
         url += "?Action=modifyname";
-        // A name is usually user input, so the escaping rule above matters most here.
-        url = url + "&UserName=" + name;
+        // A name is user input, so unlike the values above it is escaped.
+        url = url + "&UserName=" + Uri.EscapeDataString(name);
         url = url + "&ID=" + id;
         SendHttp(url,CB);
     }

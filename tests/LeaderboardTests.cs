@@ -44,6 +44,14 @@ public class LeaderboardTests
     }
 
     [Fact]
+    public void ANewNameIsKeptAsTyped()
+    {
+        Play.Boot();
+        string id = Json(Answer(cb => AspNetConnect.instance.GenerateUser("en", cb)))["id"].ToString();
+        Assert.Equal("Tom & Jerry+1", (string)Json(Answer(cb => AspNetConnect.instance.ModifyName(id, "Tom & Jerry+1", cb)))["name"]);
+    }
+
+    [Fact]
     public void UnknownUserOrActionIsAnErrorAnswerAndAServerDownAnswersNull()
     {
         Play.Boot();
