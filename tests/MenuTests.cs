@@ -103,6 +103,17 @@ public class MenuTests
     }
 
     [Fact]
+    public void AFullScreenAdThatIsNotShownStillFinishes()
+    {
+        Play.ToMain();
+        // Under the Normal policy no interstitial is shown.
+        XQSystem.instance.Policy = XQSystem.ADPolicy.Normal;
+        bool finished = false;
+        XQFullInsert.instance.showAD(() => finished = true);
+        Assert.True(finished);
+    }
+
+    [Fact]
     public void LoadingScreenStaysShownAfterLoadingLightRestartsIt()
     {
         Play.ToMain();

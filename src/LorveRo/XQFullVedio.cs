@@ -56,14 +56,23 @@ public class XQFullVedio : MonoBehaviour, XQFullHandle
 						XQPlayAD.instance.InitTimer ();
 						if (XQADSave.instance.enableAD) {
 							AndroidHandle.Call ("AD_showInsert");
+						}else{
+							onCloseAD();
 						}
+					}else{
+						onCloseAD();
 					}
 					break;
 				case XQSystem.ADPolicy.GG4:
 					XQPlayAD.instance.InitTimer ();
 					if (XQADSave.instance.enableAD) {
 						AndroidHandle.Call ("AD_showInsert");
+					}else{
+						onCloseAD();
 					}
+					break;
+				default:
+					onCloseAD();
 					break;
 			} 
 
