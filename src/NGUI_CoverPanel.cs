@@ -105,9 +105,9 @@ public class NGUI_CoverPanel : UI_PanelSingleton<NGUI_CoverPanel>
 		{
 			NGUI_Sound.instance.PlayMusic();
 		}
-		// m_isFirstLogin was cleared above on first login, so this branch runs on every load,
-		// including the first.
-		if (!NGUI_PanelManager.m_isFirstLogin)
+		// m_isFirstLogin was cleared above on first login, so a later load is told by the cover
+		// being hidden.
+		if (!m_mgr.activeSelf)
 		{
 			NGUI_GameState.m_gameState = NGUI_EGameState.Task;
 		}

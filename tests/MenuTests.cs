@@ -16,6 +16,7 @@ public class MenuTests
         Play.ToMain();
         var cover = NGUI_CoverPanel.instance;
         Assert.True(cover.m_mgr.activeSelf);
+        Assert.Equal(NGUI_EGameState.Cover, NGUI_GameState.m_gameState);
         Assert.False(NGUI_Task.instance.m_mgr.activeSelf);
         Assert.False(NGUI_Prestige.instance.m_mgr.activeSelf);
         Assert.True(NGUI_Sound.instance.m_backaudioSource.isPlaying);
