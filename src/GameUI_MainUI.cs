@@ -191,7 +191,7 @@ public class GameUI_MainUI : MonoSingleton<GameUI_MainUI> {
         }
         else if (GameConfig.m_gameLanguage == GameLanguage.EN)
         {
-            m_taskPrompt.GetComponent<UILabel>().text = "Mission" + (index + 1).ToString() + "Completed!";
+            m_taskPrompt.GetComponent<UILabel>().text = "Mission " + (index + 1).ToString() + " Completed!";
         }
         TaskPromptTween();
     }

@@ -216,6 +216,8 @@ public class LevelTests
         var hud = GameUI_MainUI.instance;
         Play.Frames(110);
         Assert.Equal("00:02", hud.m_timeLabel.GetComponent<UILabel>().text);
+        hud.SetTaskPromptContentAndPlayTween(0);
+        Assert.Equal("Mission 1 Completed!", hud.m_taskPrompt.GetComponent<UILabel>().text);
         var prestige = GameUI_Prestige.instance;
         Assert.True(prestige.m_prestigeMgr.activeSelf);
         Assert.Equal(PrestigeItemConfig.instance.GetPrestigeItem(EPrestige.Time10m).Key, prestige.m_prestigeContent.GetComponent<UILabel>().text);
