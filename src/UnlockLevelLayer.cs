@@ -124,8 +124,12 @@ public class UnlockLevelLayer : MonoBehaviour
     }
     public void callbackUnlockFail()
     {
-        NGUITools.EnableButtons(MonoSingleton<NGUI_Task>.instance.m_mgr, true);
-        instance.hideLayer();
+        // A failure can arrive after the task scene is gone too.
+        if (MonoSingleton<NGUI_Task>.GetInstance() != null && instance != null)
+        {
+            NGUITools.EnableButtons(MonoSingleton<NGUI_Task>.instance.m_mgr, true);
+            instance.hideLayer();
+        }
     }
 
     void OnOK(GameObject obj)
