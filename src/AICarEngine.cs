@@ -92,9 +92,9 @@ public class AICarEngine : MonoBehaviour {
 		if(!canAutoRun)
 			return;
 		if (brakeInput * brakeMax <= 0f) {
-			// Converts velocity magnitude by 2.2369363 and then by 3.6 before comparing with
-			// maxSpeed, so 1 m/s reads as about 8.05 here.
-			float carSpeed = 2.2369363f * transform.GetComponent<Rigidbody>().velocity.magnitude;
+			// Converts velocity magnitude from m/s to km/h before comparing with maxSpeed, so
+			// 1 m/s reads as 3.6 here.
+			float carSpeed = transform.GetComponent<Rigidbody>().velocity.magnitude;
 			carSpeed = Mathf.Abs(carSpeed*3.6f);
 			if ( carSpeed >= maxSpeed) {
 				wRL.motorTorque = 0;

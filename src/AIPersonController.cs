@@ -146,12 +146,14 @@ public class AIPersonController : MonoBehaviour
 		currentSpeed = Mathf.Lerp (currentSpeed, Speed, 0.02f);
 
 
-		// Past the last waypoint the person stops and takes that waypoint's facing. An empty list
-		// would index -1 here.
+		// Past the last waypoint the person stops and takes that waypoint's facing. With no
+		// waypoints she just stands.
 		if (currentWpNum >= waypoints.Count) {
 			animator.SetFloat ("Speed", 0f);
-			Transform t = (Transform)waypoints [waypoints.Count - 1];
-			transform.rotation = t.rotation;
+			if (waypoints.Count > 0) {
+				Transform t = (Transform)waypoints [waypoints.Count - 1];
+				transform.rotation = t.rotation;
+			}
 			return; 
 		}
 		Transform wp = (Transform)waypoints [currentWpNum];
@@ -252,9 +254,9 @@ public class AIPersonController : MonoBehaviour
 		foreach (ContactPoint contact in collisionInfo.contacts) {
 			
 			// Only contacts on this body's own collider against anything whose root is on the
-			// Player layer count as a hit.
+			// Player layer count as a hit, and only the first of them.
 			if (contact.otherCollider.transform.root.gameObject.layer == LayerMask.NameToLayer ("Player")
-				&& contact.thisCollider == transform.GetComponent<Collider> ()) {
+				&& contact.thisCollider == transform.GetComponent<Collider> () && !isFailure) {
 				transform.GetComponent<Collider> ().enabled = false;
 				animator.SetBool ("isDead", true);
 				maoziColliderScript.SeparationWithRoot ();

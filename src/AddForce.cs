@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Needs a Rigidbody on this object; default ForceMode.Force applied every frame.
+/// Needs a Rigidbody on this object; default ForceMode.Force applied every physics step.
 /// </summary>
 public class AddForce : MonoBehaviour {
 
@@ -14,8 +14,8 @@ public class AddForce : MonoBehaviour {
 	
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
 		transform.GetComponent<Rigidbody>().AddForce(x_Force, y_Force, z_Force);
 	}
 }

@@ -207,14 +207,26 @@ public class ExcavatorTrackMove : ExcavatorMove {
 
     }
 
+    // Cleared before each physics step; the step's first stay callback sets it.
+    bool isGroundCounted;
+
+    void FixedUpdate()
+    {
+        isGroundCounted = false;
+    }
+
     /// <summary>
-    /// The ground flags are recomputed from scratch on every stay callback. The last colliding
-    /// object to report decides their value.
+    /// The ground flags are recomputed from scratch on the first stay callback of each physics
+    /// step, so every colliding object that reports in that step adds to them.
     /// </summary>
     void OnCollisionStay( Collision collision )
     {
-        isLeftContactGround = false;
-        isRightContactGround = false;
+        if (!isGroundCounted)
+        {
+            isGroundCounted = true;
+            isLeftContactGround = false;
+            isRightContactGround = false;
+        }
 
         foreach (ContactPoint contact in collision.contacts)
         {

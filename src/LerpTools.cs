@@ -85,6 +85,11 @@ public class LerpTools : MonoBehaviour
         Add();
     }
 
+    void OnDestroy()
+    {
+        Remove();
+    }
+
 
     /// <summary>
     /// 改变

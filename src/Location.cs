@@ -29,10 +29,14 @@ public class Location : MonoBehaviour {
     }
    	void Awake()
 	{
+        // A scene loaded again brings a second Location; the one kept from before stays.
+        if (Location._instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
 	    // Applied to the component, this keeps its whole GameObject alive across loads.
 	    DontDestroyOnLoad(this);
-        // Each Awake overwrites the reference. A second Location replaces the first here without
-        // destroying it.
         Location._instance = this;
 		m_country = PlayerPrefs.GetString(m_countryKeyStr, string.Empty);
         m_province = PlayerPrefs.GetString(m_provinceKeyStr, string.Empty);

@@ -38,6 +38,12 @@ public class Movement : MonoBehaviour {
         lb.OnLoadBalance += MoveObject;
     }
 
+    void OnDestroy() {
+        if(uPLoadBalancer.LoadBalancerExists("Default")) {
+            uPLoadBalancer.GetLoadBalancer("Default").OnLoadBalance -= MoveObject;
+        }
+    }
+
     void MoveObject() {
         // Runs inside the balancer's thread callback, once per balancing pass rather than once per
         // frame.

@@ -82,9 +82,10 @@ public class TerrainTest2 : MonoBehaviour {
             float vx = point.x / this.terrainData.size.x;
             float vy = point.z / this.terrainData.size.z;
             // Column comes from z and row from x. For example, z = 25 on a 50-unit terrain with
-            // 513 samples gives column 256.
-            int column = (int)(height * vy);
-            int row = (int)(width * vx);
+            // 513 samples gives column 256. Both stop one sample short of the far edge, so the
+            // samples after them are still in the heightmap.
+            int column = Mathf.Min((int)(height * vy), height - 2);
+            int row = Mathf.Min((int)(width * vx), width - 2);
 
            
             if (column > 0)
@@ -144,8 +145,8 @@ public class TerrainTest2 : MonoBehaviour {
                 }
             }
             // The patch corner is one sample before row and column, so the 3x3 patch is centred on
-            // the contact.
-            terrainData.SetHeights(row - 1, column - 1, array2);
+            // the contact; in the first row or column it starts at the edge.
+            terrainData.SetHeights(Mathf.Max(row - 1, 0), Mathf.Max(column - 1, 0), array2);
         }
     }
 

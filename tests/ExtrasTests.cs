@@ -84,6 +84,18 @@ public class ExtrasTests
         Assert.All(data.GetHeights(255, 255, 3, 3).Cast<float>(), h => Assert.Equal(0.45f, h));
         Assert.Equal(0.5f, data.GetHeights(258, 256, 1, 1)[0, 0]);
         Assert.True(ball == null);
+
+        // Balls at two far corners dent the heightmap's corners.
+        foreach (Vector3 at in new[] { new Vector3(-0.4f, 25, 50.4f), new Vector3(50.4f, 25, -0.4f) })
+        {
+            var corner = new GameObject("Ball");
+            corner.AddComponent<SphereCollider>();
+            corner.AddComponent<Rigidbody>();
+            corner.transform.position = at;
+        }
+        Engine.Step();
+        Assert.Equal(0.45f, data.GetHeights(0, 512, 1, 1)[0, 0]);
+        Assert.Equal(0.45f, data.GetHeights(512, 0, 1, 1)[0, 0]);
     }
 
     [Fact]
@@ -111,6 +123,25 @@ public class ExtrasTests
         Tap(225, 30);
         Assert.Equal(7.5f, parts[2].transform.localPosition.x, 3);
         Assert.Equal(67.5f, parts[2].transform.localEulerAngles.y, 2);
+        // A destroyed part leaves its group.
+        Object.Destroy(parts[1].gameObject);
+        Engine.Step();
+        Assert.Empty(LerpTools.list[1]);
+    }
+
+    [Fact]
+    public void ASceneWithALocationLoadedTwiceKeepsOneLocation()
+    {
+        Fresh();
+        var made = new List<Location>();
+        Engine.AddScene("LocationScene", () => made.Add(new GameObject("Location").AddComponent<Location>()));
+        for (int i = 0; i < 2; i++)
+        {
+            Application.LoadLevel("LocationScene");
+            Play.Frames(2);
+        }
+        Assert.Single(made, l => l);
+        Assert.Equal(made[0], Location.instance);
     }
 
     [Fact]

@@ -269,14 +269,27 @@ public class PhysicsTests
         var go = new GameObject("mover");
         go.AddComponent<uPSphereCollider>();
         go.AddComponent<Movement>();
-        int mainThread = Thread.CurrentThread.ManagedThreadId, workerThread = mainThread;
-        uPLoadBalancer.GetLoadBalancer("Default").OnLoadBalance += () => workerThread = Thread.CurrentThread.ManagedThreadId;
+        int mainThread = Thread.CurrentThread.ManagedThreadId, workerThread = mainThread, passes = 0;
+        uPLoadBalancer.GetLoadBalancer("Default").OnLoadBalance += () => { workerThread = Thread.CurrentThread.ManagedThreadId; passes++; };
         var pose = go.GetComponent<uPTransform>();
         // The frames wait a little each, so the worker thread keeps up however busy the machine is.
         System.Func<bool> drifted = () => pose.position.magnitude > 2.5f && go.transform.position == pose.position;
         for (int i = 0; i < 500 && !drifted(); i++) { Engine.Step(); Thread.Sleep(1); }
         Assert.True(drifted());
         Assert.NotEqual(mainThread, workerThread);
+
+        // Destroyed, it drifts no more while the balancer runs on for another object (two passes:
+        // one may have begun before).
+        new GameObject("other").AddComponent<uPSphereCollider>();
+        Object.Destroy(go);
+        Vector3 left = pose.position;
+        for (int pass = 0; pass < 2; pass++)
+        {
+            int seen = passes;
+            left = pose.position;
+            Play.Until(() => { Thread.Sleep(1); return passes > seen + 1; });
+        }
+        Assert.Equal(left, pose.position);
     }
 
     [Fact]

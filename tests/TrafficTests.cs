@@ -28,6 +28,16 @@ public class TrafficTests
         Assert.Equal(-0.51f, engine.SteerInput, 2);
         Assert.Equal(engine.SteerInput * 33, engine.wFL.steerAngle, 3);
         Assert.Equal(30, engine.maxSpeed);
+        // Its cap is in km/h: at 8 m/s it still drives, at 9 m/s it coasts on a light brake.
+        Rigidbody body = truck.GetComponent<Rigidbody>();
+        body.velocity = new Vector3(0, 0, 8);
+        Play.Frames(1);
+        Assert.Equal(300, engine.wRL.motorTorque);
+        body.velocity = new Vector3(0, 0, 9);
+        Play.Frames(1);
+        Assert.Equal(0, engine.wRL.motorTorque);
+        Assert.Equal(100, engine.wRL.brakeTorque);
+        body.velocity = Vector3.zero;
 
         // The machine on the road ahead: the sensors see it and the truck brakes until it is gone.
         Machine().position = truck.position + new Vector3(0, 0, 12);
@@ -94,6 +104,23 @@ public class TrafficTests
         Play.Frames(10);
         Assert.Equal(GameSave.ELevelState.Pass, GameSave.instance.GetLevelState(EPlayerType.Normal, 15));
         Play.Until(() => GameUI_Finish.instance.m_finishMgr.activeSelf, 300);
+    }
+
+    [Fact]
+    public void AWalkerWithNoWaypointsStands()
+    {
+        Play.Boot();
+        Engine.Reset();
+        var walker = new GameObject("Walker");
+        Animator animator = walker.AddComponent<Animator>();
+        walker.AddComponent<AIPersonController>();
+        var errors = new System.Collections.Generic.List<string>();
+        Application.LogCallback record = (text, trace, type) => { if (type == LogType.Exception) errors.Add(text); };
+        Application.logMessageReceived += record;
+        try { Play.Frames(2); }
+        finally { Application.logMessageReceived -= record; }
+        Assert.Empty(errors);
+        Assert.Equal(0, animator.GetFloat("Speed"));
     }
 
     [Fact]
