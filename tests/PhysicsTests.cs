@@ -8,6 +8,7 @@ using uPhysics.Collision;
 using uPhysics.Convex;
 using uPhysics.Dynamics;
 using uPhysics.Dynamics.Constraints;
+using uPhysics.Shapes;
 using Xunit;
 
 public class PhysicsTests
@@ -171,6 +172,47 @@ public class PhysicsTests
         Play.Frames(60);
         // The disc's top (0.2) plus the ball's radius.
         Assert.InRange(ball.uPTransform.position.y, 0.65f, 0.72f);
+    }
+
+    [Fact]
+    public void ShapesBoundSupportAndWeighThemselvesAsTheyStand()
+    {
+        System.Action<Vector3, Vector3> near = (want, got) => Assert.True((want - got).magnitude < 1e-3f, want + " != " + got);
+        var moved = new Transformation(new Vector3(5, 0, 0), Quaternion.identity, Vector3.one);
+        var turned = new Transformation(Vector3.zero, Quaternion.Euler(0, 0, 45), Vector3.one);
+        var upright = new Transformation(Vector3.zero, Quaternion.Euler(0, 0, 90), Vector3.one);
+        var stretched = new Transformation(Vector3.zero, Quaternion.identity, new Vector3(2, 1, 1));
+        // Turned boxes' bounds reach their corners; a cached box keeps its corners with its pose and size.
+        var box = new BoxShape(Vector3.one, Vector3.zero);
+        box.SetTransformation(ref turned);
+        Assert.InRange(box.CalculateBounds().maxBB.x, 0.7f, 0.72f);
+        var cached = new CachedBoxShape(new Vector3(10, 0.2f, 0.2f), Vector3.zero);
+        near(new Vector3(5, 0.1f, 0.1f), cached.max);
+        cached.SetTransformation(ref turned);
+        Assert.InRange(cached.CalculateBounds().maxBB.y, 3.6f, 3.62f);
+        cached.SetTransformation(ref upright);
+        Assert.InRange(cached.SupportMapping(Vector3.right).x, 0.099f, 0.101f);
+        cached.SetTransformation(ref moved);
+        near(new Vector3(10, 0.1f, 0.1f), cached.max);
+        cached.localSize = Vector3.one * 2;
+        near(new Vector3(6, 1, 1), cached.max);
+        // A moved cached capsule's caps go with it; capsules and cylinders along x stretch with x.
+        var capsule = new CachedCapsuleShape(2, 0.5f, 1, Vector3.zero);
+        capsule.SetTransformation(ref moved);
+        near(new Vector3(5, 1, 0), capsule.SupportMapping(Vector3.up));
+        var cachedCapsule = new CachedCapsuleShape(4, 0.5f, 1, Vector3.zero);
+        var cachedCylinder = new CachedCylinderShape(4, 0.5f, 1, Vector3.zero);
+        CollisionShape[] alongX = { new CapsuleShape(4, 0.5f, 0, Vector3.zero), new CylinderShape(4, 0.5f, 0, Vector3.zero), cachedCapsule, cachedCylinder };
+        foreach (var shape in alongX) shape.SetTransformation(ref stretched);
+        cachedCapsule.axis = cachedCylinder.axis = 0;
+        foreach (var shape in alongX) near(new Vector3(4, 0, 0), shape.SupportMapping(Vector3.right));
+        // A flat cached disc's bounds reach its rim; a cylinder's margin shrinks its radius.
+        Assert.True(new CachedCylinderShape(0.4f, 1.5f, 1, Vector3.zero).CalculateBounds().radius > 1.5f);
+        near(new Vector3(0.9f, 1, 0), new CylinderShape(2, 1, 1, Vector3.zero, 0.1f).SupportMappingWithMargin(new Vector3(1, 1e-3f, 0)));
+        // Solid inertia per unit mass about each shape's own axis.
+        near(new Vector3(0.5f, 7 / 12f, 7 / 12f), new CylinderShape(2, 1, 0, Vector3.zero).CalculateLocalInertiaTensor());
+        near(new Vector3(0.11875f, 0.665625f, 0.665625f), new CapsuleShape(3, 0.5f, 0, Vector3.zero).CalculateLocalInertiaTensor());
+        near(Vector3.one * 0.4f, new CapsuleShape(2, 1, 1, Vector3.zero).CalculateLocalInertiaTensor());
     }
 
     static Mesh Cube()

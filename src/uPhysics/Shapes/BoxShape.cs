@@ -109,12 +109,11 @@ namespace uPhysics.Shapes
 		public override void UpdateBounds( uPBounds bounds )
 		{
 			Vector3 extends = halfsize;
-			// A rotated box uses its largest half-size on all axes. This is a cube that can still
-			// miss the box corners; the sphere radius is the extents magnitude.
+			// A rotated box reaches, on each world axis, the sum of its axes' reach there, so the
+			// box holds its corners; the sphere radius is the extents magnitude.
 			if( !isAABB )
 			{
-				float max = halfsize.Max();
-				extends = new Vector3( max, max, max );
+				extends = xAxis.Absolute() * extends.x + yAxis.Absolute() * extends.y + zAxis.Absolute() * extends.z;
 			}
 
 			bounds.UpdateBounds( _transformation.position, transformedLocalCenter, extends.magnitude, extends );

@@ -22,7 +22,7 @@ namespace uPhysics.Shapes
 		private Vector3 _min;
 		private Vector3 _max;
 
-		private Vector3[] _localAxis = new Vector3[3];
+		private Vector3[] _localAxis = { Vector3.right, Vector3.up, Vector3.forward };
 
 		#endregion
 
@@ -55,10 +55,10 @@ namespace uPhysics.Shapes
 				this._localSize = value;
 				
 				// Refresh the caches from the base getters so they match the new local size.
-				this._max = base.max;
-				this._min = base.min;
 				this._size = base.size;
 				this._halfsize = this._size * 0.5f;
+				this._max = base.max;
+				this._min = base.min;
 			}
 		}
 		
@@ -133,9 +133,9 @@ namespace uPhysics.Shapes
 			if (this.isAABB) return this._center + dir.Sign().Scaled(this._halfsize.Added(this._margin));
 			
 			dir = uPSupportMath.WorldOffsetToOBBSpace(dir, this);
-			return this._center + Vector3Extension.Scaled(
-				Vector3Extension.Sign(dir),
-				Vector3Extension.CoordinateScale(this._halfsize.Added(this._margin), this._localAxis[0], this._localAxis[1], this._localAxis[2]));
+			return this._center + Vector3Extension.CoordinateScale(
+				Vector3Extension.Scaled(Vector3Extension.Sign(dir), this._halfsize.Added(this._margin)),
+				this._localAxis[0], this._localAxis[1], this._localAxis[2]);
 		}
 		
 		public override Vector3 SupportMapping(Vector3 dir)
@@ -143,9 +143,9 @@ namespace uPhysics.Shapes
 			if (this.isAABB) return this._center + dir.Sign().Scaled(this._halfsize);
 			
 			dir = uPSupportMath.WorldOffsetToOBBSpace(dir, this);
-			return this._center + Vector3Extension.Scaled(
-				Vector3Extension.Sign(dir),
-				Vector3Extension.CoordinateScale(this._halfsize, this._localAxis[0], this._localAxis[1], this._localAxis[2]));
+			return this._center + Vector3Extension.CoordinateScale(
+				Vector3Extension.Scaled(Vector3Extension.Sign(dir), this._halfsize),
+				this._localAxis[0], this._localAxis[1], this._localAxis[2]);
 		}
 		
 		/// <summary>
@@ -162,9 +162,9 @@ namespace uPhysics.Shapes
 			this._localAxis[0] = base.xAxis;
 			this._localAxis[1] = base.yAxis;
 			this._localAxis[2] = base.zAxis;
+			this._center = base.center;
 			this._min = base.min;
 			this._max = base.max;
-			this._center = base.center;
 		}
 		
 		/// <summary>
@@ -187,9 +187,9 @@ namespace uPhysics.Shapes
 		
 		public override void UpdateBounds(uPBounds bounds)
 		{
-			// An oriented box widens its half extents by 1.74. For example, half size (1,1,1)
-			// gives offset (1.74,1.74,1.74) and a radius of about 3.01.
-			var extremOffset = this.isAABB ? this._halfsize : this._halfsize * 1.74f; 
+			// An oriented box reaches, on each world axis, the sum of its axes' reach there. For
+			// example, half size (1,1,1) turned 45 degrees about z gives offset (1.41,1.41,1).
+			var extremOffset = this.isAABB ? this._halfsize : this._localAxis[0].Absolute() * this._halfsize.x + this._localAxis[1].Absolute() * this._halfsize.y + this._localAxis[2].Absolute() * this._halfsize.z; 
 			bounds.UpdateBounds(this._transformation.position, this._center - this._transformation.position, extremOffset.magnitude, extremOffset);
 		}
 		

@@ -79,10 +79,14 @@ namespace uPhysics.Shapes
 			get { return this._axis; }
 			set
 			{
-				// Values outside 0..2 are ignored, keeping the previous axis and endcaps.
+				// Values outside 0..2 are ignored, keeping the previous axis and endcaps. The scale
+				// along the axis gives the height and the other two the radius.
 				if (value >= 0 && value <= 2)
 				{
 					this._axis = value;
+					this._height = base.height;
+					this._radius = base.radius;
+					this._sqrRadius = this._radius * this._radius;
 					this._endcaps = base.endcaps;
 				}
 			}
@@ -133,8 +137,8 @@ namespace uPhysics.Shapes
 			this._radius = base.radius;
 			this._sqrRadius = this._radius * this._radius;
 			this._height = base.height;
-			this._endcaps = base.endcaps;
 			this._center = base.center;
+			this._endcaps = base.endcaps;
 		}
 
 		/// <summary>

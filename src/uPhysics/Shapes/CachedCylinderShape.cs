@@ -73,10 +73,14 @@ namespace uPhysics.Shapes
 			get { return this._axis; }
 			set
 			{
-				// Values outside 0..2 are ignored and the previous axis stays.
+				// Values outside 0..2 are ignored and the previous axis stays. The scale along the
+				// axis gives the height and the other two the radius.
 				if (value >= 0 && value <= 2)
 				{
 					this._axis = value;
+					this._height = base.height;
+					this._radius = base.radius;
+					this._sqrRadius = this._radius * this._radius;
 				}
 			}
 		}
@@ -111,8 +115,9 @@ namespace uPhysics.Shapes
 		
 		public override void UpdateBounds(uPBounds bounds)
 		{
-			// Half the height serves as both the bounding radius and the extent on every axis.
-			var extentOffset = this._height * 0.5f; 
+			// The rim's distance from the center serves as both the bounding radius and the extent
+			// on every axis.
+			var extentOffset = Mathf.Sqrt(this._height * this._height * 0.25f + this._sqrRadius); 
 			bounds.UpdateBounds(this._transformation.position, this._center - this._transformation.position, extentOffset, Vector3.one * extentOffset);
 		}
 		#endregion

@@ -69,12 +69,11 @@ namespace uPhysics.Shapes
 		public virtual float localRadius { get { return this._localRadius; } set { this._localRadius = value; } }
 		public virtual float localHeight { get { return this._localHeight; } set { this._localHeight = value; } }
 		/// <summary>
-		/// The radius always uses the larger of the x and z scale, and the height uses the y scale,
-		/// whichever axis is chosen.
+		/// The height uses the scale along the axis, and the radius the larger of the other two.
 		/// </summary>
-		public virtual float radius { get { return this._localRadius * Mathf.Max(this._transformation.scale.x, this._transformation.scale.z); } }
+		public virtual float radius { get { return this._localRadius * Mathf.Max(this._transformation.scale[(this._axis + 1) % 3], this._transformation.scale[(this._axis + 2) % 3]); } }
 		public virtual float sqrRadius { get { return Mathf.Pow(this.radius, 2f); } }
-		public virtual float height { get { return this._localHeight * this._transformation.scale.y; } }
+		public virtual float height { get { return this._localHeight * this._transformation.scale[this._axis]; } }
 
 		public virtual uPSegment endcaps
 		{
@@ -136,17 +135,19 @@ namespace uPhysics.Shapes
 		}
 		
 		/// <summary>
-		/// Returns the diagonal tensor per unit mass. For example, radius 1 and height 2 give x = z
-		/// ≈ 1.983 and y = 0.9.
+		/// Returns the diagonal tensor per unit mass, the axial moment on the capsule's axis. The
+		/// cylinder between the caps and the two caps share the mass by volume. For example, radius
+		/// 1 and height 2 (a sphere) give 0.4 on every axis.
 		/// </summary>
 		public override Vector3	CalculateLocalInertiaTensor()
 		{
-			var height = this.height;
 			var radius = this.radius;
+			var length = this.height - 2f * radius;
 			var inertia = Vector3.zero;
+			var cylinder = length / (length + 4f / 3f * radius);
 			
-			inertia.x = inertia.z = 0.25f * radius * radius + 1.0f / 12.0f * height * height + 0.4f * radius * radius + 0.25f * height * height;
-			inertia.y = 0.5f * radius * radius + 0.4f * radius * radius;
+			inertia.x = inertia.y = inertia.z = cylinder * (0.25f * radius * radius + 1.0f / 12.0f * length * length) + (1f - cylinder) * (0.4f * radius * radius + 0.25f * length * length + 0.375f * length * radius);
+			inertia[this._axis] = cylinder * 0.5f * radius * radius + (1f - cylinder) * 0.4f * radius * radius;
 			return inertia;
 		}
 		#endregion

@@ -62,9 +62,10 @@ namespace uPhysics.Shapes
 
 		public virtual float localRadius { get { return this._localRadius; } set { this._localRadius = value; } }
 		public virtual float localHeight { get { return this._localHeight; } set { this._localHeight = value; } }
-		public virtual float radius { get { return this._localRadius * Mathf.Max(this._transformation.scale.x, this._transformation.scale.z); } }
+		// The height uses the scale along the axis, and the radius the larger of the other two.
+		public virtual float radius { get { return this._localRadius * Mathf.Max(this._transformation.scale[(this._axis + 1) % 3], this._transformation.scale[(this._axis + 2) % 3]); } }
 		public virtual float sqrRadius { get { return Mathf.Pow(this.radius, 2f); } }
-		public virtual float height { get { return this._localHeight * this._transformation.scale.y; } }
+		public virtual float height { get { return this._localHeight * this._transformation.scale[this._axis]; } }
 		#endregion
 
 		#region Runtime Methods
@@ -91,7 +92,8 @@ namespace uPhysics.Shapes
 			// The sign of the axial component picks the cap. Mathf.Sign(0) is 1, so a
 			// perpendicular dir picks the positive cap.
 			baseCenter[axis] += Mathf.Sign(dir[axis]) * height * 0.5f;
-			baseCenter += j.normalized * radius;
+			// The margin shrinks the radius, as it does a sphere's or a capsule's.
+			baseCenter += j.normalized * (radius - (this._margin < radius ? this._margin : 0f));
 			return center + this._transformation.orientation * (baseCenter - center);
 		}
 		
@@ -121,8 +123,8 @@ namespace uPhysics.Shapes
 		}
 		
 		/// <summary>
-		/// Returns the diagonal tensor per unit mass. For example, radius 1 and height 2 give x = z
-		/// ≈ 1.983 and y = 0.5.
+		/// Returns the diagonal tensor per unit mass, the axial moment on the cylinder's axis. For
+		/// example, radius 1, height 2 and axis 1 give x = z ≈ 0.583 and y = 0.5.
 		/// </summary>
 		public override Vector3 CalculateLocalInertiaTensor()
 		{
@@ -130,8 +132,8 @@ namespace uPhysics.Shapes
 			var radius = this.radius;
 			var inertia = Vector3.zero;
 			
-			inertia.x = inertia.z = 0.25f * radius * radius + 1.0f / 12.0f * height * height + 0.4f * radius * radius + 0.25f * height * height;
-			inertia.y = 0.5f * radius * radius;
+			inertia.x = inertia.y = inertia.z = 0.25f * radius * radius + 1.0f / 12.0f * height * height;
+			inertia[this._axis] = 0.5f * radius * radius;
 			return inertia;
 		}
 		#endregion
