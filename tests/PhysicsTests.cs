@@ -8,6 +8,7 @@ using uPhysics.Collision;
 using uPhysics.Convex;
 using uPhysics.Dynamics;
 using uPhysics.Dynamics.Constraints;
+using uPhysics.Shapes;
 using Xunit;
 
 public class PhysicsTests
@@ -260,6 +261,26 @@ public class PhysicsTests
         foreach (var corner in hull.convexHull.vertices) Assert.True((corner.normal - corner.position.normalized).magnitude < 1e-3f);
         Play.Frames(150);
         Assert.InRange(hull.uPTransform.position.y, 0.95f, 1.02f);
+    }
+
+    [Fact]
+    public void HullShapesReachTheirFarthestScaledAndTurnedPointsWithinTheirBounds()
+    {
+        // An octahedron around (5, 0, 0), its largest x listed first.
+        var mesh = uPCollisionMesh.Create();
+        foreach (var v in new[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down, Vector3.forward, Vector3.back }) mesh.AddVertex(v + new Vector3(5, 0, 0));
+        var dop = new kDOPShape(mesh, kDOPType.DOP14, Vector3.zero);
+        Assert.Equal(6, dop.SupportMapping(Vector3.right).x, 3);
+        var t = new Transformation(Vector3.zero, Quaternion.Euler(0, 180, 0), new Vector3(1, 10, 1));
+        dop.SetTransformation(ref t);
+        Assert.Equal(-6, dop.SupportMapping(Vector3.left).x, 3);
+        var hull = new ConvexHullShape(mesh.ComputeConvexHull(), Vector3.zero);
+        hull.SetTransformation(ref t);
+        foreach (var shape in new CollisionShape[] { dop, hull }) Assert.Equal(10, shape.SupportMapping(new Vector3(-2, 1, 0)).y, 3);
+        var composed = new ComposedConvexShape(new[] { hull.convexHull }, Vector3.zero);
+        composed.SetTransformation(ref t);
+        foreach (CollisionShape shape in new CollisionShape[] { dop, hull, composed })
+            Assert.True(shape.CalculateBounds().maxBB.y > 9.99f);
     }
 
     [Fact]

@@ -209,7 +209,8 @@ namespace uPhysics.Shapes
 
 		public override void UpdateBounds( uPBounds bounds )
 		{
-			bounds.UpdateBounds( _transformation.position, _transformation.orientation * ( _localCenter + _barycenter ).Scaled( _transformation.scale ), _radius, Vector3.one * _radius );
+			float radius = _radius * _transformation.scale.Max();
+			bounds.UpdateBounds( _transformation.position, _transformation.orientation * ( _localCenter + _barycenter ).Scaled( _transformation.scale ), radius, Vector3.one * radius );
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()

@@ -74,8 +74,9 @@ namespace uPhysics.Shapes
 			if( !dir.IsNormalized() )
 				dir.Normalize();
 
-			// The direction is brought into local space so it can be dotted with local vertices.
-			dir = _transformation.orientation.Inverse() * dir;
+			// The direction is brought into local space and scaled, so it can be dotted with the
+			// unscaled local vertices.
+			dir = ( _transformation.orientation.Inverse() * dir ).Scaled( _transformation.scale );
 
 			var verts = _convexHull.vertices;
 
@@ -101,7 +102,7 @@ namespace uPhysics.Shapes
 			if( !dir.IsNormalized() )
 				dir.Normalize();
 
-			dir = _transformation.orientation.Inverse() * dir;
+			dir = ( _transformation.orientation.Inverse() * dir ).Scaled( _transformation.scale );
 
 			var verts = _convexHull.vertices;
 
@@ -123,8 +124,9 @@ namespace uPhysics.Shapes
 		public override void UpdateBounds( uPBounds bounds )
 		{
 			// Bounds are a cube of half-size radius around the rotated, scaled barycenter; the
-			// radius itself is not scaled.
-			bounds.UpdateBounds( _transformation.position, _transformation.orientation * ( _localCenter + _barycenter ).Scaled( _transformation.scale ), _radius, Vector3.one * _radius );
+			// radius is scaled by the largest scale.
+			float radius = _radius * _transformation.scale.Max();
+			bounds.UpdateBounds( _transformation.position, _transformation.orientation * ( _localCenter + _barycenter ).Scaled( _transformation.scale ), radius, Vector3.one * radius );
 		}
 
 		public override Vector3 CalculateLocalInertiaTensor()

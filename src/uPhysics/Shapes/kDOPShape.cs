@@ -107,7 +107,7 @@ namespace uPhysics.Shapes
 						ds[i] = dp;
 						_vertices[i] = transformed;
 					}
-					else if( dp > ds[i + length] )
+					if( dp > ds[i + length] )
 					{
 						ds[i + length] = dp;
 						_vertices[i + length] = transformed;
@@ -152,9 +152,9 @@ namespace uPhysics.Shapes
 								if( i == l || j == l || k == l )
 									continue;
 
-								// A corner is kept only if it lies on the barycenter's side of
-								// every other plane.
-								if( !planes[l].SameSide( _barycenter, p ) )
+								// A corner is kept only if it lies on the rotated barycenter's side
+								// of every other plane.
+								if( !planes[l].SameSide( _transformation.orientation * _barycenter, p ) )
 								{
 									isInside = false;
 									break;
@@ -193,7 +193,7 @@ namespace uPhysics.Shapes
 
 					if( dp < _min[i] )
 						_min[i] = dp;
-					else if( dp > _max[i] )
+					if( dp > _max[i] )
 						_max[i] = dp;
 				}
 			}
@@ -204,6 +204,8 @@ namespace uPhysics.Shapes
 			if( !dir.IsNormalized() )
 				dir.Normalize();
 
+			// The hull is scaled at query time, so the direction is scaled to pick its vertex.
+			dir = dir.Scaled( _transformation.scale );
 			uPVertex[] verts = _convexHull.vertices;
 
 			uPVertex maxVert = null;
@@ -228,6 +230,7 @@ namespace uPhysics.Shapes
 			if( !dir.IsNormalized() )
 				dir.Normalize();
 
+			dir = dir.Scaled( _transformation.scale );
 			uPVertex[] verts = _convexHull.vertices;
 
 			uPVertex maxVert = null;
@@ -271,7 +274,8 @@ namespace uPhysics.Shapes
 
 		public override void UpdateBounds( uPBounds bounds )
 		{
-			bounds.UpdateBounds( _transformation.position, _transformation.orientation * ( _localCenter + _barycenter ).Scaled( _transformation.scale ), _radius, Vector3.one * _radius );
+			float radius = _radius * _transformation.scale.Max();
+			bounds.UpdateBounds( _transformation.position, _transformation.orientation * ( _localCenter + _barycenter ).Scaled( _transformation.scale ), radius, Vector3.one * radius );
 		}
 
 		public override Vector3 CalculateLocalInertiaTensor()
