@@ -305,6 +305,26 @@ public class PhysicsTests
     }
 
     [Fact]
+    public void HullShapesReachTheirFarthestScaledAndTurnedPointsWithinTheirBounds()
+    {
+        // An octahedron around (5, 0, 0), its largest x listed first.
+        var mesh = uPCollisionMesh.Create();
+        foreach (var v in new[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down, Vector3.forward, Vector3.back }) mesh.AddVertex(v + new Vector3(5, 0, 0));
+        var dop = new kDOPShape(mesh, kDOPType.DOP14, Vector3.zero);
+        Assert.Equal(6, dop.SupportMapping(Vector3.right).x, 3);
+        var t = new Transformation(Vector3.zero, Quaternion.Euler(0, 180, 0), new Vector3(1, 10, 1));
+        dop.SetTransformation(ref t);
+        Assert.Equal(-6, dop.SupportMapping(Vector3.left).x, 3);
+        var hull = new ConvexHullShape(mesh.ComputeConvexHull(), Vector3.zero);
+        hull.SetTransformation(ref t);
+        foreach (var shape in new CollisionShape[] { dop, hull }) Assert.Equal(10, shape.SupportMapping(new Vector3(-2, 1, 0)).y, 3);
+        var composed = new ComposedConvexShape(new[] { hull.convexHull }, Vector3.zero);
+        composed.SetTransformation(ref t);
+        foreach (CollisionShape shape in new CollisionShape[] { dop, hull, composed })
+            Assert.True(shape.CalculateBounds().maxBB.y > 9.99f);
+    }
+
+    [Fact]
     public void MovementDriftsObjectsOnTheWorkerThreadAndTheBalancerWritesThemBack()
     {
         Engine.Reset();
