@@ -258,8 +258,22 @@ public class PhysicsTests
         var hull = hullObject.AddComponent<uPConvexHullCollider>();
         Assert.Equal(8, hull.convexHull.vertices.Length);
         foreach (var corner in hull.convexHull.vertices) Assert.True((corner.normal - corner.position.normalized).magnitude < 1e-3f);
+        // A hull and a k-DOP whose mesh comes after them take their shape then, fall with their
+        // rigidbody and land on the floor.
+        int landed = 0;
+        for (int i = 0; i < 2; i++)
+        {
+            var go = new GameObject("late");
+            go.transform.position = new Vector3(-0.6f, 3, i * 1.2f - 0.6f);
+            go.AddComponent<uPRigidbody>();
+            uPCollider late = i == 0 ? go.AddComponent<uPConvexHullCollider>() : go.AddComponent<uPkDOPCollider>();
+            go.AddComponent<MeshFilter>().sharedMesh = Cube();
+            int bit = 1 << i;
+            late.OnCollision += r => landed |= bit;
+        }
         Play.Frames(150);
         Assert.InRange(hull.uPTransform.position.y, 0.95f, 1.02f);
+        Assert.Equal(3, landed);
     }
 
     [Fact]

@@ -17,23 +17,22 @@ namespace uPhysics {
         ConvexHullShape _shape;
         #region - Private Methods -
         /// <summary>
-        /// base.Awake runs even when the mesh is missing. With a null shape it skips registration,
-        /// then fails at shape.collider.
+        /// base.Awake runs once the shape is built; without a serialized hull that is when the
+        /// mesh is found.
         /// </summary>
         protected override void Awake() {
             if(_convexHull != null) {
                 _shape = new ConvexHullShape(_convexHull, _center, _margin);
+                base.Awake();
             }
             else {
                 StartCoroutine(WaitForMesh());
             }
-
-            base.Awake();
         }
 
         /// <summary>
         /// Polls once per frame until a MeshFilter or SkinnedMeshRenderer supplies a mesh, then
-        /// builds the hull and the shape from it.
+        /// builds the hull and the shape from it. A mesh that is there at Awake is used at once.
         /// </summary>
         IEnumerator WaitForMesh() {
             while(_convexHull == null) {
@@ -49,14 +48,13 @@ namespace uPhysics {
                         _shape = new ConvexHullShape(_convexHull, _center, _margin);
                     }
                 }
-                yield return null;
+                if(_convexHull == null) {
+                    yield return null;
+                }
             }
 
-            // Registers with the simulation only when no rigidbody was found in Awake. A collider
-            // under a rigidbody is never added to that rigidbody here.
-            if(_rigidbody == null) {
-                uPSimulation.AddCollider(this);
-            }
+            // Sets up the built shape and registers it with its rigidbody, or else the simulation.
+            base.Awake();
         }
 
         #endregion

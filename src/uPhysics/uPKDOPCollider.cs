@@ -24,17 +24,16 @@ namespace uPhysics {
         #region - Private Methods -
         /// <summary>
         /// The k-DOP shape needs a hull. Without one, the hull is built from the mesh later, and
-        /// base.Awake still runs with a null shape.
+        /// base.Awake runs then.
         /// </summary>
         protected override void Awake() {
             if(_convexHull != null) {
                 _shape = new kDOPShape(_convexHull, _kDOPType, _center, _margin);
+                base.Awake();
             }
             else {
                 StartCoroutine(WaitForMesh());
             }
-
-            base.Awake();
         }
 
         /// <summary>
@@ -55,13 +54,13 @@ namespace uPhysics {
                         _shape = new kDOPShape(_convexHull, _kDOPType, _center, _margin);
                     }
                 }
-                yield return null;
+                if(_convexHull == null) {
+                    yield return null;
+                }
             }
 
-            // Registers with the simulation only when Awake found no rigidbody.
-            if(_rigidbody == null) {
-                uPSimulation.AddCollider(this);
-            }
+            // Sets up the built shape and registers it with its rigidbody, or else the simulation.
+            base.Awake();
         }
         #endregion
         #region - Getters & Setters -
