@@ -193,7 +193,6 @@ public class PhysicsTests
     static uPConvexDecompositionCollider Decomposition(Vector3 at, params Vector3[] corners)
     {
         var go = new GameObject("decomposition");
-        go.SetActive(false);
         go.transform.position = at;
         var col = go.AddComponent<uPConvexDecompositionCollider>();
         var hulls = new List<uPCollisionMesh>();
@@ -204,7 +203,6 @@ public class PhysicsTests
             hulls.Add(hull.ComputeConvexHull());
         }
         col.convexHulls = hulls.ToArray();
-        go.SetActive(true);
         return col;
     }
 

@@ -16,8 +16,7 @@ namespace uPhysics {
         ComposedConvexShape _shape;
         #region - Private Methods -
         /// <summary>
-        /// Without hulls there is no shape and base.Awake is skipped, so the collider is never
-        /// registered and never subscribed to parent changes.
+        /// Without hulls there is no shape and base.Awake is skipped until hulls are set.
         /// </summary>
         protected override void Awake() {
             if(_convexHulls == null) {
@@ -48,6 +47,10 @@ namespace uPhysics {
             }
             set {
                 _convexHulls = value;
+                // Awake has run and found no hulls: build the shape and register now.
+                if(_shape == null && transform.gameObject.activeInHierarchy) {
+                    Awake();
+                }
             }
         }
         #endregion
