@@ -292,6 +292,14 @@ public class PhysicsTests
     }
 
     [Fact]
+    public void ABalancerMadeForAPrefixIsFoundByIt()
+    {
+        Engine.Reset();
+        var slow = uPLoadBalancer.GetLoadBalancer("Slow");
+        Assert.Same(slow, uPLoadBalancer.GetLoadBalancer("Slow"));
+    }
+
+    [Fact]
     public void GrabPullsTheAnchorToThePointAndWorldPointPinsIt()
     {
         Engine.Reset();

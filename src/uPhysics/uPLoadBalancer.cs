@@ -53,7 +53,7 @@ namespace uPhysics {
         #region - Private Methods -
         void Awake() {
             // Dictionary.Add throws if another balancer already uses this name. GetLoadBalancer
-            // sets _name only after AddComponent, so Awake registers under the default name.
+            // sets _name before the balancer wakes, so Awake registers under its prefix.
             _loadBalancers.Add(_name, this);
 
             StartCoroutine(LoadBalance());
@@ -89,10 +89,13 @@ namespace uPhysics {
                     // if we do have to do any calculations in OnLoadBalance on the main thread, we can just do them immediately since load balancer is running in a coroutine
                     FireOnLoadBalance(_onMainthreadLoadBalance.ToArray());
 
+                    // the handlers are copied here on the main thread, where they subscribe, so the worker thread never reads the list while it changes
+                    Action[] onLoadBalance = _onLoadBalance.ToArray();
+
                     // we wait for our thread to finish, since there is not a Unity yield command that checks for thread finish, the thread itself will have to fire off an event that the
                     // reciever checks before returning
                     yield return new WaitForThread().Start(this, delegate {
-                        FireOnLoadBalance(_onLoadBalance.ToArray());
+                        FireOnLoadBalance(onLoadBalance);
                     });
 
                     float elapsed = Time.realtimeSinceStartup - realTime;
@@ -219,12 +222,13 @@ namespace uPhysics {
         /// <param name="prefix">The prefix of the load balancer you wish to retrieve.</param>
         /// <returns>Returns the load balancer.</returns>
         public static uPLoadBalancer GetLoadBalancer(string prefix) {
-            // A newly created balancer's Awake has already run under its default name, so its
-            // prefix is not the key it is registered under.
+            // The object wakes only after _name is set, so Awake registers the balancer under prefix.
             if(!_loadBalancers.ContainsKey(prefix)) {
                 GameObject go = new GameObject(prefix);
+                go.SetActive(false);
                 uPLoadBalancer lb = go.AddComponent<uPLoadBalancer>();
                 lb._name = prefix;
+                go.SetActive(true);
                 return lb;
             }
             return _loadBalancers[prefix];
