@@ -300,6 +300,15 @@ public class PhysicsTests
     }
 
     [Fact]
+    public void SweptBoundsExtendAsFarAsTheirBox()
+    {
+        var bounds = new uPBounds();
+        bounds.UpdateBounds(Vector3.zero, Vector3.zero, 1, Vector3.one);
+        bounds.Sweep(new Vector3(-4, 0, 0));
+        Assert.Equal(bounds.maxBB - bounds.minBB, bounds.extends);
+    }
+
+    [Fact]
     public void GrabPullsTheAnchorToThePointAndWorldPointPinsIt()
     {
         Engine.Reset();

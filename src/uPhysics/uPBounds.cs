@@ -63,7 +63,7 @@ namespace uPhysics
 		{
 			get
 			{
-				var extends = this._sweep;
+				var extends = this._sweepOffset * 2f;
 				extends.x += this._extremOffset.x * 2f;
 				extends.y += this._extremOffset.y * 2f;
 				extends.z += this._extremOffset.z * 2f;
