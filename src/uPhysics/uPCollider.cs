@@ -131,8 +131,22 @@ namespace uPhysics {
             _enabled = base.enabled;
         }
 
+        /// <summary>
+        /// Leaves the simulation and the parent-changed events, so a later reparent of a transform
+        /// that lives on does not register this collider again.
+        /// </summary>
         void OnDestroy() {
             uPSimulation.RemoveCollider(this);
+
+            if(_transform != null) {
+                _transform.onParentChanged -= OnParentChanged;
+            }
+            if(_parents != null) {
+                int len = _parents.Length;
+                for(int i = 0; i < len; ++i) {
+                    _parents[i].onParentChanged -= OnParentChanged;
+                }
+            }
         }
 
         #endregion
@@ -267,8 +281,8 @@ namespace uPhysics {
                 return _collisionLayer;
             }
             set {
-                // Stores the cached mask and writes it to the GameObject layer, but does not
-                // update shape.collisionLayer.
+                // Stores the cached mask and writes it to the GameObject layer; shape.collisionLayer
+                // reads this value.
                 gameObject.layer = (int)(_collisionLayer = value);
             }
         }
