@@ -235,7 +235,6 @@ public class PhysicsTests
     static uPConvexDecompositionCollider Decomposition(Vector3 at, params Vector3[] corners)
     {
         var go = new GameObject("decomposition");
-        go.SetActive(false);
         go.transform.position = at;
         var col = go.AddComponent<uPConvexDecompositionCollider>();
         var hulls = new List<uPCollisionMesh>();
@@ -246,7 +245,6 @@ public class PhysicsTests
             hulls.Add(hull.ComputeConvexHull());
         }
         col.convexHulls = hulls.ToArray();
-        go.SetActive(true);
         return col;
     }
 
@@ -300,8 +298,22 @@ public class PhysicsTests
         var hull = hullObject.AddComponent<uPConvexHullCollider>();
         Assert.Equal(8, hull.convexHull.vertices.Length);
         foreach (var corner in hull.convexHull.vertices) Assert.True((corner.normal - corner.position.normalized).magnitude < 1e-3f);
+        // A hull and a k-DOP whose mesh comes after them take their shape then, fall with their
+        // rigidbody and land on the floor.
+        int landed = 0;
+        for (int i = 0; i < 2; i++)
+        {
+            var go = new GameObject("late");
+            go.transform.position = new Vector3(-0.6f, 3, i * 1.2f - 0.6f);
+            go.AddComponent<uPRigidbody>();
+            uPCollider late = i == 0 ? go.AddComponent<uPConvexHullCollider>() : go.AddComponent<uPkDOPCollider>();
+            go.AddComponent<MeshFilter>().sharedMesh = Cube();
+            int bit = 1 << i;
+            late.OnCollision += r => landed |= bit;
+        }
         Play.Frames(150);
         Assert.InRange(hull.uPTransform.position.y, 0.95f, 1.02f);
+        Assert.Equal(3, landed);
     }
 
     [Fact]
@@ -352,6 +364,23 @@ public class PhysicsTests
             Play.Until(() => { Thread.Sleep(1); return passes > seen + 1; });
         }
         Assert.Equal(left, pose.position);
+    }
+
+    [Fact]
+    public void ABalancerMadeForAPrefixIsFoundByIt()
+    {
+        Engine.Reset();
+        var slow = uPLoadBalancer.GetLoadBalancer("Slow");
+        Assert.Same(slow, uPLoadBalancer.GetLoadBalancer("Slow"));
+    }
+
+    [Fact]
+    public void SweptBoundsExtendAsFarAsTheirBox()
+    {
+        var bounds = new uPBounds();
+        bounds.UpdateBounds(Vector3.zero, Vector3.zero, 1, Vector3.one);
+        bounds.Sweep(new Vector3(-4, 0, 0));
+        Assert.Equal(bounds.maxBB - bounds.minBB, bounds.extends);
     }
 
     [Fact]
