@@ -233,12 +233,12 @@ public class FollowCamera : MonoBehaviour {
                 currentRotationAnglex = transform.eulerAngles.x;
                 float angle = Time.deltaTime * 120;
                 angleNum += angle;
-                // One full 360 turn per rotateNum at 120 degrees a second; any overshoot on the
-                // last frame is added so the circle ends exactly where it began, then control
-                // returns to HANDLE.
+                // One full 360 turn per rotateNum at 120 degrees a second; the last frame adds only
+                // its step less the overshoot so the circle ends exactly where it began, then
+                // control returns to HANDLE.
                 if (angleNum >= rotateNum * 360)
                 {
-                    currentRotationAngley += angleNum - rotateNum * 360;
+                    currentRotationAngley += angle - (angleNum - rotateNum * 360);
                     angleNum = 0;
 
                     //回到自由操作模式
@@ -437,7 +437,7 @@ public class FollowCamera : MonoBehaviour {
     }
 
     /// <summary>
-    /// Solves the pitch that puts the camera 0.35 above the ground: with distance 15, pitch 10 and
+    /// Solves the pitch that puts the camera 0.35 above the ground: with dist 15, pitch 10 and
     /// ground 0.1 below, centerT = 15 * sin(10) - 0.1 ≈ 2.50, giving asin(2.85 / 15) ≈ 11 degrees.
     /// </summary>
     private float ComputeAngle_Y(float dis)
@@ -450,12 +450,12 @@ public class FollowCamera : MonoBehaviour {
         }
         else
         {
-            centerT = distance * Mathf.Sin(currentRotationAnglex * Mathf.Deg2Rad) - dis;
+            centerT = dist * Mathf.Sin(currentRotationAnglex * Mathf.Deg2Rad) - dis;
         }
 
         // Asin needs an argument within -1..1, which holds only while centerT + 0.35 does not
-        // exceed distance.
-        yAdd = Mathf.Asin((centerT + 0.35f) / distance) * Mathf.Rad2Deg;
+        // exceed dist.
+        yAdd = Mathf.Asin((centerT + 0.35f) / dist) * Mathf.Rad2Deg;
         return yAdd;
     }
     /// <summary>
@@ -531,11 +531,12 @@ public class FollowCamera : MonoBehaviour {
         ///控制距离在min,max之间
         distance = Mathf.Clamp(distance, distMinLimit, distMaxLimit);
         distanceTemp = distance;
-        // A hit closer than the wanted distance wins, plus 0.2 of margin; otherwise the zoom
-        // distance is used unchanged. Unlike the no-ray path, dist is set with no damping.
+        // A hit closer than the wanted distance wins, less 0.2 of margin so the camera stays in
+        // front of it; otherwise the zoom distance is used unchanged. Unlike the no-ray path, dist
+        // is set with no damping.
         if (dis < distanceTemp)
         {
-            distanceTemp = dis + 0.2f;
+            distanceTemp = dis - 0.2f;
         }
         dist = distanceTemp;
     }
@@ -618,6 +619,7 @@ public class FollowCamera : MonoBehaviour {
         // at yMaxLimit and lowers into the level view.
         if (GameObject.Find("ShowScreenLoad"))
         {
+            InitScreenAnimation();
             cameraMode = CAMERAMODE.SHOWSCREEN;
         }
         else {

@@ -37,8 +37,13 @@ public static class MathTools
 		return Mathf.Abs(a.x - b.x) <= tolerance && Mathf.Abs(a.y - b.y) <= tolerance && Mathf.Abs(a.z - b.z) <= tolerance;
 	}
 
+	/// <summary>
+	/// q and -q are the same rotation, and Quaternion.Lerp toward b ends on -b when they start apart
+	/// by sign, so b is taken with a's sign.
+	/// </summary>
 	public static bool EqualValues(Quaternion a, Quaternion b, float tolerance)
 	{
+		if (Quaternion.Dot(a, b) < 0) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
 		return Mathf.Abs(a.x - b.x) <= tolerance && Mathf.Abs(a.y - b.y) <= tolerance && Mathf.Abs(a.z - b.z) <= tolerance && Mathf.Abs(a.w - b.w) <= tolerance;
 	}
 }

@@ -133,6 +133,31 @@ public class DrivingTests
         Assert.Equal(30, camera.x);
         Play.Click(GameUI_Pause.instance.m_pauseContinueBtn);
 
+        // With a showcase path in the scene the camera flies along it to its end.
+        Transform path = new GameObject("ShowScreenLoad").transform;
+        new GameObject("0").transform.SetParent(path);
+        new GameObject("1").transform.SetParent(path);
+        path.GetChild(0).position = new Vector3(20, 5, 20);
+        path.GetChild(1).position = new Vector3(-20, 5, 20);
+        camera.showStartAnimation();
+        Play.Until(() => camera.cameraMode != FollowCamera.CAMERAMODE.SHOWSCREEN, 200);
+        Assert.InRange(Vector3.Distance(camera.transform.position, path.GetChild(1).position), 0, 1);
+
+        // Turned low to the front, over the terrain, it keeps 0.35 above it; a wall 8 behind it on
+        // its line of view brings it in front of the wall, still 0.35 above the ground.
+        camera.x = -90;
+        camera.y = 0;
+        Play.Frames(150);
+        Vector3 target = camera.CurrentTarget.position;
+        var wall = new GameObject("Wall").AddComponent<BoxCollider>();
+        wall.size = new Vector3(6, 6, 0.2f);
+        wall.transform.rotation = camera.transform.rotation;
+        wall.transform.position = target - camera.transform.forward * 8;
+        Engine.Step();
+        Assert.InRange(Vector3.Distance(camera.transform.position, target), 7, 8);
+        Assert.Equal(0.35f, camera.transform.position.y, 2);
+
+        // From there too the camera button takes it into the cab.
         Play.Click(GameUI_MainUI.instance.m_cameraSwitch);
         Play.Until(() => camera.cameraMode == FollowCamera.CAMERAMODE.Excavator_INNER, 300);
         Assert.Same(Machine().Find("axis0/car_body_NULL/driverroom/CarInCameraPos"), camera.transform.parent);

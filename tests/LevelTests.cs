@@ -54,14 +54,18 @@ public class LevelTests
     public void LevelOpensWithTheCameraWalkThenTheHelpOnceElseTheTaskBoardWhoseOkStartsPlay()
     {
         ChooseFirstLevel();
-        Play.Frames(1);
         var camera = Object.FindObjectOfType<FollowCamera>();
+        float heading = camera.transform.eulerAngles.y;
+        Play.Frames(1);
         var waypoint = Object.FindObjectOfType<Waypoint>();
         Assert.Equal(NGUI_EGameState.Cruise, State());
         Assert.Equal(FollowCamera.CAMERAMODE.AUTO, camera.cameraMode);
         Assert.False(GameUI_MainUI.instance.m_mainUIMgr.activeSelf);
         Assert.Same(Machine().gameObject, WaypointSystem.Instance.Player);
         Assert.Equal(Waypoint.Display.None, waypoint.DisplayStyle);
+        // The walk ends where it began.
+        Play.Until(() => camera.cameraMode != FollowCamera.CAMERAMODE.AUTO, 200);
+        Assert.Equal(0, Mathf.DeltaAngle(heading, camera.transform.eulerAngles.y), 1);
 
         Play.Until(() => State() != NGUI_EGameState.Cruise, 200);
         Assert.Equal(NGUI_EGameState.Help, State());
