@@ -143,7 +143,14 @@ public class HandDragTurn : MonoBehaviour {
 		EasyTouch.On_TouchUp += On_TouchUp;
 	}
 	
+	/// <summary>
+	/// A finger held when the lever is disabled is let go, so the handle springs back once enabled.
+	/// </summary>
 	void OnDisable() {
+		FingerIndex = -1;
+		isDraged = false;
+		CurrentTexture = normalTexture;
+		bgTexture = bgTexture_normal;
 		UnsubscribeEvent() ;
 	}
 	
@@ -181,9 +188,9 @@ public class HandDragTurn : MonoBehaviour {
 		if(enable && isActivated&& gesture.fingerIndex == FingerIndex){
 			float x = gesture.position.x;
 			
-			// The left snap triggers within a quarter handle width of minWidth, while the right
-			// one needs the finger past maxWidth by half a width.
-			if(x < minWidth + padelRect.width/4){
+			// Each snap triggers where the handle, centred on the finger, would pass its end:
+			// within half a handle width of minWidth, or past maxWidth by half a width.
+			if(x < minWidth + padelRect.width/2){
 				padelRect.x = minWidth;
 			}else if(x >= maxWidth + padelRect.width/2){
 				padelRect.x = maxWidth;

@@ -143,8 +143,10 @@ public class MoveHand_Light : MonoBehaviour
 		EasyTouch.On_TouchUp -= On_TouchUp;
 		EasyTouch.On_TouchDown -= On_TouchDown;
 		
-		if(Application.isPlaying)
+		if(Application.isPlaying){
 			EasyTouch.RemoveReservedArea(dragRect);
+			EasyTouch.RemoveReservedArea(BgRect);
+		}
 	}
 	
 	void OnDestroy()

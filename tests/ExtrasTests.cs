@@ -223,5 +223,31 @@ public class ExtrasTests
         Assert.Equal(0f, SoundController.Instance.ExcavatorOnFirePitchFactorTemp);
         Assert.Equal(0f, receiver.values.Last());
         Assert.Equal(centre, lever.padelRect.x);
+
+        // Held a third of a handle width right of the track's left end, the handle stops at that
+        // end, at -1; disabled while held and enabled after the finger lifts, it springs back.
+        Input.SetTouch(1, new Vector2(640, 320));
+        Engine.Step();
+        Input.SetTouch(1, new Vector2(472, 320));
+        Engine.Step();
+        Assert.Equal(-1f, receiver.values.Last());
+        lever.gameObject.SetActive(false);
+        Input.EndTouch(1);
+        Play.Frames(2);
+        lever.gameObject.SetActive(true);
+        Play.Frames(20);
+        Assert.Equal(centre, lever.padelRect.x);
+
+        // Once the pad is disabled, a finger on its place swipes.
+        bool swiped = false;
+        EasyTouch.SwipeStartHandler swipe = g => swiped = true;
+        EasyTouch.On_SwipeStart += swipe;
+        pad.gameObject.SetActive(false);
+        Input.SetTouch(0, new Vector2(50, 210));
+        Engine.Step();
+        Input.SetTouch(0, new Vector2(60, 210));
+        Engine.Step();
+        EasyTouch.On_SwipeStart -= swipe;
+        Assert.True(swiped);
     }
 }
