@@ -135,8 +135,9 @@ public class GameUI_Help : MonoSingleton<GameUI_Help> {
     
     public void SetBgBoxCollider()
     {
-        // With a width of 0 and a depth of 0, the collider only covers the 768 height.
-        m_bg.GetComponent<BoxCollider>().size = new Vector3(0f,768f,0f);
+        // The collider spans the board, one board width by the 768 height, so a click anywhere on
+        // the help stops there.
+        m_bg.GetComponent<BoxCollider>().size = new Vector3(MonoSingleton<GameUI>.instance.m_boardWidth,768f,0f);
     }
 
 	public void SetHelpPage() {

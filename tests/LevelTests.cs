@@ -70,6 +70,9 @@ public class LevelTests
         Play.Until(() => State() != NGUI_EGameState.Cruise, 200);
         Assert.Equal(NGUI_EGameState.Help, State());
         Assert.True(GameUI_Help.instance.m_helpMgr.activeSelf);
+        // Its background catches clicks across the board, not only on its middle line.
+        Transform bg = GameUI_Help.instance.m_bg.transform;
+        Assert.True(Physics.Raycast(bg.TransformPoint(new Vector3(300, 0, -10)), bg.forward, out RaycastHit hit) && hit.transform == bg);
         Assert.Equal(FollowCamera.CAMERAMODE.HANDLE, camera.cameraMode);
         Assert.Equal(Waypoint.Display.Normal, waypoint.DisplayStyle);
         Play.Click(GameUI_Help.instance.m_return);
