@@ -54,18 +54,25 @@ public class LevelTests
     public void LevelOpensWithTheCameraWalkThenTheHelpOnceElseTheTaskBoardWhoseOkStartsPlay()
     {
         ChooseFirstLevel();
-        Play.Frames(1);
         var camera = Object.FindObjectOfType<FollowCamera>();
+        float heading = camera.transform.eulerAngles.y;
+        Play.Frames(1);
         var waypoint = Object.FindObjectOfType<Waypoint>();
         Assert.Equal(NGUI_EGameState.Cruise, State());
         Assert.Equal(FollowCamera.CAMERAMODE.AUTO, camera.cameraMode);
         Assert.False(GameUI_MainUI.instance.m_mainUIMgr.activeSelf);
         Assert.Same(Machine().gameObject, WaypointSystem.Instance.Player);
         Assert.Equal(Waypoint.Display.None, waypoint.DisplayStyle);
+        // The walk ends where it began.
+        Play.Until(() => camera.cameraMode != FollowCamera.CAMERAMODE.AUTO, 200);
+        Assert.Equal(0, Mathf.DeltaAngle(heading, camera.transform.eulerAngles.y), 1);
 
         Play.Until(() => State() != NGUI_EGameState.Cruise, 200);
         Assert.Equal(NGUI_EGameState.Help, State());
         Assert.True(GameUI_Help.instance.m_helpMgr.activeSelf);
+        // Its background catches clicks across the board, not only on its middle line.
+        Transform bg = GameUI_Help.instance.m_bg.transform;
+        Assert.True(Physics.Raycast(bg.TransformPoint(new Vector3(300, 0, -10)), bg.forward, out RaycastHit hit) && hit.transform == bg);
         Assert.Equal(FollowCamera.CAMERAMODE.HANDLE, camera.cameraMode);
         Assert.Equal(Waypoint.Display.Normal, waypoint.DisplayStyle);
         Play.Click(GameUI_Help.instance.m_return);
