@@ -38,7 +38,7 @@ public class DibiaoAnimation : MonoBehaviour {
 
 	void OnCollisionEnter( Collision collision )
 	{
-		// Completes the dig-at-point task on every collision once soil has been dug.
+		// Each collision reports to the dig-at-point task, which completes once soil has been dug.
 		GameManager.Instance().UpdateSpecifyPointWaTu();
 	}
 }

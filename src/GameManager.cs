@@ -307,22 +307,25 @@ public class GameManager : MonoBehaviour {
 
 	int SpecifyPointWaTuNum;
 	public bool isDigSoiled = false;
+	bool SpecifyPointWaTuFinish;
 
 	// ------------------------------------------------移动到指定点挖土
 	void InitSpecifyPointWaTu( int num )
 	{
 		SpecifyPointWaTuNum = num;
 		isDigSoiled = false;
+		SpecifyPointWaTuFinish = false;
 	}
 
 	/// <summary>
-	/// Completes again on every call while isDigSoiled is true, because no finished flag guards it.
+	/// Completes once, on the first call after soil has been dug.
 	/// </summary>
 	public void UpdateSpecifyPointWaTu()
 	{
-		if( isDigSoiled )
+		if( isDigSoiled && !SpecifyPointWaTuFinish )
 		{
 			MonoSingleton<GameTask>.instance.CompleteTask( SpecifyPointWaTuNum );
+			SpecifyPointWaTuFinish = true;
 			MonoSingleton<GameUI_TaskBoard>.instance.AddContentToTaskItem( SpecifyPointWaTuNum, 1 );
 		}
 	}
@@ -352,9 +355,10 @@ public class GameManager : MonoBehaviour {
 				watuHowMuchFinish = true;
 			}
 
-			// Progress ratio, for example 0.6 dug of a 2.0 target gives 0.3. It keeps rising past
-			// 1 until the finish flag stops updates, and a zero target divides by zero.
+			// Progress ratio, for example 0.6 dug of a 2.0 target gives 0.3, held at 1 on the
+			// finishing call; a zero target divides by zero.
 			float amount = allWatu / watuHowMuchValue;
+			if( amount > 1f ) amount = 1f;
 			MonoSingleton<GameUI_TaskBoard>.instance.AddContentToTaskItem( watuHowMuchIndex, amount );
 		}
 	}
@@ -383,6 +387,7 @@ public class GameManager : MonoBehaviour {
 			}
 
 			float amount = (value/1000f) / WaTuAddFangTuValue;
+			if( amount > 1f ) amount = 1f;
 			MonoSingleton<GameUI_TaskBoard>.instance.AddContentToTaskItem( WaTuAddFangTuTaskIndex, amount );
 		}
 	}
@@ -428,13 +433,14 @@ public class GameManager : MonoBehaviour {
 	
 	public void UpdateWaKengTask( int taskIndex, float currentValue)
 	{
-		// Looks up taskIndex without checking it exists, so an unregistered number throws
-		// KeyNotFoundException. It completes again on every call at or past the depth.
-		if( myDic.Count > 0 )
+		// Each pit completes once: its depth is dropped when reached, and a number without a
+		// depth is passed over.
+		if( myDic.ContainsKey(taskIndex) )
 		{
 			if( currentValue >= myDic[taskIndex] )
 			{
 				MonoSingleton<GameTask>.instance.CompleteTask( taskIndex );
+				myDic.Remove(taskIndex);
 				MonoSingleton<GameUI_TaskBoard>.instance.AddContentToTaskItem(taskIndex, 1f);
 			}
 		}
@@ -463,8 +469,7 @@ public class GameManager : MonoBehaviour {
 	// ------------------------------------------------你指定的路线挖土
 	int SpecifyRouteWaShuiGouTaskIndex;
 	/// <summary>
-	/// tempTime and chackTime are shared with the pool task, so both tasks add to the same timer
-	/// and are checked at most once per two-second window.
+	/// The route is checked once every chackTime seconds; the pool task keeps a timer of its own.
 	/// </summary>
 	float tempTime = 0f;
 	float chackTime = 2f;
@@ -600,6 +605,7 @@ public class GameManager : MonoBehaviour {
 	// ------------------------------------------------提示你拿走所有东西
 	int getAllObjectInpoolTaskIndex;
 	bool isGetAllObjectInPoolFinish;
+	float getAllObjectInPoolTempTime = 0f;
 
 	void InitGetAllObjectInPool(int taskIndex)
 	{
@@ -611,8 +617,8 @@ public class GameManager : MonoBehaviour {
 	{
 		if( !isGetAllObjectInPoolFinish )
 		{
-			tempTime += Time.deltaTime;
-			if( tempTime >= chackTime )
+			getAllObjectInPoolTempTime += Time.deltaTime;
+			if( getAllObjectInPoolTempTime >= chackTime )
 			{
 				// FloatingObjects.Instance is null, and this throws, if the scene has none.
 				bool b = FloatingObjects.Instance.IsHaveFloatings();
@@ -623,7 +629,7 @@ public class GameManager : MonoBehaviour {
 					MonoSingleton<GameUI_TaskBoard>.instance.AddContentToTaskItem( getAllObjectInpoolTaskIndex, 1f );
 				}
 				
-				tempTime = 0f;
+				getAllObjectInPoolTempTime = 0f;
 			}
 		}
 	}

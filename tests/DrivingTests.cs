@@ -167,6 +167,10 @@ public class DrivingTests
         Assert.Equal(Vector3.zero, Machine().position);
         Lift(0);
         Lift(1);
+        // Dug past the target, the row shows the task done.
+        GameManager.Instance().DigSoil(400);
+        Play.Frames(1);
+        Assert.Equal("(100%)", Progress());
     }
 
     static terrainData Load() { return UnityEngine.Object.FindObjectOfType<terrainData>(); }
@@ -247,6 +251,7 @@ public class DrivingTests
         Swing("RightRotateButton", 0);
         Carry("LeftRotateButton", 270);
         Play.Until(() => GameSave.instance.GetLevelState(EPlayerType.Mini, 5) == GameSave.ELevelState.Pass, 100);
+        Assert.Equal("(100%)", Progress());
     }
 
     [Fact]

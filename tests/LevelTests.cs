@@ -149,6 +149,29 @@ public class LevelTests
         Assert.Equal(NGUI_EGameState.Cruise, State());
     }
 
+    [Fact]
+    public void PoolIsClearedBesideAnUndugDitchRouteAtASteadyFrameRate()
+    {
+        Play.ToMain();
+        GameScene.LoadLevel(EPlayerType.Normal, 12);
+        Reach("level13");
+        // A ditch-route task joins the pool's; its detector stands in soil not yet dug.
+        var ditch = new GameObject("Ditch");
+        ditch.AddComponent<TerrainDetection>();
+        ditch.AddComponent<Rigidbody>();
+        ditch.AddComponent<BoxCollider>().isTrigger = true;
+        ditch.transform.position = new Vector3(10, 0, 0);
+        GameManager.Instance().TaskList.Add(new TaskData { m_category = TaskCategory.WaShuiGouHowDepth, m_num = 1 });
+        Engine.step = 1f / 64;
+        try
+        {
+            Begin();
+            foreach (Rigidbody floater in GameObject.Find("Pool").GetComponentsInChildren<Rigidbody>()) floater.transform.position += Vector3.up * 5;
+            Play.Until(() => GameSave.instance.GetLevelState(EPlayerType.Normal, 12) == GameSave.ELevelState.Pass, 300);
+        }
+        finally { Engine.step = 0.02f; }
+    }
+
     /// <summary>Drives on the track levers into a rock ahead of the second checkpoint until the crash,
     /// then lets go.</summary>
     static void Crash()
@@ -318,17 +341,27 @@ public class LevelTests
     }
 
     [Fact]
-    public void DigAtPointTaskCompletesItsOwnRowNotTheFirst()
+    public void DigAtPointAndPitTasksCompleteTheirOwnRowsOnce()
     {
         Play.ToMain();
         GameScene.LoadLevel(EPlayerType.Normal, 1);
         Reach("level02");
-        // A dig-at-point task numbered 1 joins the level's task 0 before GameManager starts them.
+        // A dig-at-point task numbered 1 and a 0.5 m pit numbered 2 join the level's task 0 before
+        // GameManager starts them.
         GameManager.Instance().TaskList.Add(new TaskData { m_category = TaskCategory.SpecifyPointWaTu, m_num = 1 });
-        Play.Frames(1);
+        GameManager.Instance().TaskList.Add(new TaskData { m_category = TaskCategory.WaKeng, m_num = 2, m_depth = 0.5f });
+        Begin();
         GameManager.Instance().DigSoil(1);
         GameManager.Instance().UpdateSpecifyPointWaTu();
+        GameManager.Instance().UpdateWaKengTask(2, 0.5f);
         Assert.False(GameUI_Finish.instance.m_completedTask.Contains(0));
         Assert.NotEqual(GameSave.ELevelState.Pass, GameSave.instance.GetLevelState(EPlayerType.Normal, 1));
+
+        // Play goes on after a pause: another touch and a deeper dig complete neither again.
+        Play.Click(GameUI_MainUI.instance.m_pause);
+        Play.Click(GameUI_Pause.instance.m_pauseContinueBtn);
+        GameManager.Instance().UpdateSpecifyPointWaTu();
+        GameManager.Instance().UpdateWaKengTask(2, 0.6f);
+        Assert.Equal(NGUI_EGameState.InGame, State());
     }
 }
