@@ -60,7 +60,7 @@ public class GamePrestige : MonoSingleton<GamePrestige>
                     CompletePrestige(PrestigeCategory.MoveDistance, EPrestige.Move2000);
                 if (GameSave.instance.mGameData.nMoveDistance >= 5000 && GameSave.instance.mGameData.nMoveDistance < 50000)
                     CompletePrestige(PrestigeCategory.MoveDistance, EPrestige.Move5000);
-                if (GameSave.instance.mGameData.nMoveDistance > 50000)
+                if (GameSave.instance.mGameData.nMoveDistance >= 50000)
                     CompletePrestige(PrestigeCategory.MoveDistance, EPrestige.Move50000);
                 // Progress toward all six tiers is sent on every report, as the total against each
                 // tier's target, whether or not a tier was unlocked.

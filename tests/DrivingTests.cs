@@ -76,6 +76,11 @@ public class DrivingTests
         Lift(0);
         Assert.False(SoundController.Instance.CanPlayerExcavatorOnMove);
         Assert.Equal(TrackGear.Null, move.leftTrack.trackGear);
+
+        // A total of exactly 50000 reaches the last distance achievement.
+        GameSave.instance.moveDistance = 49990;
+        GameManager.Instance().ChangeDistance(10);
+        Assert.Equal(1, PrestigeIsShow.instance.GetPrestigeIsShow((int)EPrestige.Move50000));
     }
 
     [Fact]
