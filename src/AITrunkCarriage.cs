@@ -44,17 +44,16 @@ public class AITrunkCarriage : MonoBehaviour {
 
 	void ShowSoil(float soil)
 	{
-		// Stages by fill: under 20%, 20 to 70%, over 70%. Exactly 20% or 70% falls to the last
-		// branch and hides all stages.
+		// Stages by fill: under 20%, 20 to 70%, 70% and over; an empty truck shows none.
 		if (soil > 0 && soil < maxLoadingCapacity*0.2f) {
 			soil_1.gameObject.SetActive (true);
 			soil_2.gameObject.SetActive (false);
 			soil_3.gameObject.SetActive (false);
-		} else if (soil > maxLoadingCapacity*0.2f && soil < maxLoadingCapacity*0.7f) {
+		} else if (soil >= maxLoadingCapacity*0.2f && soil < maxLoadingCapacity*0.7f) {
 			soil_1.gameObject.SetActive (false);
 			soil_2.gameObject.SetActive (true);
 			soil_3.gameObject.SetActive (false);
-		} else if (soil > maxLoadingCapacity*0.7f) {
+		} else if (soil >= maxLoadingCapacity*0.7f) {
 			soil_1.gameObject.SetActive (false);
 			soil_2.gameObject.SetActive (false);
 			soil_3.gameObject.SetActive (true);

@@ -186,8 +186,8 @@ public class DirectionDetection : MonoBehaviour {
 						if(terrainTrigger){
 							
 							terrainTrigger.DigSoilWidth = DigSoilWidth;
+							terrainTrigger.Pour(hit.point,soilChangeAmount);
 						}
-						terrainTrigger.Pour(hit.point,soilChangeAmount);
 					}
 					if( hit.collider.gameObject.layer == LayerMask.NameToLayer("AICar")){
 						AITrunkCarriage _trunk = hit.collider.transform.root.GetComponent<AITrunkCarriage>();
@@ -221,7 +221,7 @@ public class DirectionDetection : MonoBehaviour {
 				soilModeMiddle.gameObject.SetActive(false);
 			if(soilModeHigh.gameObject.activeSelf == true)
 				soilModeHigh.gameObject.SetActive(false);
-		}else if( quantity > 40 && quantity < 90)
+		}else if( quantity >= 40 && quantity < 90)
 		{
 			if(soilModeLow.gameObject.activeSelf == true)
 				soilModeLow.gameObject.SetActive(false);

@@ -260,6 +260,31 @@ public class DrivingTests
     }
 
     [Fact]
+    public void BucketAndTruckShowTheirSoilFromEachStagesLowEdgeAndAMoundOnTheTerrainLayerTakesThePour()
+    {
+        Enter(EPlayerType.Normal, 4);
+        Mode();
+        var bucket = UnityEngine.Object.FindObjectOfType<DirectionDetection>();
+        var truck = UnityEngine.Object.FindObjectOfType<AITrunkCarriage>();
+        // 40 litres in the bucket, 20% and 70% of the truck's 500.
+        Load().soilAmount = 40;
+        Play.Frames(1);
+        Assert.True(bucket.soilModeMiddle.gameObject.activeSelf);
+        truck.AddSoil(100);
+        Assert.True(truck.soil_2.gameObject.activeSelf);
+        truck.AddSoil(250);
+        Assert.True(truck.soil_3.gameObject.activeSelf);
+
+        // A rock mound on the terrain's layer, with no soil of its own, where the raised bucket pours.
+        var mound = new GameObject("Mound");
+        mound.layer = LayerMask.NameToLayer("Terrain");
+        mound.transform.position = new Vector3(6.5f, 0.5f, 0);
+        mound.AddComponent<BoxCollider>().size = new Vector3(2, 1, 2);
+        Hold("Arms1Controller", -160, () => Load().soilAmount >= 125);
+        Hold("Arms1Controller", 160, () => Load().soilAmount == 0);
+    }
+
+    [Fact]
     public void FourBucketsTippedIntoTheTruckFillItAndPassTheLevel()
     {
         Enter(EPlayerType.Normal, 4);
