@@ -76,6 +76,11 @@ public class DrivingTests
         Lift(0);
         Assert.False(SoundController.Instance.CanPlayerExcavatorOnMove);
         Assert.Equal(TrackGear.Null, move.leftTrack.trackGear);
+
+        // A total of exactly 50000 reaches the last distance achievement.
+        GameSave.instance.moveDistance = 49990;
+        GameManager.Instance().ChangeDistance(10);
+        Assert.Equal(1, PrestigeIsShow.instance.GetPrestigeIsShow((int)EPrestige.Move50000));
     }
 
     [Fact]
@@ -192,6 +197,10 @@ public class DrivingTests
         Assert.Equal(Vector3.zero, Machine().position);
         Lift(0);
         Lift(1);
+        // Dug past the target, the row shows the task done.
+        GameManager.Instance().DigSoil(400);
+        Play.Frames(1);
+        Assert.Equal("(100%)", Progress());
     }
 
     static terrainData Load() { return UnityEngine.Object.FindObjectOfType<terrainData>(); }
@@ -272,6 +281,32 @@ public class DrivingTests
         Swing("RightRotateButton", 0);
         Carry("LeftRotateButton", 270);
         Play.Until(() => GameSave.instance.GetLevelState(EPlayerType.Mini, 5) == GameSave.ELevelState.Pass, 100);
+        Assert.Equal("(100%)", Progress());
+    }
+
+    [Fact]
+    public void BucketAndTruckShowTheirSoilFromEachStagesLowEdgeAndAMoundOnTheTerrainLayerTakesThePour()
+    {
+        Enter(EPlayerType.Normal, 4);
+        Mode();
+        var bucket = UnityEngine.Object.FindObjectOfType<DirectionDetection>();
+        var truck = UnityEngine.Object.FindObjectOfType<AITrunkCarriage>();
+        // 40 litres in the bucket, 20% and 70% of the truck's 500.
+        Load().soilAmount = 40;
+        Play.Frames(1);
+        Assert.True(bucket.soilModeMiddle.gameObject.activeSelf);
+        truck.AddSoil(100);
+        Assert.True(truck.soil_2.gameObject.activeSelf);
+        truck.AddSoil(250);
+        Assert.True(truck.soil_3.gameObject.activeSelf);
+
+        // A rock mound on the terrain's layer, with no soil of its own, where the raised bucket pours.
+        var mound = new GameObject("Mound");
+        mound.layer = LayerMask.NameToLayer("Terrain");
+        mound.transform.position = new Vector3(6.5f, 0.5f, 0);
+        mound.AddComponent<BoxCollider>().size = new Vector3(2, 1, 2);
+        Hold("Arms1Controller", -160, () => Load().soilAmount >= 125);
+        Hold("Arms1Controller", 160, () => Load().soilAmount == 0);
     }
 
     [Fact]
