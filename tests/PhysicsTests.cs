@@ -79,7 +79,12 @@ public class PhysicsTests
     public void ElasticityBouncesAndFrictionRolls()
     {
         Engine.Reset();
-        Ground().physicsMaterial = new PhysicsMaterial { elasticity = 1, friction = 1 };
+        // The ground keeps the lower elasticity and multiplies frictions; "springy" asks for the
+        // larger elasticity, which wins over the ground's way.
+        Ground().physicsMaterial = new PhysicsMaterial { elasticity = 1, friction = 1, elasticityCombine = PhysicMaterialCombine.Minimum, frictionCombine = PhysicMaterialCombine.Multiply };
+        var springy = Make<uPSphereCollider>("springy", new Vector3(-7, 3, 0), true);
+        springy.radius = 0.5f;
+        springy.physicsMaterial = new PhysicsMaterial { elasticityCombine = PhysicMaterialCombine.Maximum };
         var bouncy = Make<uPSphereCollider>("bouncy", new Vector3(-5, 3, 0), true);
         var dead = Make<uPSphereCollider>("dead", new Vector3(-3, 3, 0), true);
         var rough = Make<uPSphereCollider>("rough", new Vector3(0, 1, 5), true);
@@ -91,7 +96,7 @@ public class PhysicsTests
         smooth.physicsMaterial = new PhysicsMaterial();
         rough.uPRigidbody.velocity = smooth.uPRigidbody.velocity = new Vector3(5, 0, 0);
         Play.Frames(50);
-        Assert.True(bouncy.uPTransform.position.y > 2f);
+        Assert.True(bouncy.uPTransform.position.y > 2f && springy.uPTransform.position.y > 2f);
         Assert.InRange(dead.uPTransform.position.y, 0.95f, 1.02f);
         // Friction turns the rough ball's slide into rolling at 5/7 of the speed.
         Assert.InRange(rough.uPRigidbody.velocity.x, 3.4f, 3.8f);
@@ -117,6 +122,35 @@ public class PhysicsTests
         Assert.True(ball.uPRigidbody.velocity.x < 0 && box.uPRigidbody.velocity.x > 0);
         Assert.InRange(ball.uPTransform.position.y, 0.95f, 1.02f);
         Assert.InRange(box.uPTransform.position.y, 0.95f, 1.02f);
+    }
+
+    [Fact]
+    public void FallingBallsBounceApartAsFastAsTheyMetAndAPointApartIsSettled()
+    {
+        Engine.Reset();
+        // Gravity pulls both balls alike, so it leaves their bounce alone, whichever the pair takes
+        // first: the high ball comes down on the low one from either side.
+        var pairs = new List<uPSphereCollider[]>();
+        foreach (float side in new[] { -0.3f, 0.3f })
+        {
+            var low = Make<uPSphereCollider>("low", new Vector3(-side, 0, side * 10), true);
+            var high = Make<uPSphereCollider>("high", new Vector3(side, 2, side * 10), true);
+            foreach (var b in new[] { low, high }) { b.radius = 0.5f; b.physicsMaterial = new PhysicsMaterial { elasticity = 1 }; }
+            high.uPRigidbody.velocity = new Vector3(0, -5, 0);
+            pairs.Add(new[] { low, high });
+        }
+        Play.Frames(20);
+        foreach (var pair in pairs) Assert.InRange((pair[1].uPRigidbody.velocity - pair[0].uPRigidbody.velocity).magnitude, 4.9f, 5.1f);
+        // A point 5 m apart needs no push, so it does not hold the position passes back.
+        uPSphereCollider a = pairs[0][0], c = pairs[1][0];
+        var apart = new ContactData(Vector3.forward * 0.5f, Vector3.back * 0.5f, Vector3.back);
+        var contact = new ContactConstraint();
+        contact.BuildContact(apart, a.shape, c.shape, a.uPRigidbody, c.uPRigidbody);
+        var single = new SingleContactConstraint();
+        single.BuildContact(apart, a.shape, c.shape, a.uPRigidbody);
+        contact.PreProcess(0.02f);
+        single.PreProcess(0.02f);
+        Assert.True(contact.ProcessPosition(0.02f) && single.ProcessPosition(0.02f));
     }
 
     [Fact]

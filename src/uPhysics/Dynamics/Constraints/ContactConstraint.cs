@@ -110,11 +110,6 @@ namespace uPhysics.Dynamics.Constraints
 						_friction = aMat.friction * bMat.friction;
 						break;
 				}
-				
-				// The stored values are the lower elasticity and the geometric mean of the
-				// frictions, e.g. frictions 0.4 and 0.9 give sqrt(0.36) = 0.6.
-				_restitution = Mathf.Min(aMat.elasticity, bMat.elasticity);
-				_friction = Mathf.Sqrt(aMat.friction * bMat.friction);
 			}
 			else
 			{
@@ -195,9 +190,9 @@ namespace uPhysics.Dynamics.Constraints
 			if (isCollisionSuppressed) return;
 			
 			UpdateMaterialData(_colliderA.physicsMaterial, _colliderB.physicsMaterial);
-			// Velocity that applied forces alone add this step. Only its approaching part is
-			// subtracted below, so force-driven approach does not produce a bounce.
-			Vector3 velocityBias = (_rigidbodyA.isMovable ? _rigidbodyA._force * deltaTime * _rigidbodyA._mass.massInverse : Vector3.zero) + 
+			// Relative velocity that applied forces alone add this step. Only its approaching part
+			// is subtracted below, so force-driven approach does not produce a bounce.
+			Vector3 velocityBias = (_rigidbodyA.isMovable ? _rigidbodyA._force * deltaTime * _rigidbodyA._mass.massInverse : Vector3.zero) - 
 								   (_rigidbodyB.isMovable ? _rigidbodyB._force * deltaTime * _rigidbodyB._mass.massInverse : Vector3.zero);
 			float initialVn = Mathf.Min(_normal.Dot(velocityBias), 0);
 			
@@ -308,7 +303,7 @@ namespace uPhysics.Dynamics.Constraints
 				float depth = _normal.Dot((_colliderB.shape.center + point.offsetB) - (_colliderA.shape.center + point.offsetA));
 				
 				// Depths between one and two tolerances still count as settled but are nudged.
-				if (Mathf.Abs(depth) > 2 * _linearErrorTolerance)
+				if (depth > 2 * _linearErrorTolerance)
 					corrected = false;
 				else if (depth <= _linearErrorTolerance)
 					continue;

@@ -232,7 +232,7 @@ namespace uPhysics.Dynamics.Constraints
 				ContactPoint point = _points[i];
 				float depth = _normal.Dot((_colliderB.shape.center + point.offsetB) - (_colliderA.shape.center + point.offsetA));
 				
-				if (Mathf.Abs(depth) > 2 * _linearErrorTolerance)
+				if (depth > 2 * _linearErrorTolerance)
 					corrected = false;
 				else if (depth <= _linearErrorTolerance)
 					continue;
