@@ -8,6 +8,7 @@ using uPhysics.Collision;
 using uPhysics.Convex;
 using uPhysics.Dynamics;
 using uPhysics.Dynamics.Constraints;
+using uPhysics.Shapes;
 using Xunit;
 
 public class PhysicsTests
@@ -205,6 +206,38 @@ public class PhysicsTests
         Play.Frames(60);
         // The disc's top (0.2) plus the ball's radius.
         Assert.InRange(ball.uPTransform.position.y, 0.65f, 0.72f);
+    }
+
+    [Fact]
+    public void NarrowphaseAnswersInTheCallersOrderWithAUnitNormalAndFindsDeepOverlaps()
+    {
+        // A capsule first: the normal points from the sphere beside it to the capsule.
+        var capsule = new CapsuleShape(3, 0.5f, 1, Vector3.zero);
+        var data = NarrowphaseDispatcher.Overlap(capsule, new SphereShape(0.5f, new Vector3(0.8f, 0, 0)));
+        Assert.True(data.normal == Vector3.left && data.contactA == new Vector3(0.5f, 0, 0));
+        // A sphere centred on the capsule's axis, or on another sphere, still gets a unit normal.
+        var onAxis = new SphereShape(0.5f, new Vector3(0, 0.3f, 0));
+        var twin = new SphereShape(0.5f, onAxis.center);
+        foreach (var d in new[] { NarrowphaseDispatcher.Overlap(onAxis, capsule), NarrowphaseDispatcher.Sweep(onAxis, capsule, Vector3.right),
+                                  NarrowphaseDispatcher.Overlap(onAxis, twin), ConvexConvex.Overlap(onAxis, twin) })
+            Assert.InRange(d.normal.magnitude, 0.999f, 1.001f);
+        // A ball 2 m deep in a tall drum.
+        Assert.NotNull(NarrowphaseDispatcher.Overlap(new SphereShape(5, Vector3.zero), new CylinderShape(20, 5, 1, new Vector3(7, 9, 4))));
+    }
+
+    [Fact]
+    public void SweepsHitWhatTheyApproachAndMissWhatTheyLeave()
+    {
+        var capsule = new CapsuleShape(3, 0.5f, 1, Vector3.zero);
+        var sphere = new SphereShape(0.5f, new Vector3(2, 0, 0));
+        Assert.Equal(Vector3.left, NarrowphaseDispatcher.Sweep(capsule, sphere, new Vector3(1.5f, 0, 0)).normal);
+        Assert.Null(NarrowphaseDispatcher.Sweep(capsule, sphere, new Vector3(-1.5f, 0, 0)));
+        Assert.Null(NarrowphaseDispatcher.Sweep(new SphereShape(0.5f, Vector3.zero), sphere, new Vector3(-1, 0, 0)));
+        // A box's corner driven at a ball off its diagonal: 0.53 m along the normal closes the 0.49 m gap.
+        var box = new BoxShape(Vector3.one, Vector3.zero);
+        var ball = new SphereShape(0.5f, new Vector3(1.2f, 1.2f, 0));
+        Assert.NotNull(NarrowphaseDispatcher.Sweep(box, ball, new Vector3(0.45f, 0.3f, 0)));
+        Assert.Null(NarrowphaseDispatcher.Sweep(box, ball, new Vector3(-0.7f, -0.5f, 0)));
     }
 
     static Mesh Cube()

@@ -68,9 +68,9 @@ namespace uPhysics.Collision
             if (data == null)
                 return;
 
-            // A special case registered for the reverse order answers in that order, so its normal
-            // points from A to B; the data is turned round to this pair. The touched parts decide it,
-            // and their points are then made relative to the colliders' shapes.
+            // A normal that points from A to B is turned round, with its points, to this pair. The
+            // touched parts decide it, and their points are then made relative to the colliders'
+            // shapes.
             if (data.normal.Dot(partA.center - partB.center) < 0f)
                 data = new ContactData(data.contactB, data.contactA, -data.normal);
             data.contactA += partA.center - colA.shape.center;

@@ -39,9 +39,10 @@ namespace uPhysics.Collision{
             }
 
             // Reversed match: arguments are swapped so the handler gets shapes in its registered
-            // order, and the contact data is then in terms of the swapped pair.
+            // order, and the contact data is turned back to the caller's order.
             if (_narrowPhase.ContainsKey(ba)) {
-                return _narrowPhase[ba].Overlap(b, a);
+                ContactData data = _narrowPhase[ba].Overlap(b, a);
+                return data == null ? null : new ContactData(data.contactB, data.contactA, -data.normal);
             }
 
             return ConvexConvex.Overlap(a,b);
@@ -55,8 +56,10 @@ namespace uPhysics.Collision{
                 return _narrowPhase[ab].Sweep(a, b, delta);
             }
 
+            // The delta moves a, so b moves by -delta relative to a.
             if (_narrowPhase.ContainsKey(ba)) {
-                return _narrowPhase[ba].Sweep(b, a, delta);
+                ContactData data = _narrowPhase[ba].Sweep(b, a, -delta);
+                return data == null ? null : new ContactData(data.contactB, data.contactA, -data.normal);
             }
 
             return ConvexConvex.Sweep(a, b, delta);

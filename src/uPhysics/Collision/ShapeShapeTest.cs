@@ -38,8 +38,9 @@ namespace uPhysics.Collision {
             Vector3 l2s = ca - cl;
             // A tolerance of 1e-05 lets barely touching shapes count as overlapping.
             if (l2s.sqrMagnitude - rad >= 1e-05f) { return null; }
-            // Normalising fails when the sphere centre lies on the capsule axis; the normal then
-            // has zero length.
+            // A sphere centre on the capsule axis takes a side across the axis, as near as any.
+            if (l2s.IsNearZero()) { l2s = Vector3.Cross(segment.ab, Vector3.up); }
+            if (l2s.IsNearZero()) { l2s = Vector3.right; }
             l2s.Normalize();
             return new ContactData(l2s * -radA, cl - cB.center + l2s * radB, l2s);
         }
@@ -56,7 +57,10 @@ namespace uPhysics.Collision {
             // this step's delta (t <= 1) count.
             if (uPRaycastingMath.IntersectSegmentCapsule(deltaRay, segment, r, out peL, out timeOfIntersection) && timeOfIntersection <= 1f) {
                 Vector3 cl = uPMath.ClosestPoint_PointSegment(peL, segment);
-                Vector3 l2s = (peL - cl).normalized;
+                Vector3 l2s = peL - cl;
+                if (l2s.IsNearZero()) { l2s = Vector3.Cross(segment.ab, Vector3.up); }
+                if (l2s.IsNearZero()) { l2s = Vector3.right; }
+                l2s.Normalize();
                 return new ContactData(l2s * -sA.radius, cl - cB.center + l2s * cB.radius, l2s);
             }
 
@@ -74,6 +78,8 @@ namespace uPhysics.Collision {
                 return null;
             }
 
+            // Coincident centres take the x axis, as near as any other.
+            if (rel.IsNearZero()) { rel = Vector3.right; }
             rel.Normalize();
             return new ContactData(rel * -sA.radius, rel * sB.radius, rel);
         }
@@ -92,8 +98,9 @@ namespace uPhysics.Collision {
             // (-2,0,0), r 1 gives t = (6 - sqrt(36-32))/4 = 1. A zero delta or a negative
             // discriminant produces NaN, and NaN fails t <= 1.
             float t = (-v - Mathf.Sqrt(v * v - dvDv * aa)) / dvDv;
-            // A negative t is accepted, which covers spheres that already overlap at the start.
-            if (t <= 1f) {
+            // A negative t is accepted only for spheres that already overlap at the start; apart,
+            // it means both roots lie behind and the spheres never meet.
+            if (t <= 1f && (t >= 0f || aa < 0f)) {
                 c1 += delta * t;
                 Vector3 rel2 = (c1 - b1).normalized;
                 return new ContactData(rel2 * -sA.radius, rel2 * sB.radius, rel2);

@@ -170,9 +170,9 @@ namespace uPhysics.Collision.Convex {
                     data.normal = data.contactA - data.contactB;
                     float dist = data.normal.magnitude;
                     data.normal /= dist;
-                    // Rejects the hit when the velocity, scaled per axis by the normal, is shorter
+                    // Rejects the hit when the velocity's approach along the normal is shorter
                     // than the gap.
-                    if (data.normal.Scaled(relativeVelo).sqrMagnitude < dist * dist) { return false; }
+                    if (-data.normal.Dot(relativeVelo) < dist) { return false; }
                     // Contacts are returned relative to each shape's centre, matching the
                     // special-case tests.
                     data.contactA -= shape1.center;

@@ -17,8 +17,9 @@ namespace uPhysics.Collision.Convex {
             Vector3 center2 = shapeB.center;
             
             Vector3 dir = center2 - center1;
-            // Coincident centres leave no ray, so a tiny x axis is used instead.
-            if (dir.IsNearZero()) { dir = new Vector3(1e-05f, 0, 0); }
+            // Coincident centres leave no ray, so a tiny x axis is used instead, long enough for the
+            // support mappings to normalise.
+            if (dir.IsNearZero()) { dir = new Vector3(1e-04f, 0, 0); }
             normal = -dir;
             
             Vector3 v2 = shapeA.SupportMapping(dir);
@@ -93,9 +94,9 @@ namespace uPhysics.Collision.Convex {
                     Vector3 v5v6 = shapeB.SupportMapping(normal);
                     Vector3 v5v6v3v4 = v5v6 - v3v4;
                     penetration = normal.Dot(v5v6v3v4);
-                    // Stops once the boundary moves less than 1e-05 beyond the portal, or the
-                    // support no longer lies past the origin.
-                    if (normal.Dot(v5v6v3v4 - v4v2) <= 1e-05f || penetration <= 0f) {
+                    // Stops once the boundary moves less than 1e-05 beyond the portal, the
+                    // support no longer lies past the origin, or the budget is spent.
+                    if (normal.Dot(v5v6v3v4 - v4v2) <= 1e-05f || penetration <= 0f || phase2count > MAX_ITERATIONS) {
                         if (hit) {
                             float v0v1v2 = v0.ScalarTriple(v1v2, v4v2);
                             float v1v2v3 = v4v2.ScalarTriple(v1v2, dir);
