@@ -25,7 +25,7 @@ public class DetectionCars : MonoBehaviour {
 		{
 			return _detectionCars;
 		}
-		return (DetectionCars)null;
+		return null;
 	}
 
 	void OnTriggerEnter( Collider other )

@@ -24,7 +24,7 @@ public class PropsDetection : MonoBehaviour {
 		{
 			return _instance;
 		}
-		return (PropsDetection)null;
+		return null;
 	}
 
 	// Update is called once per frame

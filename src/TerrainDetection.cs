@@ -24,7 +24,7 @@ public class TerrainDetection : MonoBehaviour {
 			return instance;
 		}
 
-		return (TerrainDetection)null;
+		return null;
 	}
 
 	// Use this for initialization
