@@ -49,15 +49,15 @@ public class HitGround : MonoBehaviour {
 		float pourWidth = hit.point.x - hit.collider.transform.position.x;
 		float pourHeight = hit.point.z -hit.collider.transform.position.z;
 		
-		int height = _terrainDate.heightmapWidth;
-		int width = _terrainDate.heightmapHeight;
+		int width = _terrainDate.heightmapWidth;
+		int height = _terrainDate.heightmapHeight;
 		
 		// Maps the world offset to a heightmap index. For example, an offset of 50 on a 100-wide
 		// terrain with a 513 resolution gives index 256.
-		int myPourWidth = (int)(pourWidth / _terrainDate.size.x * height);
-		int myPoutHeight = (int)(pourHeight / _terrainDate.size.z * width);
+		int myPourWidth = (int)(pourWidth / _terrainDate.size.x * width);
+		int myPoutHeight = (int)(pourHeight / _terrainDate.size.z * height);
 		
-		int a = (int)(0.2f * (height - 1) );
-		int b = (int)(0.2f * (width - 1) );
+		int a = (int)(0.2f * (width - 1) );
+		int b = (int)(0.2f * (height - 1) );
 	}
 }
