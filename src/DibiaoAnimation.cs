@@ -7,7 +7,7 @@ using UnityEngine;
 public class DibiaoAnimation : MonoBehaviour {
 
 	public Material material;
-	bool j = true;
+	bool fadingOut = true;
 
 	// Use this for initialization
 	void Start () {
@@ -18,22 +18,22 @@ public class DibiaoAnimation : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float m = GetComponent<Renderer>().material.color.a;
-		if (j == true) {
-			m -= 2 * Time.deltaTime;
-			if (m < 0) {
-				m = 0;
-				j = !j;
+		float alpha = GetComponent<Renderer>().material.color.a;
+		if (fadingOut == true) {
+			alpha -= 2 * Time.deltaTime;
+			if (alpha < 0) {
+				alpha = 0;
+				fadingOut = !fadingOut;
 			}
 			
 		} else {
-			m += 2 * Time.deltaTime;
-			if (m > 1) {
-				m = 1;
-				j = !j;
+			alpha += 2 * Time.deltaTime;
+			if (alpha > 1) {
+				alpha = 1;
+				fadingOut = !fadingOut;
 			}
 		}
-		GetComponent<Renderer>().material.color = new Color (GetComponent<Renderer>().material.color.r, GetComponent<Renderer>().material.color.g, GetComponent<Renderer>().material.color.b, m);
+		GetComponent<Renderer>().material.color = new Color (GetComponent<Renderer>().material.color.r, GetComponent<Renderer>().material.color.g, GetComponent<Renderer>().material.color.b, alpha);
 	}
 
 	void OnCollisionEnter( Collision collision )

@@ -5,7 +5,7 @@ public class DibiaoAnimationScale : MonoBehaviour {
 	float transformScaleStart;
 	float transformScaleMin;
 	float transformScaleMax;
-	bool j = true;
+	bool shrinking = true;
 	
 	// Use this for initialization
 	void Start () {
@@ -17,22 +17,22 @@ public class DibiaoAnimationScale : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float n = transform.localScale.x;
-		if (j) {
-			n -= 0.1f * Time.deltaTime;
-			if (n < transformScaleMin) {
-				n = transformScaleMin;
-				j = !j;
+		float scale = transform.localScale.x;
+		if (shrinking) {
+			scale -= 0.1f * Time.deltaTime;
+			if (scale < transformScaleMin) {
+				scale = transformScaleMin;
+				shrinking = !shrinking;
 			}
 			
 		} else {
-			n += 0.1f * Time.deltaTime;
-			if (n > transformScaleMax) {
-				n = transformScaleMax;
-				j = !j;
+			scale += 0.1f * Time.deltaTime;
+			if (scale > transformScaleMax) {
+				scale = transformScaleMax;
+				shrinking = !shrinking;
 			}
 		}
 		// Y stays at the start X value, so a non-uniform starting Y is overwritten.
-		transform.localScale = new Vector3( n, transformScaleStart, n );
+		transform.localScale = new Vector3( scale, transformScaleStart, scale );
 	}
 }

@@ -6,7 +6,7 @@ public class ExcavatorTest : MonoBehaviour {
   float a = 0;
 
   public static ExcavatorTest instance;
-  bool aa = false;
+  bool up = false;
 
   /// <summary>
   /// The last instance to wake becomes the static instance.
@@ -23,15 +23,15 @@ public class ExcavatorTest : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	  // Alternates 0.001 up and down each frame, netting zero every two frames.
-	  if(aa)
+	  if(up)
 	  {
       transform.Translate(Vector3.up * 0.001f);
-	    aa = false;
+	    up = false;
 	  }
 	  else
 	  {
       transform.Translate(-Vector3.up * 0.001f);
-	    aa = true;
+	    up = true;
 	  }
 	}
 

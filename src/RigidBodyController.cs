@@ -17,9 +17,9 @@ public class RigidBodyController : MonoBehaviour {
   }
 	
 	// Update is called once per frame
-  bool a = false;
+  bool up = false;
 	void Update () {
-    if (a == true)
+    if (up == true)
     {
       transform.Translate(Vector3.up * 0.001f);
     }
@@ -28,6 +28,6 @@ public class RigidBodyController : MonoBehaviour {
       transform.Translate(-Vector3.up*0.001f);
     }
 	  // Flips each frame, so position shifts ±0.001 and returns every second frame.
-	  a = !a;
+	  up = !up;
 	}
 }

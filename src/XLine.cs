@@ -12,9 +12,9 @@ public class XLine : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		Vector3 test;
-		test.x = 0.5f;
-		test.z = 0.5f;
+		Vector3 scale;
+		scale.x = 0.5f;
+		scale.z = 0.5f;
 		RaycastHit hit;
 		if(Physics.Raycast(transform.position,transform.forward,out hit))    
 		{   
@@ -31,17 +31,17 @@ public class XLine : MonoBehaviour
 			    
 			}
 			Debug.DrawLine(transform.position,hit.point,Color.blue);
-			test.y = hit.distance;
+			scale.y = hit.distance;
 			FXef.transform.position = hit.point;
 			FXef.SetActive(true);
 		}
 		else
 		{
 			// With no hit, the beam is drawn 500 units long.
-			test.y = 500;
+			scale.y = 500;
 			FXef.SetActive(false);
 		}
-		Line.transform.localScale = test;
+		Line.transform.localScale = scale;
 	}
 	public void Reset()
 	{
