@@ -65,11 +65,11 @@ public class AICarSensors : MonoBehaviour {
 	private Vector3 GetForward (Transform trans)
 	{
 		Vector3 forward;
-		float m_ForwardSpeed = 0;
+		float forwardSpeed = 0;
 		// The forward speed is computed but does not affect the result; the ray length is always
 		// detectionDistance.
-		m_ForwardSpeed = Vector3.Dot (sensor_Center.root.GetComponent<Rigidbody> ().velocity, sensor_Center.forward);
-		m_ForwardSpeed *= 3.6f;
+		forwardSpeed = Vector3.Dot (sensor_Center.root.GetComponent<Rigidbody> ().velocity, sensor_Center.forward);
+		forwardSpeed *= 3.6f;
 		detectionDistanceTemp = detectionDistance;
 
 		forward = trans.TransformDirection (Vector3.forward) * detectionDistanceTemp;

@@ -194,8 +194,8 @@ public class AIPersonController : MonoBehaviour
 		// to wpBegin.
 		waypoints = new ArrayList ();
 
-		int i = waypointNode.childCount;
-		for (int j = 0; j < i; j++) {
+		int count = waypointNode.childCount;
+		for (int j = 0; j < count; j++) {
 			Transform t = waypointNode.GetChild (j);
 			waypoints.Add (t);
 		}
@@ -231,14 +231,14 @@ public class AIPersonController : MonoBehaviour
 		b.x = dirForward.x;
 		b.y = dirForward.z;
 
-		float refScale = Vector2.Angle (a, b);
+		float angle = Vector2.Angle (a, b);
 		// The sign of the 2D cross product picks the turn side, since Vector2.Angle returns only 0
 		// to 180.
 		float d = b.x * a.y - a.x * b.y;
 		if (d > 0)
-			refScale = -refScale;
+			angle = -angle;
 
-		return refScale;
+		return angle;
 	}
 
 	private void GameWin ()

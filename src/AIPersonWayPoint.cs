@@ -35,9 +35,9 @@ public class AIPersonWayPoint : MonoBehaviour {
 
 	void OnTriggerEnter(Collider collider){
 		if (collider.gameObject.layer == LayerMask.NameToLayer ("AICar")) {
-			AIPersonController m = collider.gameObject.GetComponent<AIPersonController> ();
-			if (m) {
-				m.SetAIWayPintInfo (this);
+			AIPersonController person = collider.gameObject.GetComponent<AIPersonController> ();
+			if (person) {
+				person.SetAIWayPintInfo (this);
 			}
 		}
 	}
@@ -48,9 +48,9 @@ public class AIPersonWayPoint : MonoBehaviour {
 	/// </summary>
 	void OnTriggerStay(Collider collider){
 		if (collider.gameObject.layer == LayerMask.NameToLayer ("AICar")) {
-			AIPersonController m = collider.gameObject.GetComponent<AIPersonController> ();
-			if (m) {
-				m.SetAIWayPintInfo (this);
+			AIPersonController person = collider.gameObject.GetComponent<AIPersonController> ();
+			if (person) {
+				person.SetAIWayPintInfo (this);
 			}
 		}
 	}
