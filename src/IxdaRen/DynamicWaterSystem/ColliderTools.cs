@@ -92,7 +92,7 @@ namespace IxdaRen.DynamicWaterSystem {
             // The ray starts behind the point, away from the center, and stops at the point, so
             // only surface inside that band counts. A point at the bounds center always returns
             // false.
-            bool isHit = 
+            return
                 dir != Vector3.zero && 
                 collider.Raycast(
                     new Ray(
@@ -102,7 +102,6 @@ namespace IxdaRen.DynamicWaterSystem {
                     out hit,
                     tolerance
                 );
-            return isHit;
         }
     }
 }
