@@ -64,7 +64,6 @@ public class AICarSensors : MonoBehaviour {
 
 	private Vector3 GetForward (Transform trans)
 	{
-		Vector3 forward;
 		float forwardSpeed = 0;
 		// The forward speed is computed but does not affect the result; the ray length is always
 		// detectionDistance.
@@ -72,9 +71,7 @@ public class AICarSensors : MonoBehaviour {
 		forwardSpeed *= 3.6f;
 		detectionDistanceTemp = detectionDistance;
 
-		forward = trans.TransformDirection (Vector3.forward) * detectionDistanceTemp;
-		
-		return forward;
+		return trans.TransformDirection (Vector3.forward) * detectionDistanceTemp;
 	}
 
 	private bool isHavaSomeThing(Vector3 position,Vector3 direction,out RaycastHit hit,float detectionDistance,LayerMask detectionLayer){
