@@ -423,24 +423,24 @@ public class GameManager : MonoBehaviour {
 	}
 
 	// ------------------------------------------------挖坑
-	Dictionary<int, float> myDic = new Dictionary<int, float>();
+	Dictionary<int, float> waKengDepths = new Dictionary<int, float>();
 
 	void InitWaKengTask( int taskIndex, float depth )
 	{
 		// Dictionary.Add throws if the same task number is initialised twice.
-		myDic.Add(taskIndex, depth);
+		waKengDepths.Add(taskIndex, depth);
 	}
 	
 	public void UpdateWaKengTask( int taskIndex, float currentValue)
 	{
 		// Each pit completes once: its depth is dropped when reached, and a number without a
 		// depth is passed over.
-		if( myDic.ContainsKey(taskIndex) )
+		if( waKengDepths.ContainsKey(taskIndex) )
 		{
-			if( currentValue >= myDic[taskIndex] )
+			if( currentValue >= waKengDepths[taskIndex] )
 			{
 				MonoSingleton<GameTask>.instance.CompleteTask( taskIndex );
-				myDic.Remove(taskIndex);
+				waKengDepths.Remove(taskIndex);
 				MonoSingleton<GameUI_TaskBoard>.instance.AddContentToTaskItem(taskIndex, 1f);
 			}
 		}
@@ -490,13 +490,13 @@ public class GameManager : MonoBehaviour {
 			{
 				// Throws if no TerrainDetection exists in the scene, because Instance() returns
 				// null.
-				bool b = TerrainDetection.Instance().IsTriggedTerrain();
+				bool isTriggerTerrain = TerrainDetection.Instance().IsTriggedTerrain();
 				
-				Debug.Log("isTriggerTerrain = " + b );
+				Debug.Log("isTriggerTerrain = " + isTriggerTerrain );
 				
 				// No terrain contact for several detector cycles means the ditch route is
 				// considered dug.
-				if( !b )
+				if( !isTriggerTerrain )
 				{
 					MonoSingleton<GameTask>.instance.CompleteTask( SpecifyRouteWaShuiGouTaskIndex );
 					isWaShuiGouFinished = true;
@@ -549,8 +549,8 @@ public class GameManager : MonoBehaviour {
 		if( !IsWaPingTuqiuTask )
 		{
 			// Checked every frame with no timer; a missing TerrainDetection throws.
-			bool b = TerrainDetection.Instance().IsTriggedTerrain();		
-			if( !b )
+			bool isTriggerTerrain = TerrainDetection.Instance().IsTriggedTerrain();		
+			if( !isTriggerTerrain )
 			{
 				MonoSingleton<GameTask>.instance.CompleteTask( WaPingTuqiuTaskIndex );
 				IsWaPingTuqiuTask = true;
@@ -573,8 +573,8 @@ public class GameManager : MonoBehaviour {
 	{
 		if( !chaiFangZiFinish )
 		{
-			bool b =  PropsDetection.Instance().IsTriggedProps();
-			if( !b )
+			bool isTriggerProps =  PropsDetection.Instance().IsTriggedProps();
+			if( !isTriggerProps )
 			{
 				MonoSingleton<GameTask>.instance.CompleteTask( chaiFangZiTaskIndex );
 				chaiFangZiFinish = true;
@@ -621,8 +621,8 @@ public class GameManager : MonoBehaviour {
 			if( getAllObjectInPoolTempTime >= chackTime )
 			{
 				// FloatingObjects.Instance is null, and this throws, if the scene has none.
-				bool b = FloatingObjects.Instance.IsHaveFloatings();
-				if( !b )
+				bool isHaveFloatings = FloatingObjects.Instance.IsHaveFloatings();
+				if( !isHaveFloatings )
 				{
 					MonoSingleton<GameTask>.instance.CompleteTask( getAllObjectInpoolTaskIndex );
 					isGetAllObjectInPoolFinish = true;
