@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour {
 		// Set in Awake so that other scripts' Start and trigger callbacks can reach the instance.
 		_gameManager = this;
 		
-		MoveDistance = 00f;
+		MoveDistance = 0f;
 		AmountDigging = 0f;
 		// TaskInit in Start iterates this list and TaskProcessing reads Count every frame, so it
 		// must not be null.

@@ -46,7 +46,7 @@ public class GameTask : MonoSingleton<GameTask>
         System.Collections.ArrayList tmp = new System.Collections.ArrayList();
         // Key = level + playerType * 16, giving 16 levels per excavator type. For example, type
         // value 1 with level 3 gives 19. Keys outside 0-31 return an empty list.
-        switch ((int)(GameConfig.nLevel + (int)GameConfig.nPlayerType * 16))
+        switch (GameConfig.nLevel + (int)GameConfig.nPlayerType * 16)
         {
             //TestScene 1-0
             case 0:
