@@ -262,11 +262,11 @@ public class FollowCamera : MonoBehaviour {
                 y = MathTools.ClampAngle(y, yMinLimit, yMaxLimit);
                 // Adds the follow point's own pitch so the level view tilts with the machine on a
                 // slope, then clamps again since that sum can leave the limits.
-                float ttt = y + CurrentTarget.eulerAngles.x;
-                ttt = MathTools.ClampAngle(ttt, yMinLimit, yMaxLimit);
+                float showViewPitch = y + CurrentTarget.eulerAngles.x;
+                showViewPitch = MathTools.ClampAngle(showViewPitch, yMinLimit, yMaxLimit);
 
                 wantedRotationAngley = CurrentTarget.eulerAngles.y + x;
-                wantedRotationAnglex = ttt;
+                wantedRotationAnglex = showViewPitch;
 
                 //获取到当前的偏转角度
                 currentRotationAngley = transform.eulerAngles.y;
@@ -286,11 +286,11 @@ public class FollowCamera : MonoBehaviour {
                     cameraMode = CAMERAMODE.HANDLE;
                 }
                 y = MathTools.ClampAngle(y, yMinLimit, yMaxLimit);
-                float gggg = y + CurrentTarget.eulerAngles.x;
-                gggg = MathTools.ClampAngle(gggg, yMinLimit, yMaxLimit);
+                float overShowPitch = y + CurrentTarget.eulerAngles.x;
+                overShowPitch = MathTools.ClampAngle(overShowPitch, yMinLimit, yMaxLimit);
 
                 wantedRotationAngley = CurrentTarget.eulerAngles.y + x;
-                wantedRotationAnglex = gggg;
+                wantedRotationAnglex = overShowPitch;
 
                 //获取到当前的偏转角度
                 currentRotationAngley = transform.eulerAngles.y;
@@ -1058,8 +1058,8 @@ public class FollowCamera : MonoBehaviour {
 
             x = MathTools.ClampAngle(x, -180, 180);
             y = MathTools.ClampAngle(y, yMinLimit, yMaxLimit);
-            float ttt = y + CurrentTarget.eulerAngles.x;
-            ttt = MathTools.ClampAngle(ttt, yMinLimit, yMaxLimit);
+            float pitch = y + CurrentTarget.eulerAngles.x;
+            pitch = MathTools.ClampAngle(pitch, yMinLimit, yMaxLimit);
 
             wantedRotationAngley = CurrentTarget.eulerAngles.y + x;
             wantedRotationAnglex = y;
