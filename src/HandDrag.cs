@@ -274,10 +274,10 @@ public class HandDrag : MonoBehaviour {
 			return;
 		}
 
-		float startWidth;
+		float currentY;
 		float offset = 0;
 
-		startWidth = padelRect.y;
+		currentY = padelRect.y;
 
 		offset = Time.deltaTime;
 		
@@ -285,15 +285,15 @@ public class HandDrag : MonoBehaviour {
 		// s.
 		moveSpeed = Mathf.Abs(maxHeight - startY) * offset/alltime;
 
-		if(startWidth > startY){
-			if(startWidth - moveSpeed <= startY){
+		if(currentY > startY){
+			if(currentY - moveSpeed <= startY){
 				padelRect.y = startY;
 				SoundController.Instance.HandUpDownVolume = 0;
 			}else{
 				padelRect.y -= moveSpeed;
 			}
-		}else if(startWidth < startY){
-			if(startWidth + moveSpeed >= startY){
+		}else if(currentY < startY){
+			if(currentY + moveSpeed >= startY){
 				padelRect.y = startY;
 				SoundController.Instance.HandUpDownVolume = 0;
 			}else{

@@ -234,24 +234,24 @@ public class HandDragTurn : MonoBehaviour {
 			return;
 		}
 		
-		float startWidth;
+		float currentX;
 		float offset = 0;
 
-		startWidth = padelRect.x;
+		currentX = padelRect.x;
 		
 		offset = Time.deltaTime;
 		
 		// The step size covers the half-range in alltime seconds at any frame rate.
 		moveSpeed = Mathf.Abs(maxWidth - startX) * offset/alltime;
 		
-		if(startWidth > startX){
-			if(startWidth - moveSpeed <= startX){
+		if(currentX > startX){
+			if(currentX - moveSpeed <= startX){
 				padelRect.x = startX;
 			}else{
 				padelRect.x -= moveSpeed;
 			}
-		}else if(startWidth < startX){
-			if(startWidth + moveSpeed >= startX){
+		}else if(currentX < startX){
+			if(currentX + moveSpeed >= startX){
 				padelRect.x = startX;
 			}else{
 				padelRect.x += moveSpeed;
