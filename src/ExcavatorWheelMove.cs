@@ -65,8 +65,7 @@ public class ExcavatorWheelMove : ExcavatorMove {
     /// </summary>
     float RpmToMs (float Rpm, float Radius)
     {
-        float Angle = 2 * Mathf.PI * Radius * Rpm / 60;
-        return Angle;
+        return 2 * Mathf.PI * Radius * Rpm / 60;
     }
 
     void SetSteerAngle (WheelCollider wheel, Transform w, float angle)
@@ -78,19 +77,19 @@ public class ExcavatorWheelMove : ExcavatorMove {
 
     void wheelTransformRotate ()
     {
-        float RPM = RpmToMs ( wFL.rpm ,  (wFL.radius * wheelFL.lossyScale.y));
+        float speed = RpmToMs ( wFL.rpm ,  (wFL.radius * wheelFL.lossyScale.y));
         // Dividing the surface speed by the scaled radius gives rad/s, which is turned into
         // degrees for this frame. The model spins on its local Z axis.
-        wheelFL.Rotate ( 0 , 0 , RPM / (wFL.radius * wheelFL.lossyScale.y) * Time.deltaTime* Mathf.Rad2Deg);
+        wheelFL.Rotate ( 0 , 0 , speed / (wFL.radius * wheelFL.lossyScale.y) * Time.deltaTime* Mathf.Rad2Deg);
 
-        RPM = RpmToMs ( wFR.rpm , ( wFR.radius * wheelFR.lossyScale.y ) );
-        wheelFR.Rotate ( 0 , 0 , RPM / (wFR.radius * wheelFR.lossyScale.y) * Time.deltaTime* Mathf.Rad2Deg);
+        speed = RpmToMs ( wFR.rpm , ( wFR.radius * wheelFR.lossyScale.y ) );
+        wheelFR.Rotate ( 0 , 0 , speed / (wFR.radius * wheelFR.lossyScale.y) * Time.deltaTime* Mathf.Rad2Deg);
 
-        RPM = RpmToMs ( wRL.rpm, ( wRL.radius * wheelRL.lossyScale.y ) );
-        wheelRL.Rotate ( 0 , 0 , RPM / (wRL.radius * wheelRL.lossyScale.y) * Time.deltaTime* Mathf.Rad2Deg);
+        speed = RpmToMs ( wRL.rpm, ( wRL.radius * wheelRL.lossyScale.y ) );
+        wheelRL.Rotate ( 0 , 0 , speed / (wRL.radius * wheelRL.lossyScale.y) * Time.deltaTime* Mathf.Rad2Deg);
 
-        RPM = RpmToMs ( wRR.rpm , ( wRR.radius * wheelRR.lossyScale.y) );
-        wheelRR.Rotate ( 0 , 0 , RPM / (wRR.radius * wheelRR.lossyScale.y) * Time.deltaTime* Mathf.Rad2Deg);
+        speed = RpmToMs ( wRR.rpm , ( wRR.radius * wheelRR.lossyScale.y) );
+        wheelRR.Rotate ( 0 , 0 , speed / (wRR.radius * wheelRR.lossyScale.y) * Time.deltaTime* Mathf.Rad2Deg);
     }
 
     /// <summary>
