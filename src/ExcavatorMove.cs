@@ -83,11 +83,11 @@ public class ExcavatorMove : MonoBehaviour {
         tempVct2.x = transform.position.x;
         tempVct2.y = transform.position.z;
 
-        var disatnce = Vector2.Distance ( oldPosition , tempVct2 );
+        var distance = Vector2.Distance ( oldPosition , tempVct2 );
 
-        if (disatnce > 0.001f)
+        if (distance > 0.001f)
         {
-            GameManager.Instance ( ).ChangeDistance ( disatnce );
+            GameManager.Instance ( ).ChangeDistance ( distance );
         }
 
         ResetOldPosition ( );

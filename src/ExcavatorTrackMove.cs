@@ -62,7 +62,7 @@ public class ExcavatorTrackMove : ExcavatorMove {
         moveInput = ( rightInput + leftInput ) * 0.5f;
         rotateInput = leftInput - rightInput;
 
-        var TempOffset = 0f;
+        var speedDrop = 0f;
 
         // While there is input, velocity follows it at once, with no ramp up. The clamps keep it
         // between -maxSpeed and maxSpeed.
@@ -82,13 +82,13 @@ public class ExcavatorTrackMove : ExcavatorMove {
         {
             // With no input the machine coasts down at 15 units per second per second. The
             // branches stop it exactly at zero without crossing over.
-            TempOffset = acceleration * 3 * Time.deltaTime;
+            speedDrop = acceleration * 3 * Time.deltaTime;
 
             if (currentVelocity > 0)
             {
-                if (currentVelocity - TempOffset >= 0)
+                if (currentVelocity - speedDrop >= 0)
                 {
-                    currentVelocity -= TempOffset;
+                    currentVelocity -= speedDrop;
                 }
                 else
                 {
@@ -97,9 +97,9 @@ public class ExcavatorTrackMove : ExcavatorMove {
             }
             else if (currentVelocity < 0)
             {
-                if (currentVelocity + TempOffset <= 0)
+                if (currentVelocity + speedDrop <= 0)
                 {
-                    currentVelocity += TempOffset;
+                    currentVelocity += speedDrop;
                 }
                 else
                 {
