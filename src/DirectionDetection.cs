@@ -16,7 +16,7 @@ public class DirectionDetection : MonoBehaviour {
 	public terrainData _terrainData;
 	public Collider TerrainCollider;
 	public Collider[] ignoreCollider;
-	Vector3 vectorForward = new Vector3(0,-1,0);
+	Vector3 vectorDown = new Vector3(0,-1,0);
 	RaycastHit hit;
 	public LayerMask isIgnoreColliders;
 	
@@ -77,10 +77,10 @@ public class DirectionDetection : MonoBehaviour {
 		
 		float zz = transform.rotation.eulerAngles.z;
 		zz = MathTools.ClampAngle(zz, -180, 180);
-		Debug.DrawLine(transform.position,transform.position+vectorForward*20,Color.green);
+		Debug.DrawLine(transform.position,transform.position+vectorDown*20,Color.green);
 		// Probes 20 units straight down; a terrain hit becomes the current soil store and receives
 		// this bucket's SoilValue and DigSoilWidth.
-		if(Physics.Linecast(transform.position, transform.position + vectorForward * 20, out hit, isIgnoreColliders)){
+		if(Physics.Linecast(transform.position, transform.position + vectorDown * 20, out hit, isIgnoreColliders)){
 			if( hit.collider.gameObject.layer == LayerMask.NameToLayer("Terrain")){
 				terrainData _Terrain_Data = hit.collider.gameObject.GetComponent<terrainData>();
 				TerrainTrigger _terrainTrigger = hit.collider.GetComponent<Collider>().gameObject.GetComponent<TerrainTrigger>();;
@@ -164,7 +164,7 @@ public class DirectionDetection : MonoBehaviour {
 				soilQuantity = soilQuantity - soilChangeAmount;
 				SoundController.Instance.PourSoilPlayTime = 1f;
 				Debug.DrawLine(transform.position,transform.position+transform.forward*20,Color.green);
-				if(Physics.Linecast(transform.position, transform.position+vectorForward*20, out hit, isIgnoreColliders)){
+				if(Physics.Linecast(transform.position, transform.position+vectorDown*20, out hit, isIgnoreColliders)){
 					//减掉的量要添加到遇到的土堆上面，改变土堆的尺寸
 					
 					

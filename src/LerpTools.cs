@@ -98,13 +98,13 @@ public class LerpTools : MonoBehaviour
     public void Lerp(float t)
     {
         //插值
-        float temp = animationCurve.Evaluate(t);
+        float weight = animationCurve.Evaluate(t);
 
         //位置
-        myTransform.localPosition = Vector3.Lerp(position_begin, position_end, temp);
+        myTransform.localPosition = Vector3.Lerp(position_begin, position_end, weight);
 
         //旋转
-        myTransform.localEulerAngles = Vector3.Lerp(rotation_begin, rotation_end, temp);
+        myTransform.localEulerAngles = Vector3.Lerp(rotation_begin, rotation_end, weight);
 
     }
 
