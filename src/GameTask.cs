@@ -43,7 +43,7 @@ public class GameTask : MonoSingleton<GameTask>
     }
     public System.Collections.ArrayList GetTask()
     {
-        System.Collections.ArrayList tmp = new System.Collections.ArrayList();
+        System.Collections.ArrayList tasks = new System.Collections.ArrayList();
         // Key = level + playerType * 16, giving 16 levels per excavator type. For example, type
         // value 1 with level 3 gives 19. Keys outside 0-31 return an empty list.
         switch (GameConfig.nLevel + (int)GameConfig.nPlayerType * 16)
@@ -54,7 +54,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task0_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task0_0.m_point = new Vector3(0, 0, 0);
                 task0_0.m_num = 0;
-                tmp.Add(task0_0);
+                tasks.Add(task0_0);
                 break;
             //TestScene 1-1
             case 1:
@@ -62,7 +62,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task1_0.m_category = TaskCategory.WaTuHowMuch;
                 task1_0.m_amount = 0.5f;
                 task1_0.m_num = 0;
-                tmp.Add(task1_0);
+                tasks.Add(task1_0);
                 break;
             //TestScene 1-2
             case 2:
@@ -70,7 +70,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task2_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task2_0.m_point = new Vector3(0, 0, 0);
                 task2_0.m_num = 0;
-                tmp.Add(task2_0);
+                tasks.Add(task2_0);
                 break;
             //TestScene 1-3
             case 3:
@@ -78,7 +78,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task3_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task3_0.m_point = new Vector3(0, 0, 0);
                 task3_0.m_num = 0;
-                tmp.Add(task3_0);
+                tasks.Add(task3_0);
                 break;
             //TestScene 1-4
             case 4:
@@ -86,7 +86,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task4_0.m_category = TaskCategory.FillCar;
                 task4_0.m_amount = 0.5f;
                 task4_0.m_num = 0;
-                tmp.Add(task4_0);
+                tasks.Add(task4_0);
                 break;
             //TestScene 1-5
             case 5:
@@ -94,7 +94,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task5_0.m_category = TaskCategory.FillCar;
                 task5_0.m_amount = 0.5f;
                 task5_0.m_num = 0;
-                tmp.Add(task5_0);
+                tasks.Add(task5_0);
                 break;
             //TestScene 1-6
             case 6:
@@ -102,7 +102,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task6_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task6_0.m_point = new Vector3(0f, 0f, 0f);
                 task6_0.m_num = 0;
-                tmp.Add(task6_0);
+                tasks.Add(task6_0);
                 break;
             //TestScene 1-7
             case 7:
@@ -110,14 +110,14 @@ public class GameTask : MonoSingleton<GameTask>
                 task7_0plus.m_category = TaskCategory.MoveToSpecifyPoint;
                 task7_0plus.m_point = new Vector3(0f, 0f, 0f);
                 task7_0plus.m_num = 0;
-                tmp.Add(task7_0plus);
+                tasks.Add(task7_0plus);
                 break;
             //TestScene 1-8
             case 8:
                 TaskData task8_0 = new TaskData();
                 task8_0.m_category = TaskCategory.ConnectTwoPool;
                 task8_0.m_num = 0;
-                tmp.Add(task8_0);
+                tasks.Add(task8_0);
                 break;
             //TestScene 1-9
             case 9:
@@ -125,7 +125,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task9_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task9_0.m_point = new Vector3(0, 0, 0);
                 task9_0.m_num = 0;
-                tmp.Add(task9_0);
+                tasks.Add(task9_0);
                 break;
             //TestScene 1-10
             case 10:
@@ -133,7 +133,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task10_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task10_0.m_point = new Vector3(0f, 0f, 0f);
                 task10_0.m_num = 0;
-                tmp.Add(task10_0);
+                tasks.Add(task10_0);
                 break;
             //TestScene 1-11
             case 11:
@@ -141,21 +141,21 @@ public class GameTask : MonoSingleton<GameTask>
                 task11_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task11_0.m_point = new Vector3(0f, 0f, 0f);
                 task11_0.m_num = 0;
-                tmp.Add(task11_0);
+                tasks.Add(task11_0);
                 break;
             //TestScene 1-12
             case 12:
                 TaskData task12_0 = new TaskData();
                 task12_0.m_category = TaskCategory.GetALLObjectsInPool;
                 task12_0.m_num = 0;
-                tmp.Add(task12_0);
+                tasks.Add(task12_0);
                 break;
             //TestScene 1-13
             case 13:
                 TaskData task13_0 = new TaskData();
                 task13_0.m_category = TaskCategory.FindWaterSource;
                 task13_0.m_num = 0;
-                tmp.Add(task13_0);
+                tasks.Add(task13_0);
                 break;
             //TestScene 1-14
             case 14:
@@ -163,7 +163,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task14_0plus.m_category = TaskCategory.MoveToSpecifyPoint;
                 task14_0plus.m_point = new Vector3(0f, 0f, 0f);
                 task14_0plus.m_num = 0;
-                tmp.Add(task14_0plus);
+                tasks.Add(task14_0plus);
                 break;
             //TestScene 1-15
             case 15:
@@ -171,7 +171,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task15_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task15_0.m_point = new Vector3(0f, 0f, 0f);
                 task15_0.m_num = 0;
-                tmp.Add(task15_0);
+                tasks.Add(task15_0);
                 break;
             //TestScene 1-16
             case 16:
@@ -179,21 +179,21 @@ public class GameTask : MonoSingleton<GameTask>
                 task16_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task16_0.m_point = new Vector3(0f, 0f, 0f);
                 task16_0.m_num = 0;
-                tmp.Add(task16_0);
+                tasks.Add(task16_0);
                 break;
             //TestScene 1-17
             case 17:
                 TaskData task17_0 = new TaskData();
                 task17_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task17_0.m_num = 0;
-                tmp.Add(task17_0);
+                tasks.Add(task17_0);
                 break;
             //TestScene 1-18
             case 18:
                 TaskData task18_0 = new TaskData();
                 task18_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task18_0.m_num = 0;
-                tmp.Add(task18_0);
+                tasks.Add(task18_0);
                 break;
             //TestScene 1-19
             case 19:
@@ -201,14 +201,14 @@ public class GameTask : MonoSingleton<GameTask>
                 task19_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task19_0.m_point = new Vector3(0f, 0f, 0f);
                 task19_0.m_num = 0;
-                tmp.Add(task19_0);
+                tasks.Add(task19_0);
                 break;
             //TestScene 1-20
             case 20:
                 TaskData task20_0 = new TaskData();
                 task20_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task20_0.m_num = 0;
-                tmp.Add(task20_0);
+                tasks.Add(task20_0);
                 break;
             //TestScene 1-21
             case 21:
@@ -216,14 +216,14 @@ public class GameTask : MonoSingleton<GameTask>
                 task21_0.m_category = TaskCategory.WaTuAndFangTu;
                 task21_0.m_amount = 0.25f;
                 task21_0.m_num = 0;
-                tmp.Add(task21_0);
+                tasks.Add(task21_0);
                 break;
             //TestScene 1-22
             case 22:
                 TaskData task22_0plus = new TaskData();
                 task22_0plus.m_category = TaskCategory.MoveToSpecifyPoint;
                 task22_0plus.m_num = 0;
-                tmp.Add(task22_0plus);
+                tasks.Add(task22_0plus);
                 break;
             //TestScene 1-23
             case 23:
@@ -231,14 +231,14 @@ public class GameTask : MonoSingleton<GameTask>
                 task23_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task23_0.m_point = new Vector3(0f, 0f, 0f);
                 task23_0.m_num = 0;
-                tmp.Add(task23_0);
+                tasks.Add(task23_0);
                 break;
             //TestScene 1-24
             case 24:
                 TaskData task24_0plus = new TaskData();
                 task24_0plus.m_category = TaskCategory.MoveToSpecifyPoint;
                 task24_0plus.m_num = 0;
-                tmp.Add(task24_0plus);
+                tasks.Add(task24_0plus);
                 break;
             //TestScene 1-25
             case 25:
@@ -246,7 +246,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task25_0.m_category = TaskCategory.GetALLObjectsInPool;
                 task25_0.m_point = new Vector3(0f, 0f, 0f);
                 task25_0.m_num = 0;
-                tmp.Add(task25_0);
+                tasks.Add(task25_0);
                 break;
             //TestScene 1-26
             case 26:
@@ -254,7 +254,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task26_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task26_0.m_point = new Vector3(0f, 0f, 0f);
                 task26_0.m_num = 0;
-                tmp.Add(task26_0);
+                tasks.Add(task26_0);
                 break;
             //TestScene 1-27
             case 27:
@@ -262,21 +262,21 @@ public class GameTask : MonoSingleton<GameTask>
                 task27_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task27_0.m_point = new Vector3(0f, 0f, 0f);
                 task27_0.m_num = 0;
-                tmp.Add(task27_0);
+                tasks.Add(task27_0);
                 break;
             //TestScene 1-28
             case 28:
                      TaskData task28_0 = new TaskData();
                 task28_0.m_category = TaskCategory.FindWaterSource;
                 task28_0.m_num = 0;
-                tmp.Add(task28_0);
+                tasks.Add(task28_0);
                 break;
             //TestScene 1-29
             case 29:
                 TaskData task29_0 = new TaskData();
                 task29_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task29_0.m_num = 0;
-                tmp.Add(task29_0);
+                tasks.Add(task29_0);
                 break;
             //TestScene 1-30
             case 30:
@@ -284,7 +284,7 @@ public class GameTask : MonoSingleton<GameTask>
                 task30_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task30_0.m_point = new Vector3(0f, 0f, 0f);
                 task30_0.m_num = 0;
-                tmp.Add(task30_0);
+                tasks.Add(task30_0);
                 break;
             //TestScene 1-31
             case 31:
@@ -292,12 +292,12 @@ public class GameTask : MonoSingleton<GameTask>
                 task31_0.m_category = TaskCategory.MoveToSpecifyPoint;
                 task31_0.m_point = new Vector3(0f, 0f, 0f);
                 task31_0.m_num = 0;
-                tmp.Add(task31_0);
+                tasks.Add(task31_0);
                 break;
             default:
                 break;
         }
-        return tmp;
+        return tasks;
     }
     /// <summary>
     /// Marks task num done and finishes the level once every task on the board is done. The game
@@ -326,16 +326,16 @@ public class GameTask : MonoSingleton<GameTask>
             }
             ((GameObject)MonoSingleton<GameUI_TaskBoard>.instance.m_arrTaskItem[num]).GetComponent<GameUI_TaskItem>().m_content.GetComponent<UILabel>().color = new Color(255f, 255f, 0f);
         }
-        bool result = true;
+        bool allCompleted = true;
         // Every board index needs a true entry. One missing index keeps the level open.
         for (int i = 0; i < MonoSingleton<GameUI_TaskBoard>.instance.m_arrTaskItem.Count; i++)
         {
             if (!MonoSingleton<GameUI_Finish>.instance.m_completedTask.Contains(i) || !(bool)MonoSingleton<GameUI_Finish>.instance.m_completedTask[i])
             {
-                result = false;
+                allCompleted = false;
             }
         }
-        if (result)
+        if (allCompleted)
         {
             // The pass is recorded first, so stars and gold are fixed before the finish panel
             // shows.
