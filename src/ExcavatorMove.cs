@@ -33,7 +33,7 @@ public class ExcavatorMove : MonoBehaviour {
 
     private Transform massPosition;
 
-    private Vector2 tempVct2 = Vector2.zero;
+    private Vector2 newPosition = Vector2.zero;
 
     protected void Awake( )
     {
@@ -80,10 +80,10 @@ public class ExcavatorMove : MonoBehaviour {
     /// </summary>
     private void CalculateMoveDistance( )
     {
-        tempVct2.x = transform.position.x;
-        tempVct2.y = transform.position.z;
+        newPosition.x = transform.position.x;
+        newPosition.y = transform.position.z;
 
-        var distance = Vector2.Distance ( oldPosition , tempVct2 );
+        var distance = Vector2.Distance ( oldPosition , newPosition );
 
         if (distance > 0.001f)
         {

@@ -152,8 +152,8 @@ public class FollowCamera : MonoBehaviour {
         moveTrack1 = GameObject.Find("Controllers/MoveController_Double").GetComponents<HandDrag>()[0];
         moveTrack2 = GameObject.Find("Controllers/MoveController_Double").GetComponents<HandDrag>()[1];
 
-        Object FireWorks = Resources.Load("FireWorksCamera", typeof(Object));
-        fireWorks = Instantiate(FireWorks) as GameObject;
+        Object fireWorksPrefab = Resources.Load("FireWorksCamera", typeof(Object));
+        fireWorks = Instantiate(fireWorksPrefab) as GameObject;
         fireWorks.SetActive(false);
 
         leftButton = GameObject.Find("Controllers/LeftRotateButton").GetComponent<RotateButton>();
