@@ -22,101 +22,103 @@ namespace uPhysics.Collision.Convex {
             if (dir.IsNearZero()) { dir = new Vector3(1e-04f, 0, 0); }
             normal = -dir;
             
-            Vector3 v2 = shapeA.SupportMapping(dir);
-            Vector3 v1 = shapeB.SupportMapping(normal);
+            // Each portal vertex pN is bN - aN, the supports aN on A and bN on B; w0 to w3 weight
+            // the centres and portal vertices 1 to 3.
+            Vector3 a1 = shapeA.SupportMapping(dir);
+            Vector3 b1 = shapeB.SupportMapping(normal);
             
-            Vector3 v0 = v1 - v2;
+            Vector3 p1 = b1 - a1;
             // The first support point is not past the origin, so the shapes are apart.
-            if (v0.Dot(normal) <= 0f) { return false; }
+            if (p1.Dot(normal) <= 0f) { return false; }
           
-            normal = v0.Cross(dir);
+            normal = p1.Cross(dir);
             
             // The origin lies on the line through the centre ray, so the first point already gives
             // the normal and depth.
             if (normal.IsNearZero()) { 
-                pointB = v0 - dir;
+                pointB = p1 - dir;
                 normal = pointB.normalized;
-                penetration = normal.Dot(v1 - v2);
-                pointA = v2 - center1;
-                pointB = v1 - center2;
+                penetration = normal.Dot(b1 - a1);
+                pointA = a1 - center1;
+                pointB = b1 - center2;
                 return true; 
             }
           
-            Vector3 v3 = shapeA.SupportMapping(-normal);
-            Vector3 v4 = shapeB.SupportMapping(normal);
-            Vector3 v1v2 = v4 - v3;
-            if (normal.Dot(v1v2) <= 0f) { return false; }
+            Vector3 a2 = shapeA.SupportMapping(-normal);
+            Vector3 b2 = shapeB.SupportMapping(normal);
+            Vector3 p2 = b2 - a2;
+            if (normal.Dot(p2) <= 0f) { return false; }
            
-            normal = (v0 - dir).Cross(v1v2 - dir);
+            normal = (p1 - dir).Cross(p2 - dir);
             // Flips the winding so the portal normal always faces away from the interior point.
             if (dir.Dot(normal) > 0f) {
-                v0.SwapWith(ref v1v2);
-                v2.SwapWith(ref v3);
-                v1.SwapWith(ref v4);
+                p1.SwapWith(ref p2);
+                a1.SwapWith(ref a2);
+                b1.SwapWith(ref b2);
                 normal = -normal;
             }
 
-            int phase2count = 0;
+            int passes = 0;
             // Phase one rotates the triangle until the centre ray passes through it. It is capped
             // at MAX_ITERATIONS + 1 passes.
-            while (phase2count++ <= MAX_ITERATIONS) {
-                Vector3 v4v0 = shapeA.SupportMapping(-normal);
-                Vector3 v4v1 = shapeB.SupportMapping(normal);
-                Vector3 v4v2 = v4v1 - v4v0;
-                if (normal.Dot(v4v2) <= 0f) { return false; }
+            while (passes++ <= MAX_ITERATIONS) {
+                Vector3 a3 = shapeA.SupportMapping(-normal);
+                Vector3 b3 = shapeB.SupportMapping(normal);
+                Vector3 p3 = b3 - a3;
+                if (normal.Dot(p3) <= 0f) { return false; }
 
-                if (dir.Dot(v0.Cross(v4v2)) < 0f) {
-                    v1v2 = v4v2;
-                    v3 = v4v0;
-                    v4 = v4v1;
-                    normal = (v0 - dir).Cross(v4v2 - dir);
+                if (dir.Dot(p1.Cross(p3)) < 0f) {
+                    p2 = p3;
+                    a2 = a3;
+                    b2 = b3;
+                    normal = (p1 - dir).Cross(p3 - dir);
                     continue;
                 }
                 
-                if (dir.Dot(v4v2.Cross(v1v2)) < 0f) {
-                    v0 = v4v2;
-                    v2 = v4v0;
-                    v1 = v4v1;
-                    normal = (v4v2 - dir).Cross(v1v2 - dir);
+                if (dir.Dot(p3.Cross(p2)) < 0f) {
+                    p1 = p3;
+                    a1 = a3;
+                    b1 = b3;
+                    normal = (p3 - dir).Cross(p2 - dir);
                     continue;
                 }
 
                 //at this point, we have a portal that contains origin. refine until it does not get closer to boundaries of minkowski sum.
                 bool hit = false;
                 // The counter is reset, so the refinement phase gets its own iteration budget.
-                phase2count = 0; 
-                while (phase2count++ <= MAX_ITERATIONS) {
-                    normal = (v1v2 - v0).Cross(v4v2 - v0).normalized;
+                passes = 0; 
+                while (passes++ <= MAX_ITERATIONS) {
+                    normal = (p2 - p1).Cross(p3 - p1).normalized;
                     //if new normal faces origin, there should be an intersection.
-                    if (v0.Dot(normal) >= 0f && !hit) { hit = true; }
+                    if (p1.Dot(normal) >= 0f && !hit) { hit = true; }
 
-                    Vector3 v3v4 = shapeA.SupportMapping(-normal);
-                    Vector3 v5v6 = shapeB.SupportMapping(normal);
-                    Vector3 v5v6v3v4 = v5v6 - v3v4;
-                    penetration = normal.Dot(v5v6v3v4);
+                    Vector3 a4 = shapeA.SupportMapping(-normal);
+                    Vector3 b4 = shapeB.SupportMapping(normal);
+                    Vector3 p4 = b4 - a4;
+                    penetration = normal.Dot(p4);
                     // Stops once the boundary moves less than 1e-05 beyond the portal, the
                     // support no longer lies past the origin, or the budget is spent.
-                    if (normal.Dot(v5v6v3v4 - v4v2) <= 1e-05f || penetration <= 0f || phase2count > MAX_ITERATIONS) {
+                    if (normal.Dot(p4 - p3) <= 1e-05f || penetration <= 0f || passes > MAX_ITERATIONS) {
                         if (hit) {
-                            float v0v1v2 = v0.ScalarTriple(v1v2, v4v2);
-                            float v1v2v3 = v4v2.ScalarTriple(v1v2, dir);
-                            float v2v0v3 = dir.ScalarTriple(v0, v4v2);
-                            float v1v0v3 = v1v2.ScalarTriple(v0, dir);
+                            float w0 = p1.ScalarTriple(p2, p3);
+                            float w1 = p3.ScalarTriple(p2, dir);
+                            float w2 = dir.ScalarTriple(p1, p3);
+                            float w3 = p2.ScalarTriple(p1, dir);
                             // Barycentric weights of the origin's projection in the tetrahedron.
                             // When they sum to 0 or less, the portal face projected along the
                             // normal is used instead.
-                            float vSum = v0v1v2 + v1v2v3 + v2v0v3 + v1v0v3;
-                            if (vSum <= 0f) {
-                                v0v1v2 = 0f;
-                                v1v2v3 = v1v2.ScalarTriple(v4v2, normal);
-                                v2v0v3 = v4v2.ScalarTriple(v0, normal);
-                                v1v0v3 = v0.ScalarTriple(v1v2, normal);
-                                vSum = v1v2v3 + v2v0v3 + v1v0v3;
+                            float wSum = w0 + w1 + w2 + w3;
+                            if (wSum <= 0f) {
+                                w0 = 0f;
+                                w1 = p2.ScalarTriple(p3, normal);
+                                w2 = p3.ScalarTriple(p1, normal);
+                                w3 = p1.ScalarTriple(p2, normal);
+                                wSum = w1 + w2 + w3;
                             }
-                            float vInverse = 1f / vSum;
+                            float wInverse = 1f / wSum;
                             //compute contact points...
-                            Vector3 contact = (center1 * v0v1v2 + v2 * v1v2v3 + v3 * v2v0v3 + v4v0 * v1v0v3 +
-                                               center2 * v0v1v2 + v1 * v1v2v3 + v4 * v2v0v3 + v4v1 * v1v0v3) * vInverse * 0.5f;
+                            Vector3 contact = (center1 * w0 + a1 * w1 + a2 * w2 + a3 * w3 +
+                                               center2 * w0 + b1 * w1 + b2 * w2 + b3 * w3) * wInverse * 0.5f;
                             // Contact is the mid-point; each shape's point is offset by half the
                             // depth along the normal and made relative to that shape's centre.
                             pointA = contact - (normal*penetration * 0.5f) - center1;
@@ -127,21 +129,21 @@ namespace uPhysics.Collision.Convex {
 
                     // Replaces the portal vertex on the side that keeps the centre ray inside the
                     // new triangle.
-                    if (v5v6v3v4.ScalarTriple(dir, v0) >= 0f) {
-                        if (v5v6v3v4.ScalarTriple(dir, v1v2) >= 0f) {
-                            v0 = v5v6v3v4;
-                            v1 = v5v6;
-                            v2 = v3v4;
+                    if (p4.ScalarTriple(dir, p1) >= 0f) {
+                        if (p4.ScalarTriple(dir, p2) >= 0f) {
+                            p1 = p4;
+                            b1 = b4;
+                            a1 = a4;
                         }
                         else {
-                            v4v2 = v5v6v3v4;
-                            v4v0 = v3v4;
-                            v4v1 = v5v6;
+                            p3 = p4;
+                            a3 = a4;
+                            b3 = b4;
                         }
                     }
                     else {
-                        if (v5v6v3v4.ScalarTriple(dir, v4v2) >= 0f) { v1v2 = v5v6v3v4; v3 = v3v4; v4 = v5v6; }
-                        else { v0 = v5v6v3v4; v1 = v5v6; v2 = v3v4; }
+                        if (p4.ScalarTriple(dir, p3) >= 0f) { p2 = p4; a2 = a4; b2 = b4; }
+                        else { p1 = p4; b1 = b4; a1 = a4; }
                     }
                  }
             }
