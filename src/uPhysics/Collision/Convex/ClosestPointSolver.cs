@@ -203,8 +203,8 @@ namespace uPhysics.Collision.Convex
             }
 
             // Check if P in edge region of AC
-            float db = d5 * d2 - d1 * d6;
-            if (db <= 0 && d2 >= 0 && d6 <= 0)
+            float vb = d5 * d2 - d1 * d6;
+            if (vb <= 0 && d2 >= 0 && d6 <= 0)
             {
                 index = 1;
                 w = d2 / (d2 - d6);
@@ -229,10 +229,10 @@ namespace uPhysics.Collision.Convex
 
             index = -1;
 
-            // va, db and vc weight a, b and c in proportion to the opposite sub-triangle areas, so
+            // va, vb and vc weight a, b and c in proportion to the opposite sub-triangle areas, so
             // dividing by their sum makes u + v + w equal 1.
-            float denom = 1.0f / (va + db + vc);
-            v = db * denom;
+            float denom = 1.0f / (va + vb + vc);
+            v = vb * denom;
             w = vc * denom;
             u = 1.0f - v - w;
 
