@@ -65,15 +65,14 @@ namespace uPhysics.Collision.Convex {
         /// </summary>
         public static void GetCollisionData(CollisionShape a, CollisionShape b, ref CollisionData data) {
             int dirCount = _searchDirections.Length;
-            float dirSum = 0f;
-            float searchDist = float.MaxValue;
+            float dist = 0f;
+            float minDist = float.MaxValue;
             for (int i = 0; i < dirCount; ++i) {
                 Vector3 v = a.SupportMapping(_searchDirections[i]) - b.SupportMapping(-_searchDirections[i]);
-                // Each direction is scored on its own; dirSum is overwritten on every pass, not
-                // added up.
-                dirSum = Vector3.Dot(v, _searchDirections[i]);
-                if (dirSum < searchDist) {
-                    searchDist = dirSum;
+                // Each direction is scored on its own.
+                dist = Vector3.Dot(v, _searchDirections[i]);
+                if (dist < minDist) {
+                    minDist = dist;
                     data.contactNormal = _searchDirections[i];
                 }
             }
@@ -84,13 +83,13 @@ namespace uPhysics.Collision.Convex {
         /// </summary>
         public static void GetCollisionData(CollisionShape a, CollisionShape b, Vector3 relativeVelo, ref CollisionData data) {
             int dirCount = _searchDirections.Length;
-            float dirSum = 0f;
-            float searchDist = float.MaxValue;
+            float dist = 0f;
+            float minDist = float.MaxValue;
             for (int i = 0; i < dirCount; ++i) {
                 Vector3 v = a.SupportMapping(_searchDirections[i]) - b.SupportMapping(-_searchDirections[i]);
-                dirSum = Vector3.Dot(v, _searchDirections[i]);
-                if (dirSum < searchDist) {
-                    searchDist = dirSum;
+                dist = Vector3.Dot(v, _searchDirections[i]);
+                if (dist < minDist) {
+                    minDist = dist;
                     data.contactNormal = _searchDirections[i];
                 }
             }
