@@ -22,11 +22,11 @@ namespace uPhysics
 
             for (int a = 0; a < 32; a++)
             {
-                _matrix.Add((LayerMask)a, new Dictionary<LayerMask, bool>());
+                _matrix.Add(a, new Dictionary<LayerMask, bool>());
 
                 for (int b = 0; b < 32; b++)
                 {
-                    _matrix[(LayerMask)a].Add((LayerMask)b, !Physics.GetIgnoreLayerCollision(a, b));
+                    _matrix[a].Add(b, !Physics.GetIgnoreLayerCollision(a, b));
                 }
             }
         }

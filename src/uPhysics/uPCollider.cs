@@ -126,7 +126,7 @@ namespace uPhysics {
             _bounds = shape.CalculateBounds();
 
             // The shape's layer is copied from the GameObject layer once, at Awake.
-            _collisionLayer = shape.collisionLayer = (LayerMask)_gameObject.layer;
+            _collisionLayer = shape.collisionLayer = _gameObject.layer;
 
             _enabled = base.enabled;
         }
@@ -283,7 +283,7 @@ namespace uPhysics {
             set {
                 // Stores the cached mask and writes it to the GameObject layer; shape.collisionLayer
                 // reads this value.
-                gameObject.layer = (int)(_collisionLayer = value);
+                gameObject.layer = _collisionLayer = value;
             }
         }
 

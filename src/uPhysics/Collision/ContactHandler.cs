@@ -128,7 +128,7 @@ namespace uPhysics.Collision
                 if (c is SingleContactConstraint)
                     _singlePool.Push((SingleContactConstraint)c);
                 else
-                    _pairPool.Push((ContactConstraint)c);
+                    _pairPool.Push(c);
             }
             _constraints.Clear();
 
