@@ -72,7 +72,7 @@ namespace uPhysics {
             }
         }
 
-        public CylinderShape capsuleShape {
+        public CylinderShape cylinderShape {
             get {
                 return _shape;
             }
