@@ -210,19 +210,19 @@ namespace uPhysics {
         /// then re-subscribes to the new set of ancestors.
         /// </summary>
         void OnParentChanged(uPTransform target, uPTransform oldParent, uPTransform newParent) {
-            uPRigidbody _newrigidbody = this.GetComponentInParents<uPRigidbody>();
-            if(_newrigidbody) {
+            uPRigidbody newRigidbody = this.GetComponentInParents<uPRigidbody>();
+            if(newRigidbody) {
                 // With no previous rigidbody, the else branch removes the collider from the
                 // simulation. It also runs when the new rigidbody is the same one, which adds the
                 // collider to that rigidbody again.
-                if(_rigidbody && _newrigidbody != _rigidbody) {
+                if(_rigidbody && newRigidbody != _rigidbody) {
                     _rigidbody.RemoveCollider(this);
-                    _rigidbody = _newrigidbody;
+                    _rigidbody = newRigidbody;
                     _rigidbody.AddCollider(this);
                 }
                 else {
                     uPSimulation.RemoveCollider(this);
-                    _rigidbody = _newrigidbody;
+                    _rigidbody = newRigidbody;
                     _rigidbody.AddCollider(this);
                 }
             }

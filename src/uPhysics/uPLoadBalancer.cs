@@ -169,10 +169,10 @@ namespace uPhysics {
         /// Runs on a snapshot array, so a handler may subscribe or unsubscribe without breaking the
         /// iteration.
         /// </summary>
-        void FireOnLoadBalance(Action[] evnt) {
-            int len = evnt.Length;
+        void FireOnLoadBalance(Action[] handlers) {
+            int len = handlers.Length;
             for(int i = 0; i < len; ++i) {
-                evnt[i]();
+                handlers[i]();
             }
         }
         #endregion
@@ -256,8 +256,8 @@ namespace uPhysics {
         #endregion
         #region - Equals -
 
-        public bool Equals(uPLoadBalancer transform) {
-            return (System.Object)this == (System.Object)transform;
+        public bool Equals(uPLoadBalancer balancer) {
+            return (System.Object)this == (System.Object)balancer;
         }
 
         public override bool Equals(System.Object obj) {
