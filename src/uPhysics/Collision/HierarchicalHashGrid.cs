@@ -213,22 +213,22 @@ namespace uPhysics.Collision
 
                             for (int object2 = 0; object2 < cell._objectsCount; object2++)
                             {
-                                HashgridEntity w2 = cell._objects[object2];
+                                HashgridEntity other = cell._objects[object2];
 
                                 // Sphere-sphere intersection
-                                float x = entity.radius + w2.radius;
-                                float dx = entity.center.x - w2.center.x;
-                                float dy = entity.center.y - w2.center.y;
-                                float dz = entity.center.z - w2.center.z;
+                                float reach = entity.radius + other.radius;
+                                float dx = entity.center.x - other.center.x;
+                                float dy = entity.center.y - other.center.y;
+                                float dz = entity.center.z - other.center.z;
 
                                 // Squared distances avoid a square root. Touching spheres still
                                 // count: radii 1 and 2 with centres 3 apart give 9 > 9, which is
                                 // false, so the pair is kept.
-                                if (dx * dx + dy * dy + dz * dz > x * x)
+                                if (dx * dx + dy * dy + dz * dz > reach * reach)
                                     continue;
 
                                 IBroadphaseEntity e1 = entity.entity;
-                                IBroadphaseEntity e2 = w2.entity;
+                                IBroadphaseEntity e2 = other.entity;
 
                                 // e1 and e2 are locals, so each queued lambda keeps its own pair.
                                 TaskManager.ThreadsafeAddTask(() => contacts.ValidatePair(e1, e2));
@@ -241,9 +241,8 @@ namespace uPhysics.Collision
 
         void GridInternal(ContactHandler contacts, HashGrid grid)
         {
-            var cells = grid._cells.Values;
             // For each cell
-            foreach (HashCell cell in cells)
+            foreach (HashCell cell in grid._cells.Values)
             {
                 // For each object inside the cell
                 for (int object1 = 0; object1 < cell._objectsCount; object1++)
@@ -260,19 +259,19 @@ namespace uPhysics.Collision
                         // Since we go over the objects in the neighbourghood, we need to start from the next one to avoid endless duplicates. 
                         for (int object2 = neighbour == 4? object1 + 1 : 0; object2 < neighbourCell._objectsCount; object2++)
                         {
-                            HashgridEntity w2 = neighbourCell._objects[object2];
+                            HashgridEntity other = neighbourCell._objects[object2];
 
                             // Sphere-sphere intersection
-                            float x = entity.radius + w2.radius;
-                            float dx = entity.center.x - w2.center.x;
-                            float dy = entity.center.y - w2.center.y;
-                            float dz = entity.center.z - w2.center.z;
+                            float reach = entity.radius + other.radius;
+                            float dx = entity.center.x - other.center.x;
+                            float dy = entity.center.y - other.center.y;
+                            float dz = entity.center.z - other.center.z;
 
-                            if (dx * dx + dy * dy + dz * dz > x * x)
+                            if (dx * dx + dy * dy + dz * dz > reach * reach)
                                 continue;
 
                             IBroadphaseEntity e1 = entity.entity;
-                            IBroadphaseEntity e2 = w2.entity;
+                            IBroadphaseEntity e2 = other.entity;
 
                             TaskManager.ThreadsafeAddTask(() => contacts.ValidatePair(e1, e2));
                         }
@@ -366,9 +365,9 @@ namespace uPhysics.Collision
                 _size = new Vector3(_maxCellSize, _maxCellSize, _maxCellSize);
                 _lowerBound = -_size * 0.5f;
 
-                foreach (HashGrid gridscope in _hashGrids)
+                foreach (HashGrid existing in _hashGrids)
                 {
-                    gridscope.RescaleGrid((int)(_maxCellSize / gridscope._cellSize));
+                    existing.RescaleGrid((int)(_maxCellSize / existing._cellSize));
                 }
             }
 
