@@ -72,7 +72,7 @@ namespace uPhysics
 		}
 
 		public float radius { get { return this._radius + this._sweepRadius; } }
-		public float sqrRadius { get { var localRadius = this._radius + this._sweepRadius; return localRadius * localRadius; } }
+		public float sqrRadius { get { var radius = this._radius + this._sweepRadius; return radius * radius; } }
 
 		#endregion
 

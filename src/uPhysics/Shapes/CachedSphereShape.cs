@@ -55,10 +55,10 @@ namespace uPhysics.Shapes
 			if (!dir.IsNormalized())
 				dir.Normalize();
 			
-			var localRadius = this._radius;
+			var radius = this._radius;
 			// Margin shrinks the radius only when it is smaller. For example, radius 2 with margin
 			// 0.5 gives 1.5, and margin 3 leaves 2.
-			return this._center + dir * (this._margin < localRadius ? localRadius - this._margin : localRadius);
+			return this._center + dir * (this._margin < radius ? radius - this._margin : radius);
 		}
 
 		public override Vector3 SupportMapping(Vector3 dir)

@@ -52,8 +52,8 @@ namespace uPhysics.Shapes
 			if (!dir.IsNormalized())
 				dir.Normalize();
 
-			var localRadius = this.radius;
-			return this.center + dir * (this._margin < localRadius ? localRadius - this._margin : localRadius);
+			var radius = this.radius;
+			return this.center + dir * (this._margin < radius ? radius - this._margin : radius);
 		}
 		
 		public override Vector3 SupportMapping(Vector3 dir)
