@@ -7,11 +7,11 @@ namespace uPhysics.Math {
         /// The point of segment s nearest to p; a zero-length segment gives its start.
         /// </summary>
         public static Vector3 ClosestPoint_PointSegment(Vector3 p, uPSegment s) {
-            float len = s.ab.sqrMagnitude;
-            if(len < 1e-12f) {
+            float sqrLen = s.ab.sqrMagnitude;
+            if(sqrLen < 1e-12f) {
                 return s.a;
             }
-            return s.a + s.ab * Mathf.Clamp((p - s.a).Dot(s.ab) / len, 0f, 1f);
+            return s.a + s.ab * Mathf.Clamp((p - s.a).Dot(s.ab) / sqrLen, 0f, 1f);
         }
     }
 
@@ -30,9 +30,9 @@ namespace uPhysics.Math {
             float best = float.MaxValue;
             // The side: the part of the ray off the axis is solved against the radius, and the
             // hit counts only between the end caps.
-            float axisLen = capsuleAxis.ab.sqrMagnitude;
-            if(axisLen > 1e-12f) {
-                Vector3 d = capsuleAxis.ab / Mathf.Sqrt(axisLen);
+            float sqrAxisLen = capsuleAxis.ab.sqrMagnitude;
+            if(sqrAxisLen > 1e-12f) {
+                Vector3 d = capsuleAxis.ab / Mathf.Sqrt(sqrAxisLen);
                 Vector3 m = seg.a - capsuleAxis.a;
                 Vector3 mPerp = m - d * m.Dot(d);
                 Vector3 nPerp = seg.ab - d * seg.ab.Dot(d);
@@ -43,7 +43,7 @@ namespace uPhysics.Math {
                 if(a > 1e-12f && disc >= 0f) {
                     float s = (-b - Mathf.Sqrt(disc)) / a;
                     float along = (m + seg.ab * s).Dot(d);
-                    if(s >= 0f && along >= 0f && along * along <= axisLen) {
+                    if(s >= 0f && along >= 0f && along * along <= sqrAxisLen) {
                         best = s;
                     }
                 }

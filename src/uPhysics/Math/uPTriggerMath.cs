@@ -16,7 +16,7 @@ namespace uPhysics.Math {
 
         public static bool Sphere_Box(CollisionShape sphere, CollisionShape box) {
             SphereShape s = (SphereShape)sphere;
-            return DistanceToBox((BoxShape)box, s.center) <= s.sqrRadius;
+            return SqrDistanceToBox((BoxShape)box, s.center) <= s.sqrRadius;
         }
 
         public static bool Sphere_Capsule(CollisionShape sphere, CollisionShape capsule) {
@@ -66,7 +66,7 @@ namespace uPhysics.Math {
         }
 
         public static bool OriginInBox(CollisionShape shape, Vector3 point) {
-            return DistanceToBox((BoxShape)shape, point) <= 0f;
+            return SqrDistanceToBox((BoxShape)shape, point) <= 0f;
         }
 
         public static bool OriginInDecomposition(CollisionShape shape, Vector3 point) {
@@ -88,7 +88,7 @@ namespace uPhysics.Math {
         /// <summary>
         /// Squared distance from the point to the box, 0 inside it.
         /// </summary>
-        static float DistanceToBox(BoxShape box, Vector3 point) {
+        static float SqrDistanceToBox(BoxShape box, Vector3 point) {
             Vector3 d = point - box.center;
             Vector3 h = box.halfsize;
             float sqr = 0f;

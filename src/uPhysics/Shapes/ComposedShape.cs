@@ -165,9 +165,9 @@ namespace uPhysics.Shapes
 				int vertsLen = verts.Length;
 				for( int i = 0; i < vertsLen; ++i )
 				{
-					float p = ( verts[i].position - _barycenter ).sqrMagnitude;
-					if( p > _radius )
-						_radius = p;
+					float sqrDist = ( verts[i].position - _barycenter ).sqrMagnitude;
+					if( sqrDist > _radius )
+						_radius = sqrDist;
 				}
 			}
 

@@ -73,9 +73,9 @@ namespace uPhysics.Shapes
 
 			for( int i = 0; i < len; ++i )
 			{
-				float p = ( verts[i].position - _barycenter ).sqrMagnitude;
-				if( p > _radius )
-					_radius = p;
+				float sqrDist = ( verts[i].position - _barycenter ).sqrMagnitude;
+				if( sqrDist > _radius )
+					_radius = sqrDist;
 			}
 
 			_radius = Mathf.Sqrt( _radius );
