@@ -51,13 +51,13 @@ namespace uPhysics.Collision {
             uPSegment deltaRay = new uPSegment(sA.center, true, delta);
             uPSegment segment = cB.endcaps;
             float r = sA.radius + cB.radius;
-            Vector3 peL;
+            Vector3 entry;
             float timeOfIntersection;
             // Sweeps the sphere centre against a capsule inflated by both radii; only hits within
             // this step's delta (t <= 1) count.
-            if (uPRaycastingMath.IntersectSegmentCapsule(deltaRay, segment, r, out peL, out timeOfIntersection) && timeOfIntersection <= 1f) {
-                Vector3 cl = uPMath.ClosestPoint_PointSegment(peL, segment);
-                Vector3 l2s = peL - cl;
+            if (uPRaycastingMath.IntersectSegmentCapsule(deltaRay, segment, r, out entry, out timeOfIntersection) && timeOfIntersection <= 1f) {
+                Vector3 cl = uPMath.ClosestPoint_PointSegment(entry, segment);
+                Vector3 l2s = entry - cl;
                 if (l2s.IsNearZero()) { l2s = Vector3.Cross(segment.ab, Vector3.up); }
                 if (l2s.IsNearZero()) { l2s = Vector3.right; }
                 l2s.Normalize();

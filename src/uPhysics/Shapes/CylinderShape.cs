@@ -83,17 +83,17 @@ namespace uPhysics.Shapes
 			var radius = this.radius;
 			var height = this.height;
 			var center = this.center;
-			// j is dir with its axial part removed, giving the radial direction of the rim point.
+			// radial is dir with its axial part removed, the direction of the rim point.
 			// Unity's normalized returns zero for a near-zero vector, so a dir along the axis
 			// yields the cap center.
-			var j = dir;
-			j[axis] = 0f;
+			var radial = dir;
+			radial[axis] = 0f;
 			var baseCenter = center;
 			// The sign of the axial component picks the cap. Mathf.Sign(0) is 1, so a
 			// perpendicular dir picks the positive cap.
 			baseCenter[axis] += Mathf.Sign(dir[axis]) * height * 0.5f;
 			// The margin shrinks the radius, as it does a sphere's or a capsule's.
-			baseCenter += j.normalized * (radius - (this._margin < radius ? this._margin : 0f));
+			baseCenter += radial.normalized * (radius - (this._margin < radius ? this._margin : 0f));
 			return center + this._transformation.orientation * (baseCenter - center);
 		}
 		
@@ -108,11 +108,11 @@ namespace uPhysics.Shapes
 			var radius = this.radius;
 			var height = this.height;
 			var center = this.center;
-			var j = dir;
-			j[axis] = 0f;
+			var radial = dir;
+			radial[axis] = 0f;
 			var baseCenter = center;
 			baseCenter[axis] += Mathf.Sign(dir[axis]) * height * 0.5f;
-			baseCenter += j.normalized * radius;
+			baseCenter += radial.normalized * radius;
 			return center + this._transformation.orientation * (baseCenter - center);
 		}
 		
