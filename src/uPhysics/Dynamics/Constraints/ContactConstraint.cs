@@ -203,10 +203,10 @@ namespace uPhysics.Dynamics.Constraints
 				point.bodyOffsetA = GetTransformedPoint(point.offsetA, _rigidbodyA, _colliderA);
 				point.bodyOffsetB = GetTransformedPoint(point.offsetB, _rigidbodyB, _colliderB);
 				
-				Vector3 velocityA = _rigidbodyA.GetVelocityAtRelativePoint(point.bodyOffsetA) - _rigidbodyB.GetVelocityAtRelativePoint(point.bodyOffsetB);
-				float normalV = _normal.Dot(velocityA);
+				Vector3 relativeVelocity = _rigidbodyA.GetVelocityAtRelativePoint(point.bodyOffsetA) - _rigidbodyB.GetVelocityAtRelativePoint(point.bodyOffsetB);
+				float normalV = _normal.Dot(relativeVelocity);
 				
-				point.tangent = velocityA - _normal * normalV;
+				point.tangent = relativeVelocity - _normal * normalV;
 				// The tangent points against relative sliding. Below squared speed 1e-5 it is
 				// zero, and friction is skipped for the point.
 				point.tangent = point.tangent.sqrMagnitude >= 1e-5f ? -point.tangent.normalized : Vector3.zero;
@@ -252,12 +252,12 @@ namespace uPhysics.Dynamics.Constraints
 			for (int i = 0; i < _count; i++)
 			{
 				ContactPoint point = _points[i];
-				float currentBias = _normal.Dot(_rigidbodyA.GetVelocityAtRelativePoint(point.bodyOffsetA) - 
+				float normalV = _normal.Dot(_rigidbodyA.GetVelocityAtRelativePoint(point.bodyOffsetA) - 
 									_rigidbodyB.GetVelocityAtRelativePoint(point.bodyOffsetB));
 				
 				// Impulse needed to bring the current normal speed to the target, scaled by
 				// effective mass.
-				float target = (point.target - currentBias) * point.normalMass;
+				float target = (point.target - normalV) * point.normalMass;
 				if (Mathf.Abs(target) > 1e-5f)
 				{
 					float prev = point.impulse;

@@ -191,9 +191,9 @@ namespace uPhysics.Dynamics.Constraints
 			for (int i = 0; i < _count; i++)
 			{
 				ContactPoint point = _points[i];
-				float currentBias = _normal.Dot(_rigidbodyA.GetVelocityAtRelativePoint(point.bodyOffsetA));
+				float normalV = _normal.Dot(_rigidbodyA.GetVelocityAtRelativePoint(point.bodyOffsetA));
 				
-				float target = (point.target - currentBias) * point.normalMass;
+				float target = (point.target - normalV) * point.normalMass;
 				if (Mathf.Abs(target) >= 1e-5f)
 				{
 					float prev = point.impulse;
