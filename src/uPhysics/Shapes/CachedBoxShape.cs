@@ -5,8 +5,6 @@ using uPhysics.Math;
 
 namespace uPhysics.Shapes
 {
-	using uPSupportMath = uPhysics.Math.uPSupportMath;
-
 	/// <summary>
 	/// Caches the box's derived values (size, half size, bounds, axes, center) so the getters below
 	/// avoid recomputing them. The cache is refreshed by SetTransformation and the localSize

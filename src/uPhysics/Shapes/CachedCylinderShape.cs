@@ -5,8 +5,6 @@ using uPhysics.Math;
 
 namespace uPhysics.Shapes
 {
-	using uPSupportMath = uPhysics.Math.uPSupportMath;
-
 	/// <summary>
 	/// Caches radius, squared radius, height and center. Support mapping comes from CylinderShape,
 	/// which reads these through the overridden getters and so uses the cached values.
