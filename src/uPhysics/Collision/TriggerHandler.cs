@@ -111,9 +111,9 @@ namespace uPhysics.Collision
 
 			foreach( uPCollider key in leaving )
 			{
-				HashSet<uPCollider> col = _activeTriggers[key];
+				HashSet<uPCollider> held = _activeTriggers[key];
 
-				foreach( uPCollider c in col )
+				foreach( uPCollider c in held )
 				{
 					if( key.executeEventOnMainthread )
 						_mainthreadEvents.Add( () => { key._onTrigger( c, TriggerEvent.Leave ); } );
