@@ -9,27 +9,27 @@ public class AGoldShopButton : MonoBehaviour {
     private GameObject _SpriteTitle;
     private GameObject _SpriteCurrency;
     private GameObject _SpritePrice;
-    private GameObject m_scale;
+    private GameObject m_sale;
     void Awake() {
         _SpriteTitle = transform.Find("Title").gameObject;
         _SpriteCurrency = transform.Find("Mark").gameObject;
         _SpritePrice = transform.Find("Mark/Money").gameObject;
-        // The sale tag is optional, so m_scale stays null on buttons without a "Sale" child and
+        // The sale tag is optional, so m_sale stays null on buttons without a "Sale" child and
         // every tag write below checks for that.
         if (transform.Find("Sale") != null) {
-            m_scale = transform.Find("Sale").gameObject;
+            m_sale = transform.Find("Sale").gameObject;
 
         }
 		if (GameConfig.m_gameLanguage == GameLanguage.CN) {
-			if (m_iIndex == 3 && m_scale != null) {
-				NGUITools.SetSprite(m_scale, "10%");
+			if (m_iIndex == 3 && m_sale != null) {
+				NGUITools.SetSprite(m_sale, "10%");
 			}
-			if (m_iIndex == 4 && m_scale != null) {
-				NGUITools.SetSprite(m_scale, "30%");
+			if (m_iIndex == 4 && m_sale != null) {
+				NGUITools.SetSprite(m_sale, "30%");
 			}
 
-			if (m_iIndex == 5 && m_scale != null) {
-				NGUITools.SetSprite(m_scale, "50%");
+			if (m_iIndex == 5 && m_sale != null) {
+				NGUITools.SetSprite(m_sale, "50%");
 			}
 			// In CN, packs 4 and 5 are hidden outright, so only packs 0 to 3 are offered there.
 			if (m_iIndex == 4 || m_iIndex == 5) {
@@ -39,15 +39,15 @@ public class AGoldShopButton : MonoBehaviour {
 
 
 		if (GameConfig.m_gameLanguage == GameLanguage.EN) {
-            if (m_iIndex == 3 && m_scale != null) {
-                NGUITools.SetSprite(m_scale, "10%");
+            if (m_iIndex == 3 && m_sale != null) {
+                NGUITools.SetSprite(m_sale, "10%");
             }
-            if (m_iIndex == 4 && m_scale != null) {
-                NGUITools.SetSprite(m_scale, "30%");
+            if (m_iIndex == 4 && m_sale != null) {
+                NGUITools.SetSprite(m_sale, "30%");
             }
 
-            if (m_iIndex == 5 && m_scale != null) {
-                NGUITools.SetSprite(m_scale, "50%");
+            if (m_iIndex == 5 && m_sale != null) {
+                NGUITools.SetSprite(m_sale, "50%");
             }
         }
         if (GameConfig.m_gameLanguage == GameLanguage.CN) {
