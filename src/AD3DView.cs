@@ -45,8 +45,8 @@ public class AD3DView : MonoBehaviour
 	{
 	}
 	
-	Vector2 tmpVec2;
-	float deltime;
+	Vector2 touchStartPos;
+	float touchStartTime;
 	void Update()
 	{
 		if(NGUI_GameState.m_gameState != NGUI_EGameState.InGame)
@@ -57,20 +57,20 @@ public class AD3DView : MonoBehaviour
 		{
 			if (Input.GetTouch (0).phase == TouchPhase.Began) 
 			{
-				deltime = Time.time;
-				tmpVec2 = Input.GetTouch(0).position;
+				touchStartTime = Time.time;
+				touchStartPos = Input.GetTouch(0).position;
 			}
 			if (Input.GetTouch(0).phase == TouchPhase.Ended)
 			{
 				//按压时间小于0.7秒
-				if((Time.time - deltime)<0.7f)
+				if((Time.time - touchStartTime)<0.7f)
 				{
-					if(Mathf.Abs(Input.mousePosition.x - tmpVec2.x) < 5)
+					if(Mathf.Abs(Input.mousePosition.x - touchStartPos.x) < 5)
 					{
-						if(Mathf.Abs(Input.mousePosition.y - tmpVec2.y) < 5)
+						if(Mathf.Abs(Input.mousePosition.y - touchStartPos.y) < 5)
 						{
-							GameObject tmpobj = GetPickeGameObject(Input.mousePosition);
-							if(tmpobj == gameObject)
+							GameObject picked = GetPickedGameObject(Input.mousePosition);
+							if(picked == gameObject)
 							{
 								OnClick();
 							}
@@ -82,7 +82,7 @@ public class AD3DView : MonoBehaviour
 	}
 	
 	
-	private GameObject GetPickeGameObject(Vector2 screenPos)
+	private GameObject GetPickedGameObject(Vector2 screenPos)
 	{
 		Ray ray = Camera.main.ScreenPointToRay(screenPos);
 		RaycastHit hit;
