@@ -755,7 +755,7 @@ public class FollowCamera : MonoBehaviour {
             return;
         }
 
-        if (!NGUI_GameState.CanDragScreent())
+        if (!NGUI_GameState.CanDragScreen())
         {
             return;
         }
@@ -792,7 +792,7 @@ public class FollowCamera : MonoBehaviour {
             return;
         }
 
-        if (!NGUI_GameState.CanDragScreent())
+        if (!NGUI_GameState.CanDragScreen())
         {
             return;
         }
@@ -890,7 +890,7 @@ public class FollowCamera : MonoBehaviour {
             return;
         }
 
-        if (!NGUI_GameState.CanDragScreent())
+        if (!NGUI_GameState.CanDragScreen())
         {
             return;
         }
@@ -930,7 +930,7 @@ public class FollowCamera : MonoBehaviour {
             return;
         }
 
-        if (!NGUI_GameState.CanDragScreent())
+        if (!NGUI_GameState.CanDragScreen())
         {
             return;
         }

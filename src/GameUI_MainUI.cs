@@ -42,7 +42,7 @@ public class GameUI_MainUI : MonoSingleton<GameUI_MainUI> {
         ShowMainUI();
         SetPausePos();
         SetTaskBtnPos();
-        SetIimePos();
+        SetTimePos();
         SetCameraSwitchPos();
         SetTaskPromptPos();
         SetHelpBtnPos();
@@ -252,7 +252,7 @@ public class GameUI_MainUI : MonoSingleton<GameUI_MainUI> {
         m_taskBtn.transform.localPosition = new Vector3(-MonoSingleton<GameUI>.instance.m_boardWidth / 2 + m_taskBtn.GetComponentInChildren<UISprite>().width / 2f + 17, (380 -140), 0);
         m_taskBtn.GetComponent<UIButton>().tweenTarget.GetComponent<UISprite>().MakePixelPerfect();
     }
-    public void SetIimePos()
+    public void SetTimePos()
     {
         m_timeMgr.transform.localPosition = new Vector3(MonoSingleton<GameUI>.instance.m_boardWidth / 2 - 150, (380 - 30), 0);
         m_timeIcon.GetComponent<UISprite>().MakePixelPerfect();

@@ -57,7 +57,7 @@ public static class NGUI_GameState
     /// <summary>
     /// Screen drag is allowed only during actual play.
     /// </summary>
-    public static bool CanDragScreent()
+    public static bool CanDragScreen()
     {
         if(m_gameState == NGUI_EGameState.InGame)
         {
