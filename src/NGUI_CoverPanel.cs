@@ -119,14 +119,14 @@ public class NGUI_CoverPanel : UI_PanelSingleton<NGUI_CoverPanel>
 	/// </summary>
 	private void updateTopLeftButtonsPos()
 	{
-		int num = 0;
+		int slot = 0;
 		for (int i = 0; i < this.m_TopLeftButtons.Count; i++)
 		{
-			UIButton uIButton = (UIButton)this.m_TopLeftButtons[i];
-			if (uIButton.gameObject.activeSelf)
+			UIButton button = (UIButton)this.m_TopLeftButtons[i];
+			if (button.gameObject.activeSelf)
 			{
-				uIButton.transform.localPosition = new Vector3(100f * ((float)num + 0.5f), -50f, 0f);
-				num++;
+				button.transform.localPosition = new Vector3(100f * ((float)slot + 0.5f), -50f, 0f);
+				slot++;
 			}
 		}
 	}
@@ -160,28 +160,28 @@ public class NGUI_CoverPanel : UI_PanelSingleton<NGUI_CoverPanel>
 	/// </summary>
 	public void SetItemContent(GameObject[] rankItem, int no, string name, string score, string local, string localSprite)
 	{
-		GameObject gameObject = rankItem[no - 1];
-		RankItemCreate component = gameObject.GetComponent<RankItemCreate>();
-		component.m_index.GetComponent<UILabel>().text = no.ToString();
-		component.m_name.GetComponent<UILabel>().text = name;
-		component.m_score.GetComponent<UILabel>().text = score;
+		GameObject row = rankItem[no - 1];
+		RankItemCreate item = row.GetComponent<RankItemCreate>();
+		item.m_index.GetComponent<UILabel>().text = no.ToString();
+		item.m_name.GetComponent<UILabel>().text = name;
+		item.m_score.GetComponent<UILabel>().text = score;
 		if (!string.IsNullOrEmpty(local))
 		{
-			component.m_local.SetActive(true);
-			component.m_local.GetComponent<UILabel>().text = local;
+			item.m_local.SetActive(true);
+			item.m_local.GetComponent<UILabel>().text = local;
 		}
 		else
 		{
-			component.m_local.SetActive(false);
+			item.m_local.SetActive(false);
 		}
 		// Both branches hide the sprite, so localSprite has no visible effect.
 		if (!string.IsNullOrEmpty(localSprite))
 		{
-			component.m_localSprite.SetActive(false);
+			item.m_localSprite.SetActive(false);
 		}
 		else
 		{
-			component.m_localSprite.SetActive(false);
+			item.m_localSprite.SetActive(false);
 		}
 	}
 
@@ -273,19 +273,19 @@ public class NGUI_CoverPanel : UI_PanelSingleton<NGUI_CoverPanel>
 
 	public void PlayStartTween()
 	{
-		UISprite componentInChildren = this.m_startBtn.GetComponentInChildren<UISprite>();
-		if (componentInChildren != null)
+		UISprite sprite = this.m_startBtn.GetComponentInChildren<UISprite>();
+		if (sprite != null)
 		{
-			TweenAlpha.Begin(componentInChildren.gameObject, 0.2f, 1f);
+			TweenAlpha.Begin(sprite.gameObject, 0.2f, 1f);
 		}
 	}
 
 	public void PlayStartTweenBack()
 	{
-		UISprite componentInChildren = this.m_startBtn.GetComponentInChildren<UISprite>();
-		if (componentInChildren != null)
+		UISprite sprite = this.m_startBtn.GetComponentInChildren<UISprite>();
+		if (sprite != null)
 		{
-			TweenAlpha.Begin(componentInChildren.gameObject, 0.2f, 0f);
+			TweenAlpha.Begin(sprite.gameObject, 0.2f, 0f);
 		}
 	}
 
@@ -301,19 +301,19 @@ public class NGUI_CoverPanel : UI_PanelSingleton<NGUI_CoverPanel>
 
 	public void PlayGarageBtnTween()
 	{
-		UISprite componentInChildren = this.m_garageBtn.GetComponentInChildren<UISprite>();
-		if (componentInChildren != null)
+		UISprite sprite = this.m_garageBtn.GetComponentInChildren<UISprite>();
+		if (sprite != null)
 		{
-			TweenAlpha.Begin(componentInChildren.gameObject, 0.2f, 1f);
+			TweenAlpha.Begin(sprite.gameObject, 0.2f, 1f);
 		}
 	}
 
 	public void PlayGarageBtnTweenBack()
 	{
-		UISprite componentInChildren = this.m_garageBtn.GetComponentInChildren<UISprite>();
-		if (componentInChildren != null)
+		UISprite sprite = this.m_garageBtn.GetComponentInChildren<UISprite>();
+		if (sprite != null)
 		{
-			TweenAlpha.Begin(componentInChildren.gameObject, 0.2f, 0f);
+			TweenAlpha.Begin(sprite.gameObject, 0.2f, 0f);
 		}
 	}
 
