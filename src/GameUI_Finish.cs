@@ -187,12 +187,12 @@ public class GameUI_Finish : MonoSingleton<GameUI_Finish> {
         // throws.
         GameSave.instance.SetStarsOfLevel(starNum, GameConfig.nPlayerType, GameConfig.nLevel);
 
-        int num = PosToNum(pos1,pos2,pos3,pos4,pos5);
+        int shownStars = PosToNum(pos1,pos2,pos3,pos4,pos5);
         NGUI_GameState.m_gameState = NGUI_EGameState.Finish;
         SetFinishNext();
         MonoSingleton<GameUI_MainUI>.instance.m_mainUIMgr.SetActive(false);
-        SetFinishStars(num);
-        StarsTween(num);
+        SetFinishStars(shownStars);
+        StarsTween(shownStars);
         SetFinishTotalTime();
         MonoSingleton<GameUI>.instance.m_background.SetActive(true);
         SetGoldNum(goldNum);
@@ -337,28 +337,28 @@ public class GameUI_Finish : MonoSingleton<GameUI_Finish> {
     /// </summary>
     public void CheckCompleteSceneNum()
     {
-        int m_completeCurrentLevelTimes = GameSave.instance.passLevelTime;
-        if(m_completeCurrentLevelTimes == 5)
+        int passCount = GameSave.instance.passLevelTime;
+        if(passCount == 5)
         {
             MonoSingleton<GamePrestige>.instance.CompletePrestige(PrestigeCategory.CompleteScene, EPrestige.Complete5); 
         }
         
-        if(m_completeCurrentLevelTimes == 10)
+        if(passCount == 10)
         {
             MonoSingleton<GamePrestige>.instance.CompletePrestige(PrestigeCategory.CompleteScene, EPrestige.Complete10); 
         }
         
-        if(m_completeCurrentLevelTimes == 20)
+        if(passCount == 20)
         {
             MonoSingleton<GamePrestige>.instance.CompletePrestige(PrestigeCategory.CompleteScene, EPrestige.Complete20); 
         }
         
-        if(m_completeCurrentLevelTimes == 50)
+        if(passCount == 50)
         {
             MonoSingleton<GamePrestige>.instance.CompletePrestige(PrestigeCategory.CompleteScene, EPrestige.Complete50);
         }
         
-        if(m_completeCurrentLevelTimes == 100)
+        if(passCount == 100)
         {
             MonoSingleton<GamePrestige>.instance.CompletePrestige(PrestigeCategory.CompleteScene, EPrestige.Complete100);
         }
@@ -372,15 +372,15 @@ public class GameUI_Finish : MonoSingleton<GameUI_Finish> {
 
         // All five Game Center thresholds are submitted on every finish, whatever the count,
         // paired with the current total.
-        LorveRo.IOS_GameCenter.instance.submitAchievement(m_completeCurrentLevelTimes,5, EPrestige.Complete5);
+        LorveRo.IOS_GameCenter.instance.submitAchievement(passCount,5, EPrestige.Complete5);
 
-        LorveRo.IOS_GameCenter.instance.submitAchievement(m_completeCurrentLevelTimes,10, EPrestige.Complete10);
+        LorveRo.IOS_GameCenter.instance.submitAchievement(passCount,10, EPrestige.Complete10);
 
-        LorveRo.IOS_GameCenter.instance.submitAchievement(m_completeCurrentLevelTimes,20, EPrestige.Complete20);
+        LorveRo.IOS_GameCenter.instance.submitAchievement(passCount,20, EPrestige.Complete20);
 
-        LorveRo.IOS_GameCenter.instance.submitAchievement(m_completeCurrentLevelTimes,50,EPrestige.Complete50);
+        LorveRo.IOS_GameCenter.instance.submitAchievement(passCount,50,EPrestige.Complete50);
 
-        LorveRo.IOS_GameCenter.instance.submitAchievement(m_completeCurrentLevelTimes,100,EPrestige.Complete100);
+        LorveRo.IOS_GameCenter.instance.submitAchievement(passCount,100,EPrestige.Complete100);
     }
     
     public void HideFinish()
@@ -433,21 +433,21 @@ public class GameUI_Finish : MonoSingleton<GameUI_Finish> {
     {
         for (int i = 0; i < m_upStars.Count; i++)
         {
-            GameObject m_star = (GameObject)m_upStars[i];
-            GameObject m_star1 = (GameObject)m_downStars[i];
+            GameObject upStar = (GameObject)m_upStars[i];
+            GameObject downStar = (GameObject)m_downStars[i];
             if (i < num) 
             {
-                m_star.GetComponent<UISprite>().spriteName = "Task-StarOn";
-                m_star1.GetComponent<UISprite>().spriteName = "Task-StarOn";
-                m_star.SetActive(false);
-                m_star1.SetActive(false);
+                upStar.GetComponent<UISprite>().spriteName = "Task-StarOn";
+                downStar.GetComponent<UISprite>().spriteName = "Task-StarOn";
+                upStar.SetActive(false);
+                downStar.SetActive(false);
             }
             else
             {
-                m_star.GetComponent<UISprite>().spriteName = "Task-StarOff";
-                m_star1.GetComponent<UISprite>().spriteName = "Task-StarOff";
-                m_star.SetActive(true);
-                m_star1.SetActive(true);
+                upStar.GetComponent<UISprite>().spriteName = "Task-StarOff";
+                downStar.GetComponent<UISprite>().spriteName = "Task-StarOff";
+                upStar.SetActive(true);
+                downStar.SetActive(true);
             }
         }
     }
