@@ -316,8 +316,6 @@ public class GameUI_Finish : MonoSingleton<GameUI_Finish> {
         {
             if (i < num) 
             {
-                GameObject m_star = (GameObject)m_upStars[i];
-                GameObject m_star1 = (GameObject)m_downStars[i];
                 string method = "Star" + i.ToString() + "Tween";
                 Invoke(method, i * 0.3f);                
             }
@@ -481,16 +479,16 @@ public class GameUI_Finish : MonoSingleton<GameUI_Finish> {
     
     void Start () {
         base.Start();
-	    m_upStars.Add((GameObject)m_finishStar0);
-        m_upStars.Add((GameObject)m_finishStar1);
-        m_upStars.Add((GameObject)m_finishStar2);
-        m_upStars.Add((GameObject)m_finishStar3);
-        m_upStars.Add((GameObject)m_finishStar4);
-        m_downStars.Add((GameObject)m_finishStar00);
-        m_downStars.Add((GameObject)m_finishStar11);
-        m_downStars.Add((GameObject)m_finishStar22);
-        m_downStars.Add((GameObject)m_finishStar33);
-        m_downStars.Add((GameObject)m_finishStar44);
+	    m_upStars.Add(m_finishStar0);
+        m_upStars.Add(m_finishStar1);
+        m_upStars.Add(m_finishStar2);
+        m_upStars.Add(m_finishStar3);
+        m_upStars.Add(m_finishStar4);
+        m_downStars.Add(m_finishStar00);
+        m_downStars.Add(m_finishStar11);
+        m_downStars.Add(m_finishStar22);
+        m_downStars.Add(m_finishStar33);
+        m_downStars.Add(m_finishStar44);
         // The controller is looked up by name when Start runs. If no object is called
         // "Controllers", the HideControls and ShowControls calls made through it elsewhere will
         // fail.
