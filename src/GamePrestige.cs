@@ -108,12 +108,12 @@ public class GamePrestige : MonoSingleton<GamePrestige>
     {
         if (MonoSingleton<PrestigeIsShow>.instance.GetPrestigeIsShow((int)prestigeType) == 0)
         {
-            KeyValuePair<string, string> tmp = MonoSingleton<PrestigeItemConfig>.instance.GetPrestigeItem(prestigeType);
-            MonoSingleton<GameUI_Prestige>.instance.ShowPrestige(tmp.Key, tmp.Value);
+            KeyValuePair<string, string> item = MonoSingleton<PrestigeItemConfig>.instance.GetPrestigeItem(prestigeType);
+            MonoSingleton<GameUI_Prestige>.instance.ShowPrestige(item.Key, item.Value);
             // The config value doubles as the prestige points added, so it must parse as an
             // integer or this throws before the flag is set.
-            int PP = int.Parse(tmp.Value);
-            PrestigeScore.SetPrestigeScore(PrestigeScore.GetPrestigeScore() + PP);
+            int points = int.Parse(item.Value);
+            PrestigeScore.SetPrestigeScore(PrestigeScore.GetPrestigeScore() + points);
             // The flag is set and the save written only after the score is added, so repeat calls
             // will not add the points again.
             MonoSingleton<PrestigeIsShow>.instance.SetPrestigeIsShow((int)prestigeType, 1);

@@ -60,24 +60,24 @@ public class NGUI_Prestige : UI_PanelSingleton<NGUI_Prestige> {
 		m_scoreLabel.GetComponent<UILabel>().text = tmpScore.ToString();
 	}
 
-	public void SetDriverLevel(int tmpScore) {
+	public void SetDriverLevel(int score) {
 
 	}
 
 	public void SetPrestigeItems() {
 		GameObject prestigeItem;
-		int temp;
+		int itemCount;
 		// The number of items comes from the language's config list; any language other than EN
 		// uses the CN list.
 		if(GameConfig.m_gameLanguage == GameLanguage.CN) {
-			temp = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigCN.Count;
+			itemCount = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigCN.Count;
 		} else if(GameConfig.m_gameLanguage == GameLanguage.EN) {
-			temp = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigEN.Count;
+			itemCount = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigEN.Count;
 		} else {
-			temp = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigCN.Count;
+			itemCount = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigCN.Count;
 		}
 
-		for (int i = 0; i < temp; i++) {
+		for (int i = 0; i < itemCount; i++) {
 			// Every item gets an empty holder parented to the grid with the grid's layer and unit
 			// scale, so the camera renders it and NGUI sizes it correctly.
 			prestigeItem = new GameObject ();

@@ -580,58 +580,58 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
 	/// negative score matches no band and keeps the previous sprites. Any language other than CN or
 	/// EN changes nothing.
 	/// </summary>
-	public void SetDriverLevel(int tmpScore)
+	public void SetDriverLevel(int score)
 	{
 		if (GameConfig.m_gameLanguage == GameLanguage.CN){
 			
-			if (tmpScore >= 0 && tmpScore <= 100){
+			if (score >= 0 && score <= 100){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelPrimaryCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanPrimary";
 			}
-			if (tmpScore > 100 && tmpScore <= 200){
+			if (score > 100 && score <= 200){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelIntermediateCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanIntermediate";
 			}
-			if (tmpScore > 200 && tmpScore <= 300){
+			if (score > 200 && score <= 300){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelSeniorCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanSenior";
 			}
-			if (tmpScore > 300 && tmpScore <= 500){
+			if (score > 300 && score <= 500){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelExpertCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanExpert";
 			}
-			if (tmpScore > 500 && tmpScore <= 800){
+			if (score > 500 && score <= 800){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelMaterCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanMaster";
 			}
-			if (tmpScore > 800){
+			if (score > 800){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelDiamondCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanDiamond";
 			}
 			
 		}
 		else if (GameConfig.m_gameLanguage == GameLanguage.EN){
-			if (tmpScore >= 0 && tmpScore <= 100){
+			if (score >= 0 && score <= 100){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelPrimaryEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanPrimary";
 			}
-			if (tmpScore > 100 && tmpScore <= 200){
+			if (score > 100 && score <= 200){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelIntermediateEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanIntermediate";
 			}
-			if (tmpScore > 200 && tmpScore <= 300){
+			if (score > 200 && score <= 300){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelSeniorEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanSenior";
 			}
-			if (tmpScore > 300 && tmpScore <= 500){
+			if (score > 300 && score <= 500){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelExpertEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanExpert";
 			}
-			if (tmpScore > 500 && tmpScore <= 800){
+			if (score > 500 && score <= 800){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelMaterEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanMaster";
 			}
-			if (tmpScore > 800){
+			if (score > 800){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelDiamondEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanDiamond";
 			}

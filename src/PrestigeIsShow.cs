@@ -29,20 +29,20 @@ public class PrestigeIsShow : MonoSingleton<PrestigeIsShow>
 		base.Start();
 	}
 
-	public int  GetPrestigeIsShow(int num)
+	public int  GetPrestigeIsShow(int index)
 	{
-        return m_cache[num];
+        return m_cache[index];
     }
 
 	/// <summary>
 	/// The index must be below 30. Every set also resubmits the achievement cast from the same
 	/// index, so EPrestige values must line up with these slots.
 	/// </summary>
-	public void SetPrestigeIsShow(int num,int show)
+	public void SetPrestigeIsShow(int index,int show)
 	{
-        m_cache[num] = show;
-		EncryptPref.SaveInt(m_prestigeShowKey+num,show); 
-		LorveRo.IOS_GameCenter.instance.submitAchievement((EPrestige) num);
+        m_cache[index] = show;
+		EncryptPref.SaveInt(m_prestigeShowKey+index,show); 
+		LorveRo.IOS_GameCenter.instance.submitAchievement((EPrestige) index);
 
     }
 	

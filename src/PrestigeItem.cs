@@ -45,7 +45,7 @@ public class PrestigeItem : MonoBehaviour
     }
     #endregion
 
-    public void initEN(GameObject presttigeItemObj, int index)
+    public void initEN(GameObject prestigeItemObj, int index)
     {
         this.m_index = index;
 		// The index is cast to EPrestige. The pair's Key is the name and its Value is the score.
@@ -55,7 +55,7 @@ public class PrestigeItem : MonoBehaviour
         UpdatePrestigeItem("Prestige-frame", itemPair.Value, itemPair.Key, MonoSingleton<PrestigeIsShow>.instance.GetPrestigeIsShow(index) == 1);
     }
 
-    public void init(GameObject presttigeItemObj, int index)
+    public void init(GameObject prestigeItemObj, int index)
     {
         this.m_index = index;
 		KeyValuePair<string,string> itemPair = MonoSingleton<PrestigeItemConfig>.instance.GetPrestigeItem((EPrestige)index);
@@ -63,17 +63,17 @@ public class PrestigeItem : MonoBehaviour
     }
 
 
-    public void UpdatePrestigeItem(string background, string score, string label,bool isComplished)
+    public void UpdatePrestigeItem(string background, string score, string label,bool isCompleted)
     {
         // Sprite and colour follow the same flag: earned rows get the received tick and yellow
         // text, others get white text.
-        string icon = isComplished ? "Prestige-Received" : "Prestige-NotReceived";
+        string icon = isCompleted ? "Prestige-Received" : "Prestige-NotReceived";
         m_background.GetComponent<UISprite>().spriteName = background;
         m_label.GetComponent<UILabel>().text = label;
         m_icon.GetComponent<UISprite>().spriteName = icon;
         m_score.GetComponent<UILabel>().text = score;
 
-        if (isComplished)
+        if (isCompleted)
         {
             m_label.GetComponent<UILabel>().color = Color.yellow;
             m_score.GetComponent<UILabel>().color = Color.yellow;

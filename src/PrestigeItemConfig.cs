@@ -24,17 +24,17 @@ public class PrestigeItemConfig : MonoSingleton<PrestigeItemConfig>
     /// </summary>
     public static int MyOwnSort(Transform x, Transform y)
     {
-        var wX = x.GetComponentInChildren<PrestigeItem>();
-        var wY = y.GetComponentInChildren<PrestigeItem>();
+        var itemX = x.GetComponentInChildren<PrestigeItem>();
+        var itemY = y.GetComponentInChildren<PrestigeItem>();
 
-        int nScoreX = int.Parse(wX.m_score.GetComponent<UILabel>().text);
-        int nScoreY = int.Parse(wY.m_score.GetComponent<UILabel>().text);
+        int nScoreX = int.Parse(itemX.m_score.GetComponent<UILabel>().text);
+        int nScoreY = int.Parse(itemY.m_score.GetComponent<UILabel>().text);
 
-        if (MonoSingleton<PrestigeIsShow>.instance.GetPrestigeIsShow(wX.m_index) > MonoSingleton<PrestigeIsShow>.instance.GetPrestigeIsShow(wY.m_index))
+        if (MonoSingleton<PrestigeIsShow>.instance.GetPrestigeIsShow(itemX.m_index) > MonoSingleton<PrestigeIsShow>.instance.GetPrestigeIsShow(itemY.m_index))
         {
             return -1;
         }
-        else if (MonoSingleton<PrestigeIsShow>.instance.GetPrestigeIsShow(wX.m_index) < MonoSingleton<PrestigeIsShow>.instance.GetPrestigeIsShow(wY.m_index))
+        else if (MonoSingleton<PrestigeIsShow>.instance.GetPrestigeIsShow(itemX.m_index) < MonoSingleton<PrestigeIsShow>.instance.GetPrestigeIsShow(itemY.m_index))
         {
             return 1;
         }

@@ -14,9 +14,9 @@ public static class PrestigeScore
 		return EncryptPref.GetInt(m_prestigeScoreKeyStr,0);
 	}
 	
-	public static void SetPrestigeScore(int num)
+	public static void SetPrestigeScore(int score)
 	{ 
-		EncryptPref.SaveInt(m_prestigeScoreKeyStr, num); 
+		EncryptPref.SaveInt(m_prestigeScoreKeyStr, score); 
 	}
 	
 
