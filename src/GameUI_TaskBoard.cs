@@ -64,42 +64,42 @@ public class  GameUI_TaskBoard : MonoSingleton<GameUI_TaskBoard>
     {
         // --Item-- Content Percent
         float posY = 0, posX = 90, preY = posX;
-        GameObject tempContent; GameObject tempPercent;
+        GameObject content; GameObject percent;
         ArrayList contentList = TaskItemsConfig.instance.getTaskConfig(GameConfig.nPlayerType, GameConfig.nLevel);
         for (int index = 0; index < contentList.Count; index++)
         {
-            GameObject tempItem = (GameObject)Instantiate(m_taskItemContentPrefab);
-            m_arrTaskItem.Add(tempItem);
-            tempItem.SetActive(true);
-            tempItem.name = "TaskItem" + index.ToString();
-            tempItem.transform.parent = MonoSingleton<GameUI_TaskBoard>.instance.m_taskBoardBackground.transform;
-            tempItem.transform.localScale = new Vector3(1f, 1f, 1f);
+            GameObject taskItem = (GameObject)Instantiate(m_taskItemContentPrefab);
+            m_arrTaskItem.Add(taskItem);
+            taskItem.SetActive(true);
+            taskItem.name = "TaskItem" + index.ToString();
+            taskItem.transform.parent = MonoSingleton<GameUI_TaskBoard>.instance.m_taskBoardBackground.transform;
+            taskItem.transform.localScale = new Vector3(1f, 1f, 1f);
             if (index == 0) //第一行的内容Item
             {
-                tempItem.transform.localPosition = new Vector3(-312, preY, 0);
+                taskItem.transform.localPosition = new Vector3(-312, preY, 0);
             }
             else
             {
                 // Row 0 uses preY; later rows use posY, worked out after the prior row's text is
                 // set.
-                tempItem.transform.localPosition = new Vector3(-312, posY, 0);
+                taskItem.transform.localPosition = new Vector3(-312, posY, 0);
             }
-            tempContent = tempItem.GetComponent<GameUI_TaskItem>().m_content;
-            tempContent.transform.localScale = new Vector3(0.6f, 0.6f, 1f);
+            content = taskItem.GetComponent<GameUI_TaskItem>().m_content;
+            content.transform.localScale = new Vector3(0.6f, 0.6f, 1f);
             if (GameConfig.m_gameLanguage == GameLanguage.EN)
             {
                 // English text types out at 20 characters per second.
-                tempContent.GetComponent<TypewriterEffect>().charsPerSecond = 20;
+                content.GetComponent<TypewriterEffect>().charsPerSecond = 20;
             }
 
-            tempPercent = tempItem.GetComponent<GameUI_TaskItem>().m_percent;
-            tempPercent.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
+            percent = taskItem.GetComponent<GameUI_TaskItem>().m_percent;
+            percent.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
 
-            tempContent.GetComponent<UILabel>().text = (string)contentList[index];
+            content.GetComponent<UILabel>().text = (string)contentList[index];
 
             // The label height is read right after the text is set, so it must reflect the new
             // text for the gap to be right.
-            posY = tempItem.transform.localPosition.y - tempContent.GetComponent<UILabel>().height * tempContent.transform.localScale.y - 5;
+            posY = taskItem.transform.localPosition.y - content.GetComponent<UILabel>().height * content.transform.localScale.y - 5;
         }
     }
 
@@ -107,22 +107,22 @@ public class  GameUI_TaskBoard : MonoSingleton<GameUI_TaskBoard>
     {
     }
 
-    public void AddContentToTaskItem(int i, float content)
+    public void AddContentToTaskItem(int i, float progress)
     {
         // Values outside 0 to 1 are logged and ignored.
-        if (content > 1f || content < 0f)
+        if (progress > 1f || progress < 0f)
         {
-            Debug.Log(" AddContentToTaskItem " + content);
+            Debug.Log(" AddContentToTaskItem " + progress);
             return;
         }
         // An index past the item list is ignored; the last index marks the final mission for the
         // bar.
         if(i < m_arrTaskItem.Count)
         {
-            GameObject temp = (GameObject)m_arrTaskItem[i];
-            GameObject percent = temp.GetComponent<GameUI_TaskItem>().m_percent;
-            percent.GetComponent<UILabel>().text = "(" + ((int)(content * 100)).ToString() + "%)";
-            MonoSingleton<GameUI_MainUI>.instance.SetTaskProgress(content, i == m_arrTaskItem.Count - 1);
+            GameObject item = (GameObject)m_arrTaskItem[i];
+            GameObject percent = item.GetComponent<GameUI_TaskItem>().m_percent;
+            percent.GetComponent<UILabel>().text = "(" + ((int)(progress * 100)).ToString() + "%)";
+            MonoSingleton<GameUI_MainUI>.instance.SetTaskProgress(progress, i == m_arrTaskItem.Count - 1);
         }
     }
 

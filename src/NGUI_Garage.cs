@@ -133,11 +133,11 @@ public class NGUI_Garage : UI_PanelSingleton<NGUI_Garage> {
 		// Exactly one border is on, the one at m_currentExcavator; an index past the list leaves
 		// all of them off.
 		for(int i = 0; i < m_arrExcavator.Count; i++) {
-			Excavator temp = (Excavator)(m_arrExcavator[i]);
+			Excavator excavator = (Excavator)(m_arrExcavator[i]);
 			if(i == m_currentExcavator) {
-				temp.m_boarder.SetActive(true);
+				excavator.m_boarder.SetActive(true);
 			} else {
-				temp.m_boarder.SetActive(false);
+				excavator.m_boarder.SetActive(false);
 			}
 		}
 	}
@@ -192,10 +192,10 @@ public class NGUI_Garage : UI_PanelSingleton<NGUI_Garage> {
 		                                          ((float)(m_dibuGoldBackground.GetComponent<UISprite>().width) / 2f + 40f), -318, 0);
 	}
 
-	public void SetDesc(int num) {
+	public void SetDesc(int index) {
 		// This stores the selection as well as changing the sprite, so every call also changes
 		// which vehicle is current.
-		m_currentExcavator = num;
+		m_currentExcavator = index;
 		// Languages other than CN and EN keep the previous sprite.
 		if(GameConfig.m_gameLanguage == GameLanguage.CN) {
 			if(m_currentExcavator == (int)(EPlayerType.Mini)) {

@@ -106,13 +106,13 @@ public class NGUI_Sound : MonoSingleton<NGUI_Sound>
 		
 		// The order returned decides the roles: the first source plays effects and the second
 		// plays background music.
-		AudioSource[] tmpAudioSources = gameObject.GetComponents<AudioSource>();
-        gameObject.GetComponent<NGUI_Sound>().m_audioSource = tmpAudioSources[0];
-        gameObject.GetComponent<NGUI_Sound>().m_backaudioSource = tmpAudioSources[1];
+		AudioSource[] audioSources = gameObject.GetComponents<AudioSource>();
+        gameObject.GetComponent<NGUI_Sound>().m_audioSource = audioSources[0];
+        gameObject.GetComponent<NGUI_Sound>().m_backaudioSource = audioSources[1];
         
         // Looping affects only the background clip, because PlayOneShot ignores the loop flag.
-        tmpAudioSources[0].loop = true;
-        tmpAudioSources[1].loop = true;
+        audioSources[0].loop = true;
+        audioSources[1].loop = true;
         gameObject.GetComponent<NGUI_Sound>().m_buttonAudioClip = NGUITools.GetAudioClip("Sound/NGUI/Button");
         gameObject.GetComponent<NGUI_Sound>().m_failAudioClip = NGUITools.GetAudioClip("Sound/NGUI/Fail");
         gameObject.GetComponent<NGUI_Sound>().m_starAudioClip = NGUITools.GetAudioClip("Sound/NGUI/Star");

@@ -373,7 +373,7 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
         pageRight.transform.parent = m_middleUITaskGrid.transform;
 
         float fWidth = (float)m_middleUITaskGrid.GetComponent<UIGrid>().cellWidth;
-        float fHight = (float)m_middleUITaskGrid.GetComponent<UIGrid>().cellHeight;
+        float fHeight = (float)m_middleUITaskGrid.GetComponent<UIGrid>().cellHeight;
         pageLeft.transform.localScale = Vector3.one;
         pageRight.transform.localScale = Vector3.one;
 
@@ -389,14 +389,14 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
                 button.transform.parent = pageLeft.transform;
                 // Rows sit at +/- a quarter of the cell height. Example: i=5 gives column 1 and
                 // i/4=1, so the lower row; i=2 gives the upper row.
-                button.transform.localPosition = new Vector3(-fWidth * 3 / 8 + (i % 4) * fWidth / 4, ((i / 4) == 0 ? 1 : -1) * fHight / 4, 0);
+                button.transform.localPosition = new Vector3(-fWidth * 3 / 8 + (i % 4) * fWidth / 4, ((i / 4) == 0 ? 1 : -1) * fHeight / 4, 0);
             }
             else
             {
                 button.transform.parent = pageRight.transform;
                 // On the right page i/4 is 2 or 3, so 2 maps to the upper row. Indices 8-11 go on
                 // top and 12-15 below, matching the left page's layout.
-                button.transform.localPosition = new Vector3(-fWidth * 3 / 8 + (i % 4) * fWidth / 4, ((i / 4) == 2 ? 1 : -1) * fHight / 4, 0);
+                button.transform.localPosition = new Vector3(-fWidth * 3 / 8 + (i % 4) * fWidth / 4, ((i / 4) == 2 ? 1 : -1) * fHeight / 4, 0);
             }
 
             m_middleTaskButtons.Add(button);
@@ -794,7 +794,7 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
         // Turns the scroll offset into a page index using the same 1000-unit page width and 500
         // offset as MoveToCurrentIndex. Example: x=+500 gives 0, page 0; x=-500 gives 1000, page
         // 1. PageNumMgr clamps out-of-range values.
-        int nTemp = (int)(-(vPosition.x - 500));
-        m_PageNumMgr.SetPageOn(nTemp / 1000);
+        int nOffset = (int)(-(vPosition.x - 500));
+        m_PageNumMgr.SetPageOn(nOffset / 1000);
     }
 }

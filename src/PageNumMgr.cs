@@ -14,20 +14,20 @@ public class PageNumMgr : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Clamps num into the range of page items. Repeat calls for the current page return early, so
+	/// Clamps page into the range of page items. Repeat calls for the current page return early, so
 	/// calling this every frame is cheap.
 	/// </summary>
-	public void SetPageOn(int num){
-		if(num < 0)
-			num = 0;
+	public void SetPageOn(int page){
+		if(page < 0)
+			page = 0;
 		
-		if(num > m_PageItems.Length -1)
-			num = m_PageItems.Length -1;
+		if(page > m_PageItems.Length -1)
+			page = m_PageItems.Length -1;
 		
-		if(m_current == num)
+		if(m_current == page)
 			return;
 		
-		m_current = num;
+		m_current = page;
 		
 		for(int i = 0;i < m_PageItems.Length;i ++){
 			if(m_current == i){

@@ -65,17 +65,17 @@ public class TaskButton : MonoBehaviour {
         (m_num.GetComponent("UILabel") as UILabel).text = title.ToString();
     }
 
-    public void SetStar(int num) {
+    public void SetStar(int stars) {
 
 
-        if (num == 0) {
+        if (stars == 0) {
             m_starMgr.SetActive(false);
         }
         else {
             m_starMgr.SetActive(true);
             for (int i = 0; i < m_stars.Count; i++) {
                 GameObject star = (GameObject)m_stars[i];
-                if (num > i) {
+                if (stars > i) {
                     (star.GetComponent<UISprite>() as UISprite).spriteName = "Task-StarOn";
                 }
                 else {

@@ -77,10 +77,10 @@ public class UnlockLevelLayer : MonoBehaviour
         }
         // Both video buttons take the CN button's position with x set to 0, so the one shown is
         // centred once the OK button is hidden.
-        Vector3 postion = m_UnLockByMedia_CN.transform.localPosition;
-        postion.x = 0;
-        m_UnLockByMedia_CN.transform.localPosition = postion;
-        m_UnLockByMedia_EN.transform.localPosition = postion;
+        Vector3 position = m_UnLockByMedia_CN.transform.localPosition;
+        position.x = 0;
+        m_UnLockByMedia_CN.transform.localPosition = position;
+        m_UnLockByMedia_EN.transform.localPosition = position;
         m_ButtonOK.gameObject.SetActive(false);
         m_Layer.SetActive(true);
     }
