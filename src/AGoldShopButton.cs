@@ -75,7 +75,7 @@ public class AGoldShopButton : MonoBehaviour {
         }
         // Title and price are sprite names built from the numbers, e.g. row 3 gives sprites
         // "22000" and "20", so each value needs a matching atlas sprite.
-        NGUITools.SetSprite(_SpriteTitle, System.Convert.ToInt32(GoldPrice.m_GoldPrice[m_iIndex].nGold).ToString());
+        NGUITools.SetSprite(_SpriteTitle, GoldPrice.m_GoldPrice[m_iIndex].nGold.ToString());
         NGUITools.SetSprite(_SpritePrice, GoldPrice.m_GoldPrice[m_iIndex].nPrice.ToString());
     }
 

@@ -68,7 +68,7 @@ public class  GameUI_TaskBoard : MonoSingleton<GameUI_TaskBoard>
         ArrayList contentList = TaskItemsConfig.instance.getTaskConfig(GameConfig.nPlayerType, GameConfig.nLevel);
         for (int index = 0; index < contentList.Count; index++)
         {
-            GameObject taskItem = (GameObject)Instantiate(m_taskItemContentPrefab);
+            GameObject taskItem = Instantiate(m_taskItemContentPrefab);
             m_arrTaskItem.Add(taskItem);
             taskItem.SetActive(true);
             taskItem.name = "TaskItem" + index.ToString();

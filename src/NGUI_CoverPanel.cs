@@ -125,7 +125,7 @@ public class NGUI_CoverPanel : UI_PanelSingleton<NGUI_CoverPanel>
 			UIButton button = (UIButton)this.m_TopLeftButtons[i];
 			if (button.gameObject.activeSelf)
 			{
-				button.transform.localPosition = new Vector3(100f * ((float)slot + 0.5f), -50f, 0f);
+				button.transform.localPosition = new Vector3(100f * (slot + 0.5f), -50f, 0f);
 				slot++;
 			}
 		}

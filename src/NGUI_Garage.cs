@@ -184,12 +184,12 @@ public class NGUI_Garage : UI_PanelSingleton<NGUI_Garage> {
 	public void SetBackBtnPos() {
 
 		m_backBtn.transform.localPosition = new Vector3(-m_backgroundWidth / 2f + 
-		                                               ((float)m_backBtn.GetComponent<UIButton>().tweenTarget.GetComponent<UISprite>().width / 2f + 10f), -310, 0);
+		                                               (m_backBtn.GetComponent<UIButton>().tweenTarget.GetComponent<UISprite>().width / 2f + 10f), -310, 0);
 	}
 
 	public void SetDibuGoldPos() {
 		m_dibuGold.transform.localPosition = new Vector3(MonoSingleton<NGUI_Garage>.instance.m_backgroundWidth / 2f - 
-		                                          ((float)(m_dibuGoldBackground.GetComponent<UISprite>().width) / 2f + 40f), -318, 0);
+		                                          (m_dibuGoldBackground.GetComponent<UISprite>().width / 2f + 40f), -318, 0);
 	}
 
 	public void SetDesc(int index) {

@@ -110,7 +110,7 @@ public class NGUI_Prestige : UI_PanelSingleton<NGUI_Prestige> {
 	public void SetBackBtnPos() {
 		
 		m_backBtn.transform.localPosition = new Vector3(-MonoSingleton<NGUI_CoverPanel>.instance.m_backgroundWidth / 2f + 
-		                                                ((float)m_backBtn.GetComponent<UIButton>().tweenTarget.GetComponent<UISprite>().width / 2f + 10f) + 20, -333, 0);
+		                                                (m_backBtn.GetComponent<UIButton>().tweenTarget.GetComponent<UISprite>().width / 2f + 10f) + 20, -333, 0);
 	}
 
 	public void SetDriverLevelPos() {

@@ -128,7 +128,7 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
 
 		// SetDriverLevelPos runs after SetDriverLevel, so the position uses the background sprite
 		// size in place at that point.
-		SetDriverLevel((int)PrestigeScore.GetPrestigeScore());
+		SetDriverLevel(PrestigeScore.GetPrestigeScore());
 		SetDriverLevelPos();
 
 		SetMgrWidth();
@@ -274,7 +274,7 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
 	}
 	public void GetPageWidth()
 	{
-		m_pageWidth = (float)m_middleUITaskGrid.GetComponent<UIGrid>().cellWidth;
+		m_pageWidth = m_middleUITaskGrid.GetComponent<UIGrid>().cellWidth;
 	}
     public void SetModeItem()
     {
@@ -372,8 +372,8 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
         pageLeft.transform.parent = m_middleUITaskGrid.transform;
         pageRight.transform.parent = m_middleUITaskGrid.transform;
 
-        float fWidth = (float)m_middleUITaskGrid.GetComponent<UIGrid>().cellWidth;
-        float fHeight = (float)m_middleUITaskGrid.GetComponent<UIGrid>().cellHeight;
+        float fWidth = m_middleUITaskGrid.GetComponent<UIGrid>().cellWidth;
+        float fHeight = m_middleUITaskGrid.GetComponent<UIGrid>().cellHeight;
         pageLeft.transform.localScale = Vector3.one;
         pageRight.transform.localScale = Vector3.one;
 

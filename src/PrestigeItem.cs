@@ -24,7 +24,7 @@ public class PrestigeItem : MonoBehaviour
     /// </summary>
     public static PrestigeItem create(Transform parentTrans,GameObject prefab,int index)
     {
-        GameObject obj = GameObject.Instantiate(prefab) as GameObject;
+        GameObject obj = GameObject.Instantiate(prefab);
         obj.SetActive(true);
         obj.name = "task"+index;
         obj.transform.parent = parentTrans;

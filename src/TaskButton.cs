@@ -27,11 +27,11 @@ public class TaskButton : MonoBehaviour {
     public GameObject m_adText;
 
     public static TaskButton create(Transform parentTrans, GameObject prefab, int index) {
-        GameObject go = Instantiate(prefab) as GameObject;
+        GameObject go = Instantiate(prefab);
         go.SetActive(true);
         go.name = "task" + index;
         go.transform.parent = parentTrans;
-        go.transform.localScale = Vector3.one * 1;
+        go.transform.localScale = Vector3.one;
         TaskButton tb = go.GetComponent<TaskButton>();
         tb.init(index);
         tb.SetStar(GameSave.instance.GetStarsOfLevel(GameConfig.nPlayerType, index));
@@ -76,10 +76,10 @@ public class TaskButton : MonoBehaviour {
             for (int i = 0; i < m_stars.Count; i++) {
                 GameObject star = (GameObject)m_stars[i];
                 if (stars > i) {
-                    (star.GetComponent<UISprite>() as UISprite).spriteName = "Task-StarOn";
+                    star.GetComponent<UISprite>().spriteName = "Task-StarOn";
                 }
                 else {
-                    (star.GetComponent<UISprite>() as UISprite).spriteName = "Task-StarOff";
+                    star.GetComponent<UISprite>().spriteName = "Task-StarOff";
                 }
             }
         }
