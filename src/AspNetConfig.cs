@@ -21,8 +21,7 @@ public class AspNetConfig
     {
         get
         {
-            string url = (urlSetting ?? urlHeader + ":" + urlPort) + "/" + aspName;
-            return url;
+            return (urlSetting ?? urlHeader + ":" + urlPort) + "/" + aspName;
             
         }
     }
@@ -34,8 +33,7 @@ public class AspNetConfig
         get
         {
             // Unlike aspURL, this path has no port in it (but the setting's, when set).
-            string url = (urlSetting ?? urlHeader) + "/" + projectname + "/" + adFolder + "/" + insertType;
-            return url;
+            return (urlSetting ?? urlHeader) + "/" + projectname + "/" + adFolder + "/" + insertType;
         }
     }
 }

@@ -71,7 +71,6 @@ public class GameUI : UI_PanelSingleton<GameUI> {
 		// when something later sets InGame.
 		NGUI_GameState.m_gameState = NGUI_EGameState.Cruise;
 		MonoSingleton<NGUI_Sound>.instance.StopMusic();
-		SceneTime sceneTime = MonoSingleton<SceneTime>.instance;
 		MonoSingleton<SceneTime>.instance.Reset();
 		GamePrestige gamePrestige = MonoSingleton<GamePrestige>.instance;
 	}

@@ -56,8 +56,7 @@ public class NGUI_Prestige : UI_PanelSingleton<NGUI_Prestige> {
 	}
 
 	public void SetPrestigeScore() {
-		int tmpScore = PrestigeScore.GetPrestigeScore();
-		m_scoreLabel.GetComponent<UILabel>().text = tmpScore.ToString();
+		m_scoreLabel.GetComponent<UILabel>().text = PrestigeScore.GetPrestigeScore().ToString();
 	}
 
 	public void SetDriverLevel(int score) {

@@ -18,8 +18,7 @@ public class PrestigeIsShow : MonoSingleton<PrestigeIsShow>
         m_cache = new int[m_length];
         for (var i = 0; i < m_length; i++)
         {
-            var value = EncryptPref.GetInt(m_prestigeShowKey + i, 0);
-            m_cache[i] = value;
+            m_cache[i] = EncryptPref.GetInt(m_prestigeShowKey + i, 0);
         }
     }
 	
