@@ -23,7 +23,7 @@ public static class GoldConfig
     /// Indexed [player type, level]; each row must hold exactly 16 entries to match the save
     /// layout.
     /// </summary>
-    public static LevelData[,] m_starConfig =
+    public static LevelData[,] m_levelConfig =
     {
         {    //--law
 
@@ -89,7 +89,7 @@ public static class GoldConfig
     /// </summary>
     public static int GetGoldNum(float actualTime)
     {
-        return (int)(m_starConfig[(int)GameConfig.nPlayerType, GameConfig.nLevel].nTime / actualTime * m_starConfig[(int)GameConfig.nPlayerType, GameConfig.nLevel].nRatio * m_starConfig[(int)GameConfig.nPlayerType, GameConfig.nLevel].nScore);
+        return (int)(m_levelConfig[(int)GameConfig.nPlayerType, GameConfig.nLevel].nTime / actualTime * m_levelConfig[(int)GameConfig.nPlayerType, GameConfig.nLevel].nRatio * m_levelConfig[(int)GameConfig.nPlayerType, GameConfig.nLevel].nScore);
     }
 
     /// <summary>
