@@ -56,28 +56,27 @@ public class NGUI_Prestige : UI_PanelSingleton<NGUI_Prestige> {
 	}
 
 	public void SetPrestigeScore() {
-		int tmpScore = PrestigeScore.GetPrestigeScore();
-		m_scoreLabel.GetComponent<UILabel>().text = tmpScore.ToString();
+		m_scoreLabel.GetComponent<UILabel>().text = PrestigeScore.GetPrestigeScore().ToString();
 	}
 
-	public void SetDriverLevel(int tmpScore) {
+	public void SetDriverLevel(int score) {
 
 	}
 
 	public void SetPrestigeItems() {
 		GameObject prestigeItem;
-		int temp;
+		int itemCount;
 		// The number of items comes from the language's config list; any language other than EN
 		// uses the CN list.
 		if(GameConfig.m_gameLanguage == GameLanguage.CN) {
-			temp = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigCN.Count;
+			itemCount = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigCN.Count;
 		} else if(GameConfig.m_gameLanguage == GameLanguage.EN) {
-			temp = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigEN.Count;
+			itemCount = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigEN.Count;
 		} else {
-			temp = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigCN.Count;
+			itemCount = MonoSingleton<PrestigeItemConfig>.instance.m_prestigeItemConfigCN.Count;
 		}
 
-		for (int i = 0; i < temp; i++) {
+		for (int i = 0; i < itemCount; i++) {
 			// Every item gets an empty holder parented to the grid with the grid's layer and unit
 			// scale, so the camera renders it and NGUI sizes it correctly.
 			prestigeItem = new GameObject ();
@@ -110,7 +109,7 @@ public class NGUI_Prestige : UI_PanelSingleton<NGUI_Prestige> {
 	public void SetBackBtnPos() {
 		
 		m_backBtn.transform.localPosition = new Vector3(-MonoSingleton<NGUI_CoverPanel>.instance.m_backgroundWidth / 2f + 
-		                                                ((float)m_backBtn.GetComponent<UIButton>().tweenTarget.GetComponent<UISprite>().width / 2f + 10f) + 20, -333, 0);
+		                                                (m_backBtn.GetComponent<UIButton>().tweenTarget.GetComponent<UISprite>().width / 2f + 10f) + 20, -333, 0);
 	}
 
 	public void SetDriverLevelPos() {

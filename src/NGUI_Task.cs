@@ -128,7 +128,7 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
 
 		// SetDriverLevelPos runs after SetDriverLevel, so the position uses the background sprite
 		// size in place at that point.
-		SetDriverLevel((int)PrestigeScore.GetPrestigeScore());
+		SetDriverLevel(PrestigeScore.GetPrestigeScore());
 		SetDriverLevelPos();
 
 		SetMgrWidth();
@@ -274,7 +274,7 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
 	}
 	public void GetPageWidth()
 	{
-		m_pageWidth = (float)m_middleUITaskGrid.GetComponent<UIGrid>().cellWidth;
+		m_pageWidth = m_middleUITaskGrid.GetComponent<UIGrid>().cellWidth;
 	}
     public void SetModeItem()
     {
@@ -372,8 +372,8 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
         pageLeft.transform.parent = m_middleUITaskGrid.transform;
         pageRight.transform.parent = m_middleUITaskGrid.transform;
 
-        float fWidth = (float)m_middleUITaskGrid.GetComponent<UIGrid>().cellWidth;
-        float fHight = (float)m_middleUITaskGrid.GetComponent<UIGrid>().cellHeight;
+        float fWidth = m_middleUITaskGrid.GetComponent<UIGrid>().cellWidth;
+        float fHeight = m_middleUITaskGrid.GetComponent<UIGrid>().cellHeight;
         pageLeft.transform.localScale = Vector3.one;
         pageRight.transform.localScale = Vector3.one;
 
@@ -389,14 +389,14 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
                 button.transform.parent = pageLeft.transform;
                 // Rows sit at +/- a quarter of the cell height. Example: i=5 gives column 1 and
                 // i/4=1, so the lower row; i=2 gives the upper row.
-                button.transform.localPosition = new Vector3(-fWidth * 3 / 8 + (i % 4) * fWidth / 4, ((i / 4) == 0 ? 1 : -1) * fHight / 4, 0);
+                button.transform.localPosition = new Vector3(-fWidth * 3 / 8 + (i % 4) * fWidth / 4, ((i / 4) == 0 ? 1 : -1) * fHeight / 4, 0);
             }
             else
             {
                 button.transform.parent = pageRight.transform;
                 // On the right page i/4 is 2 or 3, so 2 maps to the upper row. Indices 8-11 go on
                 // top and 12-15 below, matching the left page's layout.
-                button.transform.localPosition = new Vector3(-fWidth * 3 / 8 + (i % 4) * fWidth / 4, ((i / 4) == 2 ? 1 : -1) * fHight / 4, 0);
+                button.transform.localPosition = new Vector3(-fWidth * 3 / 8 + (i % 4) * fWidth / 4, ((i / 4) == 2 ? 1 : -1) * fHeight / 4, 0);
             }
 
             m_middleTaskButtons.Add(button);
@@ -580,58 +580,58 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
 	/// negative score matches no band and keeps the previous sprites. Any language other than CN or
 	/// EN changes nothing.
 	/// </summary>
-	public void SetDriverLevel(int tmpScore)
+	public void SetDriverLevel(int score)
 	{
 		if (GameConfig.m_gameLanguage == GameLanguage.CN){
 			
-			if (tmpScore >= 0 && tmpScore <= 100){
+			if (score >= 0 && score <= 100){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelPrimaryCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanPrimary";
 			}
-			if (tmpScore > 100 && tmpScore <= 200){
+			if (score > 100 && score <= 200){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelIntermediateCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanIntermediate";
 			}
-			if (tmpScore > 200 && tmpScore <= 300){
+			if (score > 200 && score <= 300){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelSeniorCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanSenior";
 			}
-			if (tmpScore > 300 && tmpScore <= 500){
+			if (score > 300 && score <= 500){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelExpertCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanExpert";
 			}
-			if (tmpScore > 500 && tmpScore <= 800){
+			if (score > 500 && score <= 800){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelMaterCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanMaster";
 			}
-			if (tmpScore > 800){
+			if (score > 800){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelDiamondCN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanDiamond";
 			}
 			
 		}
 		else if (GameConfig.m_gameLanguage == GameLanguage.EN){
-			if (tmpScore >= 0 && tmpScore <= 100){
+			if (score >= 0 && score <= 100){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelPrimaryEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanPrimary";
 			}
-			if (tmpScore > 100 && tmpScore <= 200){
+			if (score > 100 && score <= 200){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelIntermediateEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanIntermediate";
 			}
-			if (tmpScore > 200 && tmpScore <= 300){
+			if (score > 200 && score <= 300){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelSeniorEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanSenior";
 			}
-			if (tmpScore > 300 && tmpScore <= 500){
+			if (score > 300 && score <= 500){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelExpertEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanExpert";
 			}
-			if (tmpScore > 500 && tmpScore <= 800){
+			if (score > 500 && score <= 800){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelMaterEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanMaster";
 			}
-			if (tmpScore > 800){
+			if (score > 800){
 				m_driverLevelLevel.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelDiamondEN";
 				m_driverLevelHuman.GetComponent<UISprite>().spriteName = "Prestige-DriverLevelHumanDiamond";
 			}
@@ -794,7 +794,7 @@ public class NGUI_Task : UI_PanelSingleton<NGUI_Task>
         // Turns the scroll offset into a page index using the same 1000-unit page width and 500
         // offset as MoveToCurrentIndex. Example: x=+500 gives 0, page 0; x=-500 gives 1000, page
         // 1. PageNumMgr clamps out-of-range values.
-        int nTemp = (int)(-(vPosition.x - 500));
-        m_PageNumMgr.SetPageOn(nTemp / 1000);
+        int nOffset = (int)(-(vPosition.x - 500));
+        m_PageNumMgr.SetPageOn(nOffset / 1000);
     }
 }

@@ -27,11 +27,11 @@ public class TaskButton : MonoBehaviour {
     public GameObject m_adText;
 
     public static TaskButton create(Transform parentTrans, GameObject prefab, int index) {
-        GameObject go = Instantiate(prefab) as GameObject;
+        GameObject go = Instantiate(prefab);
         go.SetActive(true);
         go.name = "task" + index;
         go.transform.parent = parentTrans;
-        go.transform.localScale = Vector3.one * 1;
+        go.transform.localScale = Vector3.one;
         TaskButton tb = go.GetComponent<TaskButton>();
         tb.init(index);
         tb.SetStar(GameSave.instance.GetStarsOfLevel(GameConfig.nPlayerType, index));
@@ -65,21 +65,21 @@ public class TaskButton : MonoBehaviour {
         (m_num.GetComponent("UILabel") as UILabel).text = title.ToString();
     }
 
-    public void SetStar(int num) {
+    public void SetStar(int stars) {
 
 
-        if (num == 0) {
+        if (stars == 0) {
             m_starMgr.SetActive(false);
         }
         else {
             m_starMgr.SetActive(true);
             for (int i = 0; i < m_stars.Count; i++) {
                 GameObject star = (GameObject)m_stars[i];
-                if (num > i) {
-                    (star.GetComponent<UISprite>() as UISprite).spriteName = "Task-StarOn";
+                if (stars > i) {
+                    star.GetComponent<UISprite>().spriteName = "Task-StarOn";
                 }
                 else {
-                    (star.GetComponent<UISprite>() as UISprite).spriteName = "Task-StarOff";
+                    star.GetComponent<UISprite>().spriteName = "Task-StarOff";
                 }
             }
         }
