@@ -155,15 +155,35 @@ public class PhysicsTests
     }
 
     [Fact]
-    public void ABoxDroppedOnABoxFloorComesToRest()
+    public void BodiesDroppedOnABoxFloorComeToRest()
     {
         Engine.Reset();
         Ground();
         var box = Make<uPBoxCollider>("box", new Vector3(0, 2, 0), true);
+        // An upright cylinder lands flat and stands on its cap. A lying capsule and a ball sliding
+        // slowly, pushed only through their centres and with no friction, do not turn.
+        var cylinder = Make<uPCylinderCollider>("cylinder", new Vector3(4, 4, 0), true);
+        var ball = Make<uPSphereCollider>("ball", new Vector3(0, 4, 4), true);
+        ball.radius = 0.5f;
+        ball.uPRigidbody.velocity = new Vector3(0.02f, 0, 0);
+        uPCollider[] round = { Make<uPCapsuleCollider>("capsule", new Vector3(-4, 4, 0), Quaternion.Euler(0, 0, 90), true), ball };
         Play.Frames(100);
         // The ground's top (0.5) plus half the box (0.5).
         Assert.InRange(box.uPTransform.position.y, 0.998f, 1.002f);
         Assert.True(box.uPRigidbody.velocity.magnitude < 1e-3f);
+        float turn = 0;
+        for (int i = 0; i < 300; i++)
+        {
+            var was = System.Array.ConvertAll(round, c => c.shape.rotation);
+            Engine.Step();
+            for (int j = 0; i >= 280 && j < round.Length; j++)
+                foreach (var axis in new[] { Vector3.up, Vector3.right })
+                    turn = Mathf.Max(turn, Vector3.Angle(was[j] * axis, round[j].shape.rotation * axis));
+        }
+        Assert.True(turn < 0.2f, "turned " + turn + " degrees a step");
+        Assert.InRange(cylinder.uPTransform.position.y, 1.49f, 1.51f);
+        Assert.InRange(round[0].uPTransform.position.y, 0.99f, 1.01f);
+        foreach (var c in round) Assert.True(c.uPRigidbody.velocity.magnitude < 0.05f, c.name + " " + c.uPRigidbody.velocity.magnitude);
     }
 
     [Fact]

@@ -117,6 +117,9 @@ namespace uPhysics.Collision.Convex {
                             //compute contact points...
                             Vector3 contact = (center1 * v0v1v2 + v2 * v1v2v3 + v3 * v2v0v3 + v4v0 * v1v0v3 +
                                                center2 * v0v1v2 + v1 * v1v2v3 + v4 * v2v0v3 + v4v1 * v1v0v3) * vInverse * 0.5f;
+                            // A round shape touches only at its deepest point along the normal,
+                            // so the contact goes to whichever shape's deepest point lies nearer.
+                            contact = (v3v4 - contact).sqrMagnitude < (v5v6 - contact).sqrMagnitude ? v3v4 + normal * (penetration * 0.5f) : v5v6 - normal * (penetration * 0.5f);
                             // Contact is the mid-point; each shape's point is offset by half the
                             // depth along the normal and made relative to that shape's centre.
                             pointA = contact - (normal*penetration * 0.5f) - center1;

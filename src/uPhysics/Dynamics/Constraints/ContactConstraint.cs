@@ -176,13 +176,26 @@ namespace uPhysics.Dynamics.Constraints
 		}
 		
 		/// <summary>
-		/// A point kept from earlier steps turns with its shapes and takes their present depth.
+		/// A point kept from earlier steps turns with its shapes and takes their present depth. A
+		/// round shape touches at its deepest point however it turns, so each side then goes to
+		/// its shape's deepest point near where it turned to.
 		/// </summary>
 		protected void Turn(ContactPoint point)
 		{
-			point.offsetA = _colliderA.shape.rotation * point.localA;
-			point.offsetB = _colliderB.shape.rotation * point.localB;
+			point.offsetA = Deepest(_colliderA.shape, -_normal, _colliderA.shape.rotation * point.localA);
+			point.offsetB = Deepest(_colliderB.shape, _normal, _colliderB.shape.rotation * point.localB);
 			point.depth = _normal.Dot((_colliderB.shape.center + point.offsetB) - (_colliderA.shape.center + point.offsetA));
+		}
+		
+		/// <summary>
+		/// The shape's deepest point along direction, leaning a thousandth toward offset (so a
+		/// corner stays that corner), as an offset from its center; offset itself when that point
+		/// lies 2 cm or more away, as on a face.
+		/// </summary>
+		static Vector3 Deepest(uPhysics.Shapes.CollisionShape shape, Vector3 direction, Vector3 offset)
+		{
+			Vector3 deepest = shape.SupportMapping(direction + offset.normalized * 1e-3f) - shape.center;
+			return (deepest - offset).sqrMagnitude < 4e-4f ? deepest : offset;
 		}
 		
 		public override void PreProcess(float deltaTime)
@@ -323,12 +336,12 @@ namespace uPhysics.Dynamics.Constraints
 		}
 		
 		/// <summary>
-		/// Contact offset re-expressed relative to the body's center of mass, using the collider
-		/// and body positions.
+		/// Contact offset (from the shape's center) re-expressed relative to the body's center of
+		/// mass, using the shape's present center and the body's position.
 		/// </summary>
 		protected Vector3 GetTransformedPoint(Vector3 offset, uPRigidbody rigidbody, uPCollider collider)
 		{
-			return (collider._transformation.position - (rigidbody._transformation.position + rigidbody.centerOfMass) + collider.shape.localCenter) + offset;
+			return (collider.shape.center - (rigidbody._transformation.position + rigidbody.centerOfMass)) + offset;
 		}
 		
 		/// <summary>
