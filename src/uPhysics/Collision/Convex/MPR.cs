@@ -119,6 +119,9 @@ namespace uPhysics.Collision.Convex {
                             //compute contact points...
                             Vector3 contact = (center1 * w0 + a1 * w1 + a2 * w2 + a3 * w3 +
                                                center2 * w0 + b1 * w1 + b2 * w2 + b3 * w3) * wInverse * 0.5f;
+                            // A round shape touches only at its deepest point along the normal,
+                            // so the contact goes to whichever shape's deepest point lies nearer.
+                            contact = (a4 - contact).sqrMagnitude < (b4 - contact).sqrMagnitude ? a4 + normal * (penetration * 0.5f) : b4 - normal * (penetration * 0.5f);
                             // Contact is the mid-point; each shape's point is offset by half the
                             // depth along the normal and made relative to that shape's centre.
                             pointA = contact - (normal*penetration * 0.5f) - center1;
